@@ -1,5 +1,6 @@
 // Plain stand-in for Visual Studio (the host program): it starts the packages of this product.
 using System;
+using System.Windows.Forms;
 
 namespace VisualStudio
 {
@@ -8,8 +9,15 @@ namespace VisualStudio
 		[STAThread]
 		static int Main(string[] args)
 		{
-			Console.WriteLine("Visual Studio stand-in: no package is built yet.");
-			return 0;
+			using (var host = new Host(Console.Out))
+			{
+				int result = host.Run(args);
+				if (result != 2 && !host.ExitRequested)
+				{
+					Application.Run(host.MainWindow);
+				}
+				return result;
+			}
 		}
 	}
 }

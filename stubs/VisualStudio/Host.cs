@@ -1,0 +1,406 @@
+// Plain stand-in for Visual Studio: loads the parts' packages, sites them and does what a user does in one sitting.
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using EnvDTE;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.OLE.Interop;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextTemplating.VSHost;
+using Mono.TextTemplating;
+
+namespace VisualStudio
+{
+	// The host: one instance is one sitting. Run takes the command line's verbs; each verb is a public method as well, and
+	// what the panes and the error list show is kept (Log, OutputPane, ErrorList) beside being printed.
+	public sealed partial class Host : IDisposable
+	{
+		static readonly string[] parts = { "T4Editor", "dratenix.Dsl.10", "dratenix.DslPackage" };
+		static readonly Guid buildPane = new Guid("1BD8A850-02D1-11d1-BEE7-00A0C913D1F8");
+		readonly TextWriter writer;
+		readonly StringBuilder log = new StringBuilder();
+		readonly List<(Type Type, IVsPackage Instance)> packages = new List<(Type, IVsPackage)>();
+		readonly OutputWindowModel outputWindow;
+		readonly ErrorListModel errorList;
+		readonly RunningDocumentTableModel documents;
+		Dte dte;
+		Form mainWindow;
+
+		public Host(TextWriter output = null)
+		{
+			writer = output;
+			outputWindow = new OutputWindowModel(this);
+			errorList = new ErrorListModel(this);
+			documents = new RunningDocumentTableModel(this);
+			Guid build = buildPane;
+			outputWindow.CreatePane(ref build, "Build", 1, 0);
+			Site.Add(ComProxy.Create<IVsShell>(new ShellModel()), typeof(SVsShell), typeof(IVsShell));
+			Site.Add(ComProxy.Create<IVsRegisterEditors>(new RegisterEditorsModel(this)), typeof(SVsRegisterEditors), typeof(IVsRegisterEditors));
+			Site.Add(ComProxy.Create<IVsOutputWindow>(outputWindow), typeof(SVsOutputWindow), typeof(IVsOutputWindow));
+			Site.Add(ComProxy.Create<IVsTaskList>(errorList), typeof(SVsErrorList), typeof(IVsTaskList));
+			Site.Add(ComProxy.Create<IVsUIShell>(new UIShellModel(this)), typeof(SVsUIShell), typeof(IVsUIShell));
+			Site.Add(ComProxy.Create<IVsUIShellOpenDocument>(new OpenDocumentModel(this)), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
+			Site.Add(ComProxy.Create<IVsRunningDocumentTable>(documents), typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
+			Site.Add(ComProxy.Create<IVsMonitorSelection>(new MonitorSelectionModel(this)), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+			Site.Add(ComProxy.Create<IVsSolution>(new SolutionServiceModel(this)), typeof(SVsSolution), typeof(IVsSolution));
+		}
+
+		internal ServiceSite Site { get; } = new ServiceSite();
+		internal ProjectFile Project { get; private set; }
+		internal Dictionary<Guid, IVsEditorFactory> EditorFactories { get; } = new Dictionary<Guid, IVsEditorFactory>();
+		internal List<WindowFrame> Frames { get; } = new List<WindowFrame>();
+		internal WindowFrame ActiveFrame { get; set; }
+
+		public bool ExitRequested { get; private set; }
+		public string Log => log.ToString();
+		public IEnumerable<object> Packages => packages.Select(p => (object)p.Instance);
+		public IReadOnlyList<IVsTaskItem> ErrorList => errorList.Items;
+		public DTE DTE { get; private set; }
+		public object DocData => ActiveFrame?.DocData;
+		public object DocView => ActiveFrame?.DocView;
+		public Form MainWindow => ActiveFrame?.Form ?? (mainWindow = mainWindow ?? new Form { Text = "Visual Studio (stand-in)" });
+
+		public string OutputPane(string name) => outputWindow.Pane(name)?.Text.ToString();
+
+		internal void Print(string line)
+		{
+			Write(line + Environment.NewLine);
+		}
+
+		internal void Write(string text)
+		{
+			lock (log)
+			{
+				log.Append(text);
+				writer?.Write(text);
+			}
+		}
+
+		// Runs the command line: the project and the packages, the file, then the verbs in their order.
+		public int Run(params string[] args)
+		{
+			string project = null, file = null;
+			var verbs = new List<Action>();
+			try
+			{
+				for (int i = 0; i < args.Length; i++)
+				{
+					string arg = args[i];
+					switch (arg)
+					{
+						case "--project": project = args[++i]; break;
+						case "--set":
+							string set = args[++i];
+							int colon = set.IndexOf(':'), equals = set.IndexOf('=', colon + 1);
+							if (colon < 0 || equals < 0)
+							{
+								throw new ArgumentException("--set wants <item>:<property>=<value>, not " + set);
+							}
+							verbs.Add(() => Set(set.Substring(0, colon), set.Substring(colon + 1, equals - colon - 1), set.Substring(equals + 1)));
+							break;
+						case "--build": verbs.Add(Build); break;
+						case "--drop": string item = args[++i]; verbs.Add(() => Drop(item)); break;
+						case "--connect": string tool = args[++i], source = args[++i], target = args[++i]; verbs.Add(() => Connect(tool, source, target)); break;
+						case "--exec":
+							string[] command = args[++i].Split(':');
+							Guid group = new Guid(command[0]);
+							uint id = command[1].StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToUInt32(command[1].Substring(2), 16) : uint.Parse(command[1]);
+							verbs.Add(() => Exec(group, id));
+							break;
+						case "--save": verbs.Add(Save); break;
+						case "--transform": string template = args[++i]; verbs.Add(() => Transform(template)); break;
+						case "--exit": ExitRequested = true; break;
+						default:
+							if (arg.StartsWith("--") || file != null)
+							{
+								throw new ArgumentException("unknown argument " + arg);
+							}
+							file = arg;
+							break;
+					}
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
+			{
+				Print("Usage: VisualStudio.exe [--project <file.csproj>] [--set <item>:<property>=<value>]... [--build] [--drop <toolboxItemId>]... [--connect <toolboxItemId> <source> <target>]... [--exec <guid>:<id>]... [--save] [--transform <template.tt>] [--exit] [<file>]");
+				Print(e.Message);
+				return 2;
+			}
+			Start(project);
+			int result = 0;
+			foreach (Action verb in (file == null ? new Action[0] : new Action[] { () => Open(file) }).Concat(verbs))
+			{
+				try
+				{
+					verb();
+				}
+				catch (Exception e)
+				{
+					Print("Error: " + e.Message);
+					result = 1;
+				}
+			}
+			return result;
+		}
+
+		// Opens the solution (the one project, if any), loads the parts that are built and sites their packages.
+		public void Start(string projectFile = null)
+		{
+			if (projectFile != null)
+			{
+				Project = new ProjectFile(projectFile);
+				Print("Solution: " + Project.FullName);
+			}
+			dte = new Dte(this);
+			DTE = ComProxy.Create<DTE>(dte, typeof(_DTE), typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider), typeof(System.IServiceProvider));
+			Site.Add(DTE, typeof(DTE), typeof(_DTE));
+			Site.Add(dte.ObjectExtenders, typeof(ObjectExtenders));
+			foreach (string part in parts)
+			{
+				string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, part + ".dll");
+				if (!File.Exists(path))
+				{
+					Print(part + ": not built, skipped");
+					continue;
+				}
+				Assembly assembly = Assembly.Load(AssemblyName.GetAssemblyName(path));
+				Print(part + ": loaded");
+				foreach (Type type in assembly.GetTypes().Where(t => typeof(Package).IsAssignableFrom(t) && !t.IsAbstract))
+				{
+					StartPackage(type);
+				}
+			}
+		}
+
+		// Reads the package's registration, as Visual Studio reads its pkgdef, then creates and sites it.
+		void StartPackage(Type type)
+		{
+			Print("Package " + type.FullName + " " + type.GUID.ToString("B"));
+			foreach (var editor in type.GetCustomAttributes<ProvideEditorExtensionAttribute>(true).GroupBy(a => a.FactoryType))
+			{
+				Print("  editor " + editor.Key.FullName + " " + editor.Key.GUID.ToString("B") + ": " + string.Join(" ", editor.Select(a => a.Extension)));
+			}
+			foreach (ProvideToolWindowAttribute toolWindow in type.GetCustomAttributes<ProvideToolWindowAttribute>(true))
+			{
+				Print("  tool window " + toolWindow.ToolType.FullName);
+			}
+			foreach (ProvideStaticToolboxItemAttribute toolboxItem in type.GetCustomAttributes<ProvideStaticToolboxItemAttribute>(true))
+			{
+				Print("  toolbox item " + toolboxItem.Id);
+			}
+			foreach (ProvideDirectiveProcessorAttribute processor in type.GetCustomAttributes<ProvideDirectiveProcessorAttribute>(true))
+			{
+				Print("  directive processor " + processor.ProcessorName + ": " + processor.ProcessorType.FullName);
+			}
+			try
+			{
+				var package = (IVsPackage)Activator.CreateInstance(type, true);
+				packages.Add((type, package));
+				ErrorHandler.ThrowOnFailure(package.SetSite(Site));
+				Print("  sited");
+			}
+			catch (Exception e)
+			{
+				Print("  failed to start: " + (e is TargetInvocationException ? e.InnerException : e));
+			}
+		}
+
+		// Opens the file in the editor registered for its extension, as Visual Studio opens a file; an open file is shown again.
+		public IVsWindowFrame Open(string file)
+		{
+			file = Path.GetFullPath(file);
+			WindowFrame open = Frames.FirstOrDefault(f => f.DocData != null && string.Equals(f.Moniker, file, StringComparison.OrdinalIgnoreCase));
+			if (open != null)
+			{
+				open.Show();
+				return open.Com;
+			}
+			ProvideEditorExtensionAttribute registration = packages.SelectMany(p => p.Type.GetCustomAttributes<ProvideEditorExtensionAttribute>(true))
+				.Where(a => string.Equals(a.Extension, Path.GetExtension(file), StringComparison.OrdinalIgnoreCase)).OrderByDescending(a => a.Priority).FirstOrDefault();
+			if (registration == null || !EditorFactories.TryGetValue(registration.FactoryType.GUID, out IVsEditorFactory factory))
+			{
+				Print("No editor is registered for " + file);
+				return null;
+			}
+			Guid logicalView = VSConstants.LOGVIEWID_Primary;
+			ErrorHandler.ThrowOnFailure(factory.MapLogicalView(ref logicalView, out string physicalView));
+			ProjectNode node = Project?.Find(file);
+			ErrorHandler.ThrowOnFailure(factory.CreateEditorInstance(VSConstants.CEF_OPENFILE | VSConstants.CEF_SILENT, file, physicalView, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, IntPtr.Zero,
+				out IntPtr docViewUnknown, out IntPtr docDataUnknown, out string caption, out Guid commandUI, out int flags));
+			object docView = FromUnknown(docViewUnknown), docData = FromUnknown(docDataUnknown);
+			documents.Register(file, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, docData);
+			if (docData is IVsPersistDocData persistDocData)
+			{
+				ErrorHandler.ThrowOnFailure(persistDocData.LoadDocData(file));
+			}
+			else
+			{
+				ErrorHandler.ThrowOnFailure(((IPersistFileFormat)docData).Load(file, 0, 0));
+			}
+			ErrorHandler.ThrowOnFailure(((IVsWindowPane)docView).SetSite(Site));
+			var frame = new WindowFrame(this, docView, docData, file, caption);
+			frame.Show();
+			Print("Opened " + file + " in " + factory.GetType().FullName);
+			return frame.Com;
+		}
+
+		static object FromUnknown(IntPtr unknown)
+		{
+			if (unknown == IntPtr.Zero)
+			{
+				return null;
+			}
+			object instance = Marshal.GetObjectForIUnknown(unknown);
+			Marshal.Release(unknown);
+			return instance;
+		}
+
+		// Sets a project item's property through DTE Properties (extender properties included), as the Properties window does.
+		public void Set(string item, string property, string value)
+		{
+			ProjectNode node = Project?.Nodes.FirstOrDefault(n => n.Element != null && (string.Equals(n.Name, item, StringComparison.OrdinalIgnoreCase) || string.Equals(n.FullPath, Path.Combine(Project.Directory, item), StringComparison.OrdinalIgnoreCase)))
+				?? throw new ArgumentException("The project holds no item " + item);
+			Property target = dte.Item(node).Properties.Item(property);
+			target.Value = value;
+			Print(item + ": " + property + " = " + target.Value);
+		}
+
+		// Build Solution: the stand-in compiles nothing; it raises the build events and the Build pane prints.
+		public void Build()
+		{
+			OutputPaneModel pane = outputWindow.Pane("Build");
+			pane.OutputString("------ Build started: " + (Project?.Name ?? "no project") + " ------\n");
+			dte.BuildEventSource.RaiseBegin(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
+			dte.BuildEventSource.RaiseDone(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
+			pane.OutputString("========== Build: done ==========\n");
+		}
+
+		partial void DropToolboxItem(string toolboxItemId, ref bool done);
+		partial void ConnectShapes(string toolboxItemId, string source, string target, ref bool done);
+
+		// Dragging a toolbox item onto the open diagram, and drawing a connection tool between two shapes: the designer's
+		// part of the host does them (a partial of this class); without it the verb says so.
+		public void Drop(string toolboxItemId)
+		{
+			bool done = false;
+			DropToolboxItem(toolboxItemId, ref done);
+			if (!done)
+			{
+				Print("--drop " + toolboxItemId + ": no diagram takes it");
+			}
+		}
+
+		public void Connect(string toolboxItemId, string source, string target)
+		{
+			bool done = false;
+			ConnectShapes(toolboxItemId, source, target, ref done);
+			if (!done)
+			{
+				Print("--connect " + toolboxItemId + ": no diagram takes it");
+			}
+		}
+
+		// The Toolbox's part of a drop: the data of a toolbox item, from the package that registers it.
+		internal object ToolboxItemData(string toolboxItemId)
+		{
+			foreach (var package in packages)
+			{
+				ProvideStaticToolboxItemAttribute item = package.Type.GetCustomAttributes<ProvideStaticToolboxItemAttribute>(true).FirstOrDefault(a => a.Id == toolboxItemId);
+				if (item != null)
+				{
+					DataFormats.Format format = DataFormats.GetFormat(item.Formats.Split(',')[0]);
+					ErrorHandler.ThrowOnFailure(((IVsToolboxItemProvider)package.Instance).GetItemContent(toolboxItemId, (ushort)format.Id, out IntPtr data));
+					GCHandle handle = GCHandle.FromIntPtr(data);
+					object content = handle.Target;
+					handle.Free();
+					return content;
+				}
+			}
+			return null;
+		}
+
+		// Runs a menu command as its menu item does: the open pane first, then the packages; a disabled command is not run.
+		public bool Exec(Guid group, uint id)
+		{
+			var targets = new[] { DocView as IOleCommandTarget }.Concat(packages.Select(p => p.Instance as IOleCommandTarget)).Where(t => t != null);
+			foreach (IOleCommandTarget target in targets)
+			{
+				var command = new[] { new OLECMD { cmdID = id } };
+				if (ErrorHandler.Failed(target.QueryStatus(ref group, 1, command, IntPtr.Zero)) || (command[0].cmdf & (uint)OLECMDF.OLECMDF_SUPPORTED) == 0)
+				{
+					continue;
+				}
+				if ((command[0].cmdf & (uint)OLECMDF.OLECMDF_ENABLED) == 0)
+				{
+					Print("Command " + group.ToString("B") + ":0x" + id.ToString("X") + " is disabled");
+					return false;
+				}
+				ErrorHandler.ThrowOnFailure(target.Exec(ref group, id, 0, IntPtr.Zero, IntPtr.Zero));
+				Print("Command " + group.ToString("B") + ":0x" + id.ToString("X") + " done");
+				return true;
+			}
+			Print("Command " + group.ToString("B") + ":0x" + id.ToString("X") + " is not supported here");
+			return false;
+		}
+
+		// File > Save of the open document, through its DocData.
+		public void Save()
+		{
+			WindowFrame frame = ActiveFrame ?? throw new InvalidOperationException("No document is open");
+			if (frame.DocData is IVsPersistDocData persistDocData)
+			{
+				ErrorHandler.ThrowOnFailure(persistDocData.SaveDocData(VSSAVEFLAGS.VSSAVE_Save, out string saved, out int canceled));
+				Print(canceled != 0 ? "Save of " + frame.Moniker + " canceled" : "Saved " + saved);
+			}
+			else
+			{
+				var persistFile = (IPersistFileFormat)frame.DocData;
+				ErrorHandler.ThrowOnFailure(persistFile.Save(frame.Moniker, 1, 0));
+				persistFile.SaveCompleted(frame.Moniker);
+				Print("Saved " + frame.Moniker);
+			}
+		}
+
+		// The TextTemplatingFileGenerator custom tool: runs the template with the registered directive processors and writes
+		// the output beside it.
+		public bool Transform(string template)
+		{
+			var generator = new TemplateGenerator();
+			foreach (ProvideDirectiveProcessorAttribute processor in packages.SelectMany(p => p.Type.GetCustomAttributes<ProvideDirectiveProcessorAttribute>(true)))
+			{
+				generator.AddDirectiveProcessor(processor.ProcessorName, processor.ProcessorType.FullName, processor.ProcessorType.Assembly.Location);
+			}
+			template = Path.GetFullPath(template);
+			bool done = generator.ProcessTemplateAsync(template, Path.ChangeExtension(template, ".cs"), CancellationToken.None).Result;
+			foreach (CompilerError error in generator.Errors)
+			{
+				Print(string.Format("{0}({1},{2}): {3} {4}: {5}", error.FileName, error.Line, error.Column, error.IsWarning ? "warning" : "error", error.ErrorNumber, error.ErrorText));
+			}
+			Print(done ? "Transformed " + template + " into " + generator.OutputFile : "Transformation of " + template + " failed");
+			return done;
+		}
+
+		// Closes the windows and the packages, as Visual Studio does on exit.
+		public void Dispose()
+		{
+			foreach (WindowFrame frame in Frames.ToList())
+			{
+				frame.CloseFrame(0);
+			}
+			foreach (var package in packages)
+			{
+				package.Instance.Close();
+			}
+			packages.Clear();
+			mainWindow?.Dispose();
+		}
+	}
+}
