@@ -1,5 +1,6 @@
 // Plain stand-in for Visual Studio: loads the parts' packages, sites them and does what a user does in one sitting.
 using System;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
@@ -7,13 +8,13 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using EnvDTE;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextTemplating;
 using Microsoft.VisualStudio.TextTemplating.VSHost;
 using Mono.TextTemplating;
 
@@ -369,23 +370,60 @@ namespace VisualStudio
 			}
 		}
 
-		// The TextTemplatingFileGenerator custom tool: runs the template with the registered directive processors and writes
-		// the output beside it.
+		// The TextTemplatingFileGenerator custom tool: the T4 engine parses the template and generates its transformation
+		// class with the registered directive processors; the framework's C# compiler compiles it (the engine's own compile
+		// step wants a csc that Mono doesn't ship); the output is written beside the template.
 		public bool Transform(string template)
 		{
+			template = Path.GetFullPath(template);
 			var generator = new TemplateGenerator();
+			var engineHost = (ITextTemplatingEngineHost)generator;
 			foreach (ProvideDirectiveProcessorAttribute processor in packages.SelectMany(p => p.Type.GetCustomAttributes<ProvideDirectiveProcessorAttribute>(true)))
 			{
 				generator.AddDirectiveProcessor(processor.ProcessorName, processor.ProcessorType.FullName, processor.ProcessorType.Assembly.Location);
 			}
-			template = Path.GetFullPath(template);
-			bool done = generator.ProcessTemplateAsync(template, Path.ChangeExtension(template, ".cs"), CancellationToken.None).Result;
-			foreach (CompilerError error in generator.Errors)
+			string content = File.ReadAllText(template);
+			ParsedTemplate parsed = generator.ParseTemplate(template, content);
+			TemplateSettings settings = TemplatingEngine.GetSettings(generator, parsed);
+			settings.RelativeLinePragmas = true;
+			CodeCompileUnit unit = parsed.Errors.HasErrors ? null : TemplatingEngine.GenerateCompileUnit(generator, content, parsed, settings);
+			var errors = new CompilerErrorCollection(parsed.Errors);
+			string output = null;
+			if (unit != null && !generator.Errors.HasErrors)
+			{
+				var parameters = new CompilerParameters { GenerateInMemory = true };
+				parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Core.dll", typeof(TextTransformation).Assembly.Location });
+				parameters.ReferencedAssemblies.AddRange(settings.Assemblies.Select(engineHost.ResolveAssemblyReference).ToArray());
+				CompilerResults compiled = settings.Provider.CompileAssemblyFromDom(parameters, unit);
+				foreach (CompilerError error in compiled.Errors.Cast<CompilerError>().Where(e => e.FileName.StartsWith(Path.GetTempPath())))
+				{
+					// The line pragmas are relative to the template, the compiler took them relative to its temporary source.
+					error.FileName = Path.Combine(Path.GetDirectoryName(template), error.FileName.Substring(Path.GetTempPath().Length));
+				}
+				errors.AddRange(compiled.Errors);
+				if (!compiled.Errors.HasErrors)
+				{
+					var transformation = (TextTransformation)compiled.CompiledAssembly.CreateInstance(settings.GetFullName());
+					transformation.GetType().GetProperty("Host")?.SetValue(transformation, generator);
+					transformation.Initialize();
+					output = transformation.TransformText();
+					errors.AddRange((CompilerErrorCollection)typeof(TextTransformation).GetProperty("Errors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(transformation));
+				}
+			}
+			errors.AddRange(generator.Errors);
+			foreach (CompilerError error in errors)
 			{
 				Print(string.Format("{0}({1},{2}): {3} {4}: {5}", error.FileName, error.Line, error.Column, error.IsWarning ? "warning" : "error", error.ErrorNumber, error.ErrorText));
 			}
-			Print(done ? "Transformed " + template + " into " + generator.OutputFile : "Transformation of " + template + " failed");
-			return done;
+			if (output == null || errors.HasErrors)
+			{
+				Print("Transformation of " + template + " failed");
+				return false;
+			}
+			string outputFile = Path.ChangeExtension(template, settings.Extension ?? ".cs");
+			File.WriteAllText(outputFile, output, settings.Encoding ?? new UTF8Encoding(true));
+			Print("Transformed " + template + " into " + outputFile);
+			return true;
 		}
 
 		// Closes the windows and the packages, as Visual Studio does on exit.

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using System.Xml.Linq;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -27,11 +29,13 @@ namespace VisualStudio
 		const string CSharpFileBrowseObject = "{8D58E6AF-ED4E-48B0-8C7B-C74EF0735451}", VBFileBrowseObject = "{EA5BD05D-3C72-40A5-95A0-28A2773311CA}";
 		static readonly string[] references = { "Reference", "ProjectReference", "PackageReference", "COMReference", "Folder" };
 		readonly XDocument xml;
+		readonly bool byteOrderMark;
 
 		public ProjectFile(string path)
 		{
 			FullName = Path.GetFullPath(path);
 			xml = XDocument.Load(FullName);
+			byteOrderMark = File.ReadAllBytes(FullName).Take(3).SequenceEqual(new byte[] { 0xEF, 0xBB, 0xBF });
 			Hierarchy = ComProxy.Create<IVsHierarchy>(new ProjectHierarchy(this), typeof(IVsBuildPropertyStorage), typeof(IVsBuildMacroInfo));
 			BrowseCatid = FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? VBFileBrowseObject : CSharpFileBrowseObject;
 			var folders = new Dictionary<string, ProjectNode>(StringComparer.OrdinalIgnoreCase);
@@ -110,7 +114,10 @@ namespace VisualStudio
 			{
 				metadata.Value = value;
 			}
-			xml.Save(FullName);
+			using (XmlWriter writer = XmlWriter.Create(FullName, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(byteOrderMark) }))
+			{
+				xml.Save(writer);
+			}
 		}
 
 		public string Property(string name)
