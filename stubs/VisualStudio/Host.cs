@@ -31,7 +31,6 @@ namespace VisualStudio
 		readonly List<(Type Type, IVsPackage Instance)> packages = new List<(Type, IVsPackage)>();
 		readonly OutputWindowModel outputWindow;
 		readonly ErrorListModel errorList;
-		readonly RunningDocumentTableModel documents;
 		Dte dte;
 		Form mainWindow;
 
@@ -40,7 +39,7 @@ namespace VisualStudio
 			writer = output;
 			outputWindow = new OutputWindowModel(this);
 			errorList = new ErrorListModel(this);
-			documents = new RunningDocumentTableModel(this);
+			Documents = new RunningDocumentTableModel(this);
 			Guid build = buildPane;
 			outputWindow.CreatePane(ref build, "Build", 1, 0);
 			Site.Add(ComProxy.Create<IVsShell>(new ShellModel()), typeof(SVsShell), typeof(IVsShell));
@@ -49,7 +48,7 @@ namespace VisualStudio
 			Site.Add(ComProxy.Create<IVsTaskList>(errorList), typeof(SVsErrorList), typeof(IVsTaskList));
 			Site.Add(ComProxy.Create<IVsUIShell>(new UIShellModel(this)), typeof(SVsUIShell), typeof(IVsUIShell));
 			Site.Add(ComProxy.Create<IVsUIShellOpenDocument>(new OpenDocumentModel(this)), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
-			Site.Add(ComProxy.Create<IVsRunningDocumentTable>(documents), typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
+			Site.Add(ComProxy.Create<IVsRunningDocumentTable>(Documents), typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
 			Site.Add(ComProxy.Create<IVsMonitorSelection>(new MonitorSelectionModel(this)), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
 			Site.Add(ComProxy.Create<IVsSolution>(new SolutionServiceModel(this)), typeof(SVsSolution), typeof(IVsSolution));
 		}
@@ -58,6 +57,7 @@ namespace VisualStudio
 		internal ProjectFile Project { get; private set; }
 		internal Dictionary<Guid, IVsEditorFactory> EditorFactories { get; } = new Dictionary<Guid, IVsEditorFactory>();
 		internal List<WindowFrame> Frames { get; } = new List<WindowFrame>();
+		internal RunningDocumentTableModel Documents { get; }
 		internal WindowFrame ActiveFrame { get; set; }
 
 		public bool ExitRequested { get; private set; }
@@ -237,7 +237,7 @@ namespace VisualStudio
 			ErrorHandler.ThrowOnFailure(factory.CreateEditorInstance(VSConstants.CEF_OPENFILE | VSConstants.CEF_SILENT, file, physicalView, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, IntPtr.Zero,
 				out IntPtr docViewUnknown, out IntPtr docDataUnknown, out string caption, out Guid commandUI, out int flags));
 			object docView = FromUnknown(docViewUnknown), docData = FromUnknown(docDataUnknown);
-			documents.Register(file, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, docData);
+			Documents.Register(file, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, docData);
 			if (docData is IVsPersistDocData persistDocData)
 			{
 				ErrorHandler.ThrowOnFailure(persistDocData.LoadDocData(file));

@@ -407,6 +407,11 @@ namespace VisualStudio
 		public int CloseFrame(uint grfSaveOptions)
 		{
 			((IVsWindowPane)DocView).ClosePane();
+			if (DocData != null)
+			{
+				(DocData as IVsPersistDocData)?.Close();
+				host.Documents.Documents.RemoveAll(d => d.DocData == DocData);
+			}
 			Form?.Dispose();
 			Form = null;
 			host.Frames.Remove(this);
