@@ -1,0 +1,274 @@
+// Stand-in for Microsoft's DSL Tools runtime (Microsoft.VisualStudio.Modeling.Diagrams): the diagram view, its mouse actions, connect actions and drops, plain.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Design;
+
+namespace Microsoft.VisualStudio.Modeling.Diagrams
+{
+	public class DiagramItem
+	{
+		public DiagramItem(ShapeElement shape)
+		{
+			Shape = shape;
+		}
+
+		public ShapeElement Shape { get; }
+	}
+
+	public class DiagramHitTestInfo
+	{
+		public DiagramHitTestInfo(DiagramClientView view)
+		{
+			DiagramClientView = view;
+		}
+
+		public DiagramClientView DiagramClientView { get; }
+		public DiagramItem HitDiagramItem { get; set; } = new DiagramItem(null);
+	}
+
+	public class PaintFeedbackArgs : EventArgs
+	{
+		internal PaintFeedbackArgs()
+		{
+		}
+	}
+
+	public class DiagramEventArgs : EventArgs
+	{
+		public DiagramEventArgs(DiagramClientView clientView)
+		{
+			DiagramClientView = clientView;
+		}
+
+		public DiagramClientView DiagramClientView { get; }
+		public bool Handled { get; set; }
+	}
+
+	public class DiagramPointEventArgs : DiagramEventArgs
+	{
+		public DiagramPointEventArgs(PointD mousePosition, DiagramClientView clientView) : base(clientView)
+		{
+			MousePosition = mousePosition;
+		}
+
+		public PointD MousePosition { get; }
+	}
+
+	public class DiagramDragEventArgs : DiagramPointEventArgs
+	{
+		public DiagramDragEventArgs(IDataObject data, PointD mousePosition, DiagramClientView clientView) : base(mousePosition, clientView)
+		{
+			Data = data;
+		}
+
+		public IDataObject Data { get; }
+
+		public ElementGroupPrototype Prototype
+		{
+			get
+			{
+				if (Data == null)
+				{
+					return null;
+				}
+				if (Data.GetDataPresent(typeof(ElementGroupPrototype)))
+				{
+					return Data.GetData(typeof(ElementGroupPrototype)) as ElementGroupPrototype;
+				}
+				var item = Data.GetData(typeof(ModelingToolboxItem)) as ModelingToolboxItem;
+				return item?.Prototype;
+			}
+		}
+	}
+
+	public abstract class MouseAction
+	{
+		public delegate void MouseActionDeactivatedEventHandler(object sender, DiagramEventArgs e);
+
+		protected MouseAction(Diagram diagram)
+		{
+			Diagram = diagram;
+		}
+
+		public Diagram Diagram { get; }
+
+		public event MouseActionDeactivatedEventHandler MouseActionDeactivated;
+
+		public virtual Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition) => currentCursor;
+
+		protected void Deactivate(DiagramClientView clientView)
+		{
+			MouseActionDeactivated?.Invoke(this, new DiagramEventArgs(clientView));
+		}
+	}
+
+	public abstract class ConnectAction : MouseAction
+	{
+		protected ConnectAction(Diagram diagram, bool requiresTransaction) : base(diagram)
+		{
+		}
+
+		public ShapeElement MouseDownHitShape { get; private set; }
+
+		protected virtual ConnectionType[] GetConnectionTypes(ShapeElement sourceShapeElement, ShapeElement targetShapeElement) => new ConnectionType[0];
+
+		public bool Connect(ShapeElement sourceShape, ShapeElement targetShape, DiagramClientView clientView)
+		{
+			MouseDownHitShape = sourceShape;
+			try
+			{
+				foreach (ConnectionType type in GetConnectionTypes(sourceShape, targetShape))
+				{
+					string warning = string.Empty;
+					if (type.IsValidSourceAndTarget(sourceShape, targetShape) && type.CanCreateConnection(sourceShape, targetShape, ref warning))
+					{
+						using (Transaction transaction = Diagram.Store.TransactionManager.BeginTransaction("Create connection"))
+						{
+							type.CreateConnection(sourceShape, targetShape, new PaintFeedbackArgs());
+							transaction.Commit();
+						}
+						return true;
+					}
+				}
+				return false;
+			}
+			finally
+			{
+				MouseDownHitShape = null;
+				Deactivate(clientView);
+			}
+		}
+	}
+
+	public abstract class ConnectionType
+	{
+		public virtual bool CanCreateConnection(ShapeElement sourceShapeElement, ShapeElement targetShapeElement, ref string connectionWarning)
+		{
+			return sourceShapeElement != null;
+		}
+
+		public virtual bool IsValidSourceAndTarget(ShapeElement sourceShapeElement, ShapeElement targetShapeElement) => true;
+
+		public abstract void CreateConnection(ShapeElement sourceShapeElement, ShapeElement targetShapeElement, PaintFeedbackArgs paintFeedbackArgs);
+	}
+
+	public class DiagramClientView : Control
+	{
+		internal DiagramClientView(DiagramView view)
+		{
+			DiagramView = view;
+			BackColor = Color.White;
+			DoubleBuffered = true;
+		}
+
+		public DiagramView DiagramView { get; }
+		public MouseAction ActiveMouseAction { get; set; }
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			Diagram diagram = DiagramView.Diagram;
+			if (diagram != null && !diagram.IsDeleted)
+			{
+				diagram.Draw(e.Graphics, Diagram.AllShapes(diagram).Where(s => !(s is Compartment)), 0, 0, Diagram.PixelsPerInch);
+			}
+		}
+	}
+
+	public class DiagramView : UserControl
+	{
+		private Diagram diagram;
+
+		public DiagramView()
+		{
+			DiagramClientView = new DiagramClientView(this) { Dock = DockStyle.Fill };
+			Controls.Add(DiagramClientView);
+		}
+
+		public DiagramClientView DiagramClientView { get; }
+
+		public Diagram Diagram
+		{
+			get => diagram;
+			set
+			{
+				if (diagram != null && diagram.ActiveDiagramView == this)
+				{
+					diagram.ActiveDiagramView = null;
+				}
+				diagram = value;
+				if (diagram != null)
+				{
+					diagram.ActiveDiagramView = this;
+				}
+				DiagramClientView.Invalidate();
+			}
+		}
+
+		public ToolboxItem SelectedToolboxItem { get; set; }
+
+		public bool SelectedToolboxItemSupportsFilterString(string filter)
+		{
+			return SelectedToolboxItem?.Filter?.OfType<ToolboxItemFilterAttribute>().Any(f => f.FilterString == filter) == true;
+		}
+
+		public bool Drop(IDataObject data, PointD position)
+		{
+			if (diagram == null)
+			{
+				return false;
+			}
+			var hit = new DiagramHitTestInfo(DiagramClientView);
+			diagram.DoHitTest(position, hit);
+			var args = new DiagramDragEventArgs(data, position, DiagramClientView);
+			(hit.HitDiagramItem.Shape ?? diagram).OnDragDrop(args);
+			DiagramClientView.Invalidate();
+			return args.Handled;
+		}
+
+		public bool Connect(ToolboxItem tool, ShapeElement sourceShape, ShapeElement targetShape)
+		{
+			if (diagram == null)
+			{
+				return false;
+			}
+			SelectedToolboxItem = tool;
+			try
+			{
+				diagram.OnViewMouseEnter(new DiagramPointEventArgs(sourceShape.AbsoluteBounds.Center, DiagramClientView));
+				var action = DiagramClientView.ActiveMouseAction as ConnectAction;
+				bool connected = action != null && action.Connect(sourceShape, targetShape, DiagramClientView);
+				DiagramClientView.Invalidate();
+				return connected;
+			}
+			finally
+			{
+				SelectedToolboxItem = null;
+				DiagramClientView.ActiveMouseAction = null;
+			}
+		}
+	}
+
+	public static class ImageHelper
+	{
+		public static Image GetImage(object imageObject)
+		{
+			var image = imageObject as Image;
+			var bytes = imageObject as byte[];
+			return image ?? (bytes != null ? Image.FromStream(new MemoryStream(bytes)) : null);
+		}
+	}
+
+	namespace ExtensionEnablement
+	{
+		public abstract class GestureExtensionController
+		{
+			protected abstract string MetadataFilter { get; }
+		}
+	}
+}
