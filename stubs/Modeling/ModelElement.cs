@@ -157,6 +157,10 @@ namespace Microsoft.VisualStudio.Modeling
 				int index = Store.DomainDataDirectory.GetDomainRole(assignment.DomainRoleId).Index;
 				players[index] = assignment.RolePlayer;
 				assignment.RolePlayer?.LinkList.Add(this);
+				if (assignment.RolePlayerMoniker != null)
+				{
+					DomainRoleInfo.SetRolePlayerMoniker(this, assignment.DomainRoleId, assignment.RolePlayerMoniker);
+				}
 			}
 			RaiseAdded();
 		}

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
+[assembly: CLSCompliant(true)]
+
 namespace Microsoft.VisualStudio.Modeling
 {
 	public class Store : IServiceProvider, IDisposable
@@ -230,6 +232,12 @@ namespace Microsoft.VisualStudio.Modeling
 			RolePlayer = rolePlayer ?? throw new ArgumentNullException(nameof(rolePlayer));
 		}
 
+		public RoleAssignment(Guid domainRoleId, Moniker rolePlayerMoniker)
+		{
+			DomainRoleId = domainRoleId;
+			RolePlayerMoniker = rolePlayerMoniker ?? throw new ArgumentNullException(nameof(rolePlayerMoniker));
+		}
+
 		private RoleAssignment(Guid domainRoleId)
 		{
 			DomainRoleId = domainRoleId;
@@ -237,6 +245,7 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public Guid DomainRoleId { get; }
 		public ModelElement RolePlayer { get; }
+		public Moniker RolePlayerMoniker { get; }
 
 		public static RoleAssignment CreatePlaceholderRoleAssignment(Guid domainRoleId) => new RoleAssignment(domainRoleId);
 	}
