@@ -67,7 +67,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 			ContextSensitiveHelpKeyword = contextSensitiveHelpKeyword;
 			Description = description;
 			Prototype = prototype;
-			Filter = new List<ToolboxItemFilterAttribute>(filters ?? new ToolboxItemFilterAttribute[0]);
+			Filter = new List<ToolboxItemFilterAttribute>(filters ?? new ToolboxItemFilterAttribute[0]).ToArray();
 		}
 
 		public string Id { get; }

@@ -662,6 +662,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual void PostDeserialization(bool loadSucceeded)
 		{
 			completed = true;
+			foreach (BinaryLinkShape connector in AllShapes(this).OfType<BinaryLinkShape>().Where(s => s.ModelElement == null).ToList())
+			{
+				connector.ModelElement = UnshownLinkBetween(connector);
+			}
 			foreach (ShapeElement orphan in AllShapes(this).Where(s => !(s is Compartment) && s.ModelElement == null).ToList())
 			{
 				orphan.Delete();
@@ -689,6 +693,33 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				shape.OnInitialize();
 			}
+		}
+
+		private readonly Dictionary<Type, Type> connectorTypes = new Dictionary<Type, Type>();
+
+		private ElementLink UnshownLinkBetween(BinaryLinkShape connector)
+		{
+			ModelElement from = connector.FromShape?.ModelElement, to = connector.ToShape?.ModelElement;
+			if (from == null || to == null)
+			{
+				return null;
+			}
+			foreach (ElementLink link in from.Links.Where(l => l.Source == from && l.Target == to && !l.GetDomainRelationship().IsEmbedding).ToList())
+			{
+				Type shapeType;
+				if (!connectorTypes.TryGetValue(link.GetType(), out shapeType))
+				{
+					ShapeElement probe = CreateChildShape(link);
+					shapeType = probe?.GetType();
+					probe?.Delete();
+					connectorTypes[link.GetType()] = shapeType;
+				}
+				if (shapeType == connector.GetType() && !PresentationViewsSubject.GetPresentation(link).OfType<ShapeElement>().Any(s => s.Diagram == this))
+				{
+					return link;
+				}
+			}
+			return null;
 		}
 
 		internal static IEnumerable<ShapeElement> AllShapes(ShapeElement parent)
