@@ -69,12 +69,12 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public virtual VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{
-			return sourceRoleInfo.PropagatesCopy != PropagatesCopyOption.DoNotPropagateCopy ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
+			return sourceRoleInfo.OppositeDomainRole.PropagatesCopy != PropagatesCopyOption.DoNotPropagateCopy ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
 		}
 
 		public virtual VisitorFilterResult ShouldVisitRolePlayer(ElementWalker walker, ModelElement sourceElement, ElementLink elementLink, DomainRoleInfo targetDomainRole, ModelElement targetRolePlayer)
 		{
-			return targetDomainRole.OppositeDomainRole.PropagatesCopy == PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
+			return targetDomainRole.PropagatesCopy == PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
 		}
 	}
 
@@ -319,8 +319,7 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			foreach (ModelElement element in group.Elements)
 			{
-				DomainPropertyInfo name = element.GetDomainClass().NameDomainProperty;
-				if (name != null && string.IsNullOrEmpty(name.GetValue(element) as string))
+				if (DomainClassInfo.HasNameProperty(element) && !DomainClassInfo.HasUniqueName(element))
 				{
 					DomainClassInfo.SetUniqueName(element);
 				}

@@ -279,6 +279,22 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public static bool HasNameProperty(ModelElement element) => element.GetDomainClass().NameDomainProperty != null;
 
+		private static HashSet<string> SiblingNames(ModelElement element, DomainPropertyInfo nameProperty)
+		{
+			ModelElement parent = FindEmbeddingElement(element);
+			IEnumerable<ModelElement> siblings = parent != null
+				? parent.Links.Where(l => l.GetDomainRelationship().IsEmbedding && l.Source == parent).Select(l => l.Target)
+				: element.Partition.ElementDirectory.FindElements(element.GetDomainClass().Id);
+			return new HashSet<string>(siblings.Where(s => s != element && s != null && s.GetDomainClass().NameDomainProperty == nameProperty).Select(s => nameProperty.GetValue(s) as string));
+		}
+
+		internal static bool HasUniqueName(ModelElement element)
+		{
+			DomainPropertyInfo nameProperty = element.GetDomainClass().NameDomainProperty;
+			string name = nameProperty.GetValue(element) as string;
+			return !string.IsNullOrEmpty(name) && !SiblingNames(element, nameProperty).Contains(name);
+		}
+
 		public static void SetUniqueName(ModelElement element)
 		{
 			DomainPropertyInfo nameProperty = element.GetDomainClass().NameDomainProperty;
@@ -286,11 +302,7 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				return;
 			}
-			ModelElement parent = FindEmbeddingElement(element);
-			IEnumerable<ModelElement> siblings = parent != null
-				? parent.Links.Where(l => l.GetDomainRelationship().IsEmbedding && l.Source == parent).Select(l => l.Target)
-				: element.Partition.ElementDirectory.FindElements(element.GetDomainClass().Id);
-			var taken = new HashSet<string>(siblings.Where(s => s != element && s != null).Select(s => nameProperty.GetValue(s) as string));
+			HashSet<string> taken = SiblingNames(element, nameProperty);
 			string baseName = element.GetDomainClass().Name;
 			int i = 1;
 			while (taken.Contains(baseName + i))
