@@ -47,7 +47,7 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public bool TransactionActive => TransactionManager.CurrentTransaction != null;
 
-		public bool InSerializationTransaction => TransactionActive && TransactionManager.CurrentTransaction.TopLevelTransaction.IsSerializing;
+		public bool InSerializationTransaction => TransactionActive && TransactionManager.CurrentTransaction.IsSerializing;
 
 		public Partition DefaultPartitionForClass(Guid domainClassId) => DefaultPartition;
 
@@ -319,13 +319,13 @@ namespace Microsoft.VisualStudio.Modeling
 		public void Commit()
 		{
 			CheckCurrent();
+			if (isSerializing)
+			{
+				SimpleMonikerResolver.ResolvePending(store, Context);
+				Diagrams.Diagram.CompleteLoadedDiagrams(store);
+			}
 			if (Parent == null)
 			{
-				if (IsSerializing)
-				{
-					SimpleMonikerResolver.ResolvePending(store, context);
-					Diagrams.Diagram.CompleteLoadedDiagrams(store);
-				}
 				store.RuleManager.FirePending(this);
 			}
 			End();
