@@ -170,10 +170,12 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public ElementGroup(Partition partition)
 		{
-			Partition = partition ?? throw new ArgumentNullException(nameof(partition));
+			if (partition == null)
+			{
+				throw new ArgumentNullException(nameof(partition));
+			}
 		}
 
-		public Partition Partition { get; }
 		public ReadOnlyCollection<ModelElement> RootElements => roots.AsReadOnly();
 		public ReadOnlyCollection<ModelElement> Elements => elements.AsReadOnly();
 

@@ -59,22 +59,16 @@ namespace Microsoft.VisualStudio.Modeling.Design
 			string contextSensitiveHelpKeyword, string description, ElementGroupPrototype prototype, ICollection<ToolboxItemFilterAttribute> filters)
 		{
 			Id = id;
-			Position = position;
 			DisplayName = displayName;
 			Bitmap = bitmap;
-			TabNameId = tabNameId;
 			TabName = tabName;
-			ContextSensitiveHelpKeyword = contextSensitiveHelpKeyword;
 			Description = description;
 			Prototype = prototype;
 			Filter = new List<ToolboxItemFilterAttribute>(filters ?? new ToolboxItemFilterAttribute[0]).ToArray();
 		}
 
 		public string Id { get; }
-		public int Position { get; }
-		public string TabNameId { get; }
 		public string TabName { get; }
-		public string ContextSensitiveHelpKeyword { get; }
 		public ElementGroupPrototype Prototype { get; }
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 
@@ -12,11 +11,9 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		protected DomainModel(Store store, Guid id)
 		{
-			Store = store ?? throw new ArgumentNullException(nameof(store));
 			Id = id;
 		}
 
-		public Store Store { get; }
 		public Guid Id { get; }
 
 		protected virtual Type[] GetGeneratedDomainModelTypes() => Type.EmptyTypes;
@@ -187,7 +184,7 @@ namespace Microsoft.VisualStudio.Modeling
 			foreach (DomainModel.DomainRolePlayerInfo member in model.Roles)
 			{
 				var relationship = (DomainRelationshipInfo)byType[member.ImplementingType];
-				var role = new DomainRoleInfo(relationship, member, this);
+				var role = new DomainRoleInfo(relationship, member);
 				relationship.OwnRoles.Add(role);
 				byId[role.Id] = role;
 			}
@@ -346,27 +343,20 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal DomainPropertyInfo(DomainClassInfo owner, DomainModel.DomainMemberInfo member)
 		{
-			DomainClass = owner;
 			Name = member.PropertyName;
 			Id = member.DomainPropertyId;
 			PropertyInfo clrProperty = member.ImplementingType.GetProperty(member.PropertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			PropertyType = clrProperty?.PropertyType ?? typeof(object);
 			IsElementName = clrProperty != null && clrProperty.IsDefined(typeof(ElementNameAttribute), false);
 			var kind = (DomainPropertyAttribute)clrProperty?.GetCustomAttributes(typeof(DomainPropertyAttribute), false).FirstOrDefault();
 			IsCustomStorage = kind != null && kind.Kind == DomainPropertyKind.CustomStorage;
-			var defaultValue = (DefaultValueAttribute)clrProperty?.GetCustomAttributes(typeof(DefaultValueAttribute), false).FirstOrDefault();
-			DefaultValue = defaultValue?.Value;
 			FieldInfo instance = member.PropertyHandlerType.GetField("Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
 			handler = (DomainPropertyValueHandler)(instance != null ? instance.GetValue(null) : Activator.CreateInstance(member.PropertyHandlerType, true));
 		}
 
 		public Guid Id { get; }
 		public string Name { get; }
-		public Type PropertyType { get; }
 		public bool IsElementName { get; }
 		internal bool IsCustomStorage { get; }
-		public object DefaultValue { get; }
-		public DomainClassInfo DomainClass { get; }
 
 		public object GetValue(ModelElement element) => handler.GetValueAsObject(element);
 
@@ -375,36 +365,22 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public class DomainRoleInfo
 	{
-		internal DomainRoleInfo(DomainRelationshipInfo relationship, DomainModel.DomainRolePlayerInfo member, DomainDataDirectory directory)
+		internal DomainRoleInfo(DomainRelationshipInfo relationship, DomainModel.DomainRolePlayerInfo member)
 		{
 			DomainRelationship = relationship;
 			Id = member.DomainRoleId;
-			Name = member.PropertyName;
 			PropertyInfo clrProperty = member.ImplementingType.GetProperty(member.PropertyName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			var attribute = (DomainRoleAttribute)clrProperty.GetCustomAttributes(typeof(DomainRoleAttribute), false).First();
 			IsSource = attribute.Order == DomainRoleOrder.Source;
-			Multiplicity = attribute.Multiplicity;
 			PropagatesDelete = attribute.PropagatesDelete;
 			PropagatesCopy = attribute.PropagatesCopy;
-			PropertyName = attribute.PropertyName;
-			RolePlayerType = attribute.RolePlayer ?? clrProperty.PropertyType;
-			this.directory = directory;
 		}
 
-		private readonly DomainDataDirectory directory;
-
 		public Guid Id { get; }
-		public string Name { get; }
 		public bool IsSource { get; }
-		public Multiplicity Multiplicity { get; }
 		public bool PropagatesDelete { get; }
 		public PropagatesCopyOption PropagatesCopy { get; }
-		public string PropertyName { get; }
-		internal Type RolePlayerType { get; }
 		public DomainRelationshipInfo DomainRelationship { get; }
-		public DomainClassInfo RolePlayer => directory.ClassOf(RolePlayerType);
-		public bool IsMany => Multiplicity == Multiplicity.ZeroMany || Multiplicity == Multiplicity.OneMany;
-		public bool IsEmbedding => DomainRelationship.IsEmbedding && IsSource;
 		public DomainRoleInfo OppositeDomainRole => DomainRelationship.DomainRoles[IsSource ? 1 : 0];
 		internal int Index => IsSource ? 0 : 1;
 

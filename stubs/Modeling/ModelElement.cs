@@ -134,12 +134,6 @@ namespace Microsoft.VisualStudio.Modeling
 		protected internal virtual void MergeDisconnect(ModelElement sourceElement)
 		{
 		}
-
-		public override string ToString()
-		{
-			DomainPropertyInfo name = Store.DomainDataDirectory.ClassOf(GetType()).NameDomainProperty;
-			return name != null ? GetType().Name + " " + name.GetValue(this) : GetType().Name + " " + Id;
-		}
 	}
 
 	[DomainObjectId("a1b5e3f2-1c64-4a38-9a64-0f1e3c8a7d03")]

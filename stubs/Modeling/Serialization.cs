@@ -363,13 +363,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public MonikerKey(string monikerName, Guid domainRelationshipId, Guid domainClassId, Store store)
 		{
 			MonikerName = monikerName;
-			DomainRelationshipId = domainRelationshipId;
 			DomainClassId = domainClassId;
 			DomainModelId = store.DomainDataDirectory.FindDomainClass(domainClassId)?.DomainModel.Id ?? Guid.Empty;
 		}
 
 		public string MonikerName { get; }
-		public Guid DomainRelationshipId { get; }
 		public Guid DomainClassId { get; }
 		public Guid DomainModelId { get; }
 	}
@@ -379,11 +377,9 @@ namespace Microsoft.VisualStudio.Modeling
 		public Moniker(MonikerKey key, Store store)
 		{
 			Key = key ?? throw new ArgumentNullException(nameof(key));
-			Store = store;
 		}
 
 		public MonikerKey Key { get; }
-		public Store Store { get; }
 		public string MonikerName => Key.MonikerName;
 		public string Location { get; set; }
 		public int Line { get; set; }

@@ -8,9 +8,8 @@ using System.Linq;
 
 namespace Microsoft.VisualStudio.Modeling
 {
-	public class Store : IServiceProvider, IDisposable
+	public class Store : IDisposable
 	{
-		private readonly IServiceProvider serviceProvider;
 		private readonly List<DomainModel> domainModels = new List<DomainModel>();
 		internal readonly Dictionary<Guid, IMonikerResolver> MonikerResolvers = new Dictionary<Guid, IMonikerResolver>();
 		internal readonly List<KeyValuePair<ElementLink, Moniker>> PendingMonikers = new List<KeyValuePair<ElementLink, Moniker>>();
@@ -18,7 +17,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public Store(IServiceProvider serviceProvider, params Type[] domainModelTypes)
 		{
-			this.serviceProvider = serviceProvider;
 			DomainDataDirectory = new DomainDataDirectory(this);
 			ElementDirectory = new ElementDirectory(this, null);
 			ElementFactory = new ElementFactory(this);
@@ -42,7 +40,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public IDictionary<Guid, Partition> Partitions { get; }
 		public Dictionary<object, object> PropertyBag { get; }
 		public Partition DefaultPartition { get; }
-		public ReadOnlyCollection<DomainModel> DomainModels => domainModels.AsReadOnly();
 		public bool Disposed { get; private set; }
 
 		public bool TransactionActive => TransactionManager.CurrentTransaction != null;
@@ -50,8 +47,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool InSerializationTransaction => TransactionActive && TransactionManager.CurrentTransaction.IsSerializing;
 
 		public Partition DefaultPartitionForClass(Guid domainClassId) => DefaultPartition;
-
-		public object GetService(Type serviceType) => serviceProvider?.GetService(serviceType);
 
 		public void AddMonikerResolver(Guid domainModelId, IMonikerResolver resolver) => MonikerResolvers[domainModelId] = resolver;
 
@@ -154,12 +149,6 @@ namespace Microsoft.VisualStudio.Modeling
 			elements.Remove(element);
 		}
 
-		public ModelElement FindElement(Guid id)
-		{
-			ModelElement element;
-			return byId.TryGetValue(id, out element) ? element : null;
-		}
-
 		public ReadOnlyCollection<ModelElement> FindElements(Guid domainClassId)
 		{
 			DomainClassInfo domainClass = store.DomainDataDirectory.GetDomainClass(domainClassId);
@@ -253,8 +242,6 @@ namespace Microsoft.VisualStudio.Modeling
 	public class TransactionContext
 	{
 		public Dictionary<object, object> ContextInfo { get; } = new Dictionary<object, object>();
-
-		public void Add(object key, object value) => ContextInfo[key] = value;
 	}
 
 	public class TransactionManager
@@ -267,10 +254,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public Transaction CurrentTransaction { get; internal set; }
-
-		public bool InTransaction => CurrentTransaction != null;
-
-		public Transaction BeginTransaction() => BeginTransaction(string.Empty, false, null);
 
 		public Transaction BeginTransaction(string transactionName) => BeginTransaction(transactionName, false, null);
 

@@ -65,21 +65,16 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		public string Description { get; }
 		public string Code { get; }
 		public ReadOnlyCollection<ModelElement> ReferencedModelElements { get; }
-
-		public override string ToString() => Type + " " + Code + ": " + Description;
 	}
 
 	public class ValidationContext
 	{
 		private readonly ValidationController controller;
 
-		internal ValidationContext(ValidationController controller, ValidationCategories categories)
+		internal ValidationContext(ValidationController controller)
 		{
 			this.controller = controller;
-			Categories = categories;
 		}
-
-		public ValidationCategories Categories { get; }
 
 		public void LogError(string description, string code, params ModelElement[] elements) => LogViolation(ViolationType.Error, description, code, elements);
 
@@ -142,7 +137,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		public virtual bool Validate(IEnumerable<ModelElement> elements, ValidationCategories categories)
 		{
 			ClearMessages();
-			var context = new ValidationContext(this, categories);
+			var context = new ValidationContext(this);
 			foreach (ModelElement element in elements.Where(e => e != null && !e.IsDeleted).Distinct().ToList())
 			{
 				foreach (MethodInfo method in MethodsFor(element.GetType(), categories))

@@ -99,15 +99,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class LinkDecorator
 	{
-		private LinkDecorator(string name)
+		private LinkDecorator()
 		{
-			Name = name;
 		}
 
-		internal string Name { get; }
-
-		public static readonly LinkDecorator DecoratorHollowArrow = new LinkDecorator("HollowArrow");
-		public static readonly LinkDecorator DecoratorFilledDiamond = new LinkDecorator("FilledDiamond");
+		public static readonly LinkDecorator DecoratorHollowArrow = new LinkDecorator();
+		public static readonly LinkDecorator DecoratorFilledDiamond = new LinkDecorator();
 	}
 
 	public class AnchoringBehavior
@@ -201,11 +198,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected Decorator(ShapeField field, PointD offset)
 		{
 			Field = field;
-			Offset = offset;
 		}
 
 		public ShapeField Field { get; }
-		public PointD Offset { get; }
 		public string Name => Field?.Name;
 		public virtual bool RequiresHost => false;
 
@@ -277,12 +272,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor,
 			bool allowCustomCompartmentFillColor, FontSettings titleFontSettings, FontSettings itemFontSettings, bool isDefaultCollapsed) : base(name, title)
 		{
-			TitleFillColor = titleFillColor;
-			CompartmentFillColor = compartmentFillColor;
 		}
-
-		public Color TitleFillColor { get; }
-		public Color CompartmentFillColor { get; }
 	}
 
 	public delegate IList ElementListGetter(ModelElement rootElement);
@@ -308,11 +298,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			Delegate elementListSorter, Delegate elementListFilter, Delegate elementListItemsUpdater) : base(compartmentId)
 		{
 			this.displayPropertyId = displayPropertyId;
-			DomainClassId = domainClassId;
 			this.elementListGetter = elementListGetter;
 		}
-
-		public Guid DomainClassId { get; }
 
 		public override void InitializeCompartmentShape(CompartmentShape compartmentShape)
 		{

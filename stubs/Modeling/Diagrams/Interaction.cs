@@ -24,10 +24,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramHitTestInfo(DiagramClientView view)
 		{
-			DiagramClientView = view;
 		}
 
-		public DiagramClientView DiagramClientView { get; }
 		public DiagramItem HitDiagramItem { get; set; } = new DiagramItem(null);
 	}
 

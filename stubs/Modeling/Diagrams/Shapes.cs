@@ -101,7 +101,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public double Width { get; set; }
 		public double Height { get; set; }
-		public bool IsEmpty => Width <= 0 && Height <= 0;
 	}
 
 	public struct RectangleD
@@ -122,8 +121,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public double Y { get; set; }
 		public double Width { get; set; }
 		public double Height { get; set; }
-		public double Left => X;
-		public double Top => Y;
 		public double Right => X + Width;
 		public double Bottom => Y + Height;
 		public PointD Location => new PointD(X, Y);
