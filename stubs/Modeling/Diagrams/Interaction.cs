@@ -78,7 +78,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					return Data.GetData(typeof(ElementGroupPrototype)) as ElementGroupPrototype;
 				}
-				var item = Data.GetData(typeof(ModelingToolboxItem)) as ModelingToolboxItem;
+				var item = Data.GetData(typeof(ModelingToolboxItem)) as ModelingToolboxItem
+					?? (Data.GetData(ToolboxItemContainer.Format) as ToolboxItemContainer)?.GetToolboxItem(null) as ModelingToolboxItem;
 				return item?.Prototype;
 			}
 		}
