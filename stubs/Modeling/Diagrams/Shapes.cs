@@ -672,6 +672,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				return;
 			}
+			if (string.IsNullOrEmpty(Name))
+			{
+				Name = subject.GetDomainClass().NameDomainProperty?.GetValue(subject) as string;
+			}
 			var embedded = new List<ModelElement>();
 			new DepthFirstElementWalker(new Collector(embedded), new EmbeddingVisitorFilter(), false).DoTraverse(subject);
 			foreach (ModelElement element in embedded.Where(e => e != subject))
