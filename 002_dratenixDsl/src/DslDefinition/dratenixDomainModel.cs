@@ -86,7 +86,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.PersistentObjectBaseHasMethods/PersistentObjectBase.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.PersistentObjectBaseHasMethods/PersistentObjectBase.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("92d536ab-644f-4e1a-b921-ffca0143b4cb")]
-		[DomainRole(DomainRoleOrder.Source, PropertyName="Methods", PropertyDisplayNameKey="dratenix.Dsl.PersistentObjectBaseHasMethods/PersistentObjectBase.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="Methods", PropertyDisplayNameKey="dratenix.Dsl.PersistentObjectBaseHasMethods/PersistentObjectBase.PropertyDisplayName", Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		public virtual global::dratenix.Dsl.PersistentObjectBase PersistentObjectBase
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]
@@ -126,7 +126,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.PersistentObjectBaseHasMethods/Method.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.PersistentObjectBaseHasMethods/Method.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("b6579105-d114-42db-9bdf-2037b1e2d127")]
-		[DomainRole(DomainRoleOrder.Target, PropertyName="PersistentObjectBase", PropertyDisplayNameKey="dratenix.Dsl.PersistentObjectBaseHasMethods/Method.PropertyDisplayName", Multiplicity=Multiplicity.One, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, PropagatesDelete=true)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="PersistentObjectBase", PropertyDisplayNameKey="dratenix.Dsl.PersistentObjectBaseHasMethods/Method.PropertyDisplayName", Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, PropagatesDelete=true)]
 		public virtual global::dratenix.Dsl.Method Method
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]
@@ -298,7 +298,7 @@ return null;
 		[DisplayNameResource("dratenix.Dsl.Containment/Source.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.Containment/Source.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("77c4166c-2fd3-426c-a5d4-5c4c1e754d34")]
-		[DomainRole(DomainRoleOrder.Source, PropertyName="ContainedTargets", PropertyDisplayNameKey="dratenix.Dsl.Containment/Source.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="ContainedTargets", PropertyDisplayNameKey="dratenix.Dsl.Containment/Source.PropertyDisplayName", Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		public override global::dratenix.Dsl.PersistentObjectBase Source
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]
@@ -329,7 +329,7 @@ return null;
 		[DisplayNameResource("dratenix.Dsl.Containment/Target.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.Containment/Target.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("7f467e0d-79f9-43cd-be31-a7d99e54490f")]
-		[DomainRole(DomainRoleOrder.Target, PropertyName="ContainedSources", RolePlayer=typeof(global::dratenix.Dsl.PersistentObject), PropertyDisplayNameKey="dratenix.Dsl.Containment/Target.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="ContainedSources", RolePlayer=typeof(global::dratenix.Dsl.PersistentObject), PropertyDisplayNameKey="dratenix.Dsl.Containment/Target.PropertyDisplayName", Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		public override global::dratenix.Dsl.PersistentObjectBase Target
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]

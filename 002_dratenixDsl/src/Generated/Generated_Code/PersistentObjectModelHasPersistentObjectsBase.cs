@@ -80,7 +80,7 @@ namespace dratenix.Dsl
 			PropertyName="PersistentObjects",
 			PropertyDisplayNameKey=@"dratenix.Dsl.PersistentObjectModelHasPersistentObjects/PersistentObjectModel.PropertyDisplayName",
 			PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy,
-			Multiplicity=Multiplicity.ZeroMany)]
+			Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("2eae1b70-e988-45cd-b8d3-39bee6635e6a")]
 		[DisplayNameResource(
 			@"dratenix.Dsl.PersistentObjectModelHasPersistentObjects/PersistentObjectModel.DisplayName",
@@ -137,7 +137,7 @@ namespace dratenix.Dsl
 			PropertyDisplayNameKey=@"dratenix.Dsl.PersistentObjectModelHasPersistentObjects/PersistentObject.PropertyDisplayName",
 			PropagatesDelete=true,
 			PropagatesCopy=PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer,
-			Multiplicity=Multiplicity.One)]
+			Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[DomainObjectId("02846a7e-3f70-44c8-a582-cbfb20e7d3cc")]
 		[DisplayNameResource(
 			@"dratenix.Dsl.PersistentObjectModelHasPersistentObjects/PersistentObject.DisplayName",

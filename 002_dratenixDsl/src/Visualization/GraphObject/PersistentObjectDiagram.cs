@@ -14,7 +14,7 @@ namespace dratenix.Dsl
 		public virtual string DomainModelNamespace
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]
-			get { return "http://www.tangiblearchitect.com/dsltools/PersistentObjects"; }
+			get { return dratenixSerializationBehaviorBase.DomainModelXmlNamespace; }
 		}
 
 		/// <summary>
@@ -212,7 +212,7 @@ namespace dratenix.Dsl
 	/// Serializer for the dratenixDomainModel.
 	/// </summary>
 	[global::System.ComponentModel.Composition.Export(typeof(global::Microsoft.VisualStudio.Modeling.IDomainModelSerializer))]
-	[global::Microsoft.VisualStudio.Modeling.DomainModelSerializerAttribute(typeof(dratenixDomainModel), "http://www.tangiblearchitect.com/dsltools/PersistentObjects", "dratenix")]
+	[global::Microsoft.VisualStudio.Modeling.DomainModelSerializerAttribute(typeof(dratenixDomainModel), dratenixSerializationBehaviorBase.DomainModelXmlNamespace, "dratenix")]
 	public class dratenixDomainModelSerializer : dratenixDomainModelSerializerBase
 	{
 		#region Constructor

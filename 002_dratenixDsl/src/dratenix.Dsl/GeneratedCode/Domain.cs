@@ -153,7 +153,7 @@ namespace dratenix.Dsl
 				// All containment relations need to have a sourceMultiplicity of one
 				foreach (PersistentRelation eachRelation in PersistentRelation.GetLinksToTargets(each))
 				{
-					if (eachRelation is Containment && eachRelation.SourceMultiplicity == PersistentRelationMultiplicity.ZeroAndZeroOrMore)
+					if (eachRelation is Containment && eachRelation.SourceMultiplicity == Multiplicity.ZeroMany)
 					{
 						string error = string.Format(System.Globalization.CultureInfo.CurrentUICulture, "The containment relationship '{0}' must have source mulitplicity of 'One'", eachRelation.Name);
 						context.LogError(error, "ClassDiagramError 01", new ModelElement[] { eachRelation });
@@ -161,7 +161,7 @@ namespace dratenix.Dsl
 				}
 				foreach (PersistentRelation eachRelation in PersistentRelation.GetLinksToSources(each))
 				{
-					if (eachRelation is Containment && eachRelation.SourceMultiplicity == PersistentRelationMultiplicity.ZeroAndZeroOrMore)
+					if (eachRelation is Containment && eachRelation.SourceMultiplicity == Multiplicity.ZeroMany)
 					{
 						string error = string.Format(System.Globalization.CultureInfo.CurrentUICulture, "The containment relationship '{0}' must have source mulitplicity of 'One'", eachRelation.Name);
 						context.LogError(error, "ClassDiagramError 01", new ModelElement[] { eachRelation });
@@ -172,7 +172,7 @@ namespace dratenix.Dsl
 			{
 				foreach (PersistentRelation eachRelation in PersistentRelation.GetLinksToTargets(this.PersistentRootObject))
 				{
-					if (eachRelation is Containment && eachRelation.SourceMultiplicity == PersistentRelationMultiplicity.ZeroAndZeroOrMore)
+					if (eachRelation is Containment && eachRelation.SourceMultiplicity == Multiplicity.ZeroMany)
 					{
 						string error = string.Format(System.Globalization.CultureInfo.CurrentUICulture, "The containment relationship '{0}' must have source mulitplicity of 'One'", eachRelation.Name);
 						context.LogError(error, "ClassDiagramError 01", new ModelElement[] { eachRelation });
@@ -180,7 +180,7 @@ namespace dratenix.Dsl
 				}
 				foreach (PersistentRelation eachRelation in PersistentRelation.GetLinksToSources(this.PersistentRootObject))
 				{
-					if (eachRelation is Containment && eachRelation.SourceMultiplicity == PersistentRelationMultiplicity.ZeroAndZeroOrMore)
+					if (eachRelation is Containment && eachRelation.SourceMultiplicity == Multiplicity.ZeroMany)
 					{
 						string error = string.Format(System.Globalization.CultureInfo.CurrentUICulture, "The containment relationship '{0}' must have source mulitplicity of 'One'", eachRelation.Name);
 						context.LogError(error, "ClassDiagramError 01", new ModelElement[] { eachRelation });

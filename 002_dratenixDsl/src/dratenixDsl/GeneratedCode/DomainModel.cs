@@ -88,7 +88,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.Association/Source.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.Association/Source.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
-		[DomainRole(DomainRoleOrder.SourceRole, RolePlayer = typeof(PersistentObject), Multiplicity=Multiplicity.ZeroMany, PropertyName="AssociatedTargets", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Source, RolePlayer = typeof(PersistentObject), Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropertyName="AssociatedTargets", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[DomainObjectId("2972b7a8-a126-440b-8b94-46518e719efe")]
 		public override PersistentObjectBase Source
 		{
@@ -125,7 +125,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.Association/Target.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.Association/Target.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
-		[DomainRole(DomainRoleOrder.TargetRole, RolePlayer = typeof(PersistentObject), Multiplicity=Multiplicity.ZeroMany, PropertyName="AssociatedSources", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Target, RolePlayer = typeof(PersistentObject), Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropertyName="AssociatedSources", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[DomainObjectId("a69e4e66-7253-4627-a809-f7f7febd5f08")]
 		public override PersistentObjectBase Target
 		{
@@ -279,7 +279,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.PersistentObjectModelHasComments/PersistentObjectModel.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.PersistentObjectModelHasComments/PersistentObjectModel.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
-		[DomainRole(DomainRoleOrder.SourceRole, Multiplicity=Multiplicity.ZeroMany, PropertyName="Comments", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[DomainRole(DomainRoleOrder.Source, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropertyName="Comments", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[DomainObjectId("bdfbc0e5-f95b-4193-b191-2bfe150c768b")]
 		public virtual global::dratenix.Dsl.PersistentObjectModel PersistentObjectModel
 		{
@@ -329,7 +329,7 @@ namespace dratenix.Dsl
 		[DisplayNameResource("dratenix.Dsl.PersistentObjectModelHasComments/Comment.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("dratenix.Dsl.PersistentObjectModelHasComments/Comment.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
-		[DomainRole(DomainRoleOrder.TargetRole, Multiplicity=Multiplicity.ZeroOne, PropertyName="PersistentObjectModel", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, PropagatesDelete=true)]
+		[DomainRole(DomainRoleOrder.Target, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne, PropertyName="PersistentObjectModel", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy, PropagatesDelete=true)]
 		[DomainObjectId("3cfc38e1-1698-4157-b31b-1a1ee55a3b21")]
 		public virtual global::dratenix.Dsl.Comment Comment
 		{
@@ -499,7 +499,7 @@ namespace dratenix.Dsl
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("dratenix.Dsl.Generalization/Superclass.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("dratenix.Dsl.Generalization/Superclass.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.SourceRole, Multiplicity=Multiplicity.ZeroMany, PropertyName="Subclasses", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany, PropertyName="Subclasses", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("74c60f0e-e6c9-45dc-8414-6b38709d4b10")]
 		public virtual global::dratenix.Dsl.PersistentObject Superclass
 		{
@@ -547,7 +547,7 @@ namespace dratenix.Dsl
 		/// </summary>
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("8df71faf-51df-4004-8200-27b8bfc379ee")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("dratenix.Dsl.Generalization/Subclass.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.TargetRole, Multiplicity=Multiplicity.One, PropertyName="Superclass", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropertyName="Superclass", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("dratenix.Dsl.Generalization/Subclass.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
 		public virtual global::dratenix.Dsl.PersistentObject Subclass

@@ -79,7 +79,7 @@ namespace dratenix.Dsl
 			DomainRoleOrder.Source,
 			PropertyName="Subjects",
 			PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy,
-			Multiplicity=Multiplicity.ZeroMany)]
+			Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("f4d1975d-49d8-4a17-9a50-b98775a2884f")]
 		[DisplayNameResource(
 			@"dratenix.Dsl.CommentsReferencePersistentObjectBases/MyComment.DisplayName",
@@ -124,7 +124,7 @@ namespace dratenix.Dsl
 			DomainRoleOrder.Target,
 			PropertyName="MyComments",
 			PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy,
-			Multiplicity=Multiplicity.ZeroMany)]
+			Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("a6ebe205-de7b-4b7d-b8fd-7be73d5e35e8")]
 		[DisplayNameResource(
 			@"dratenix.Dsl.CommentsReferencePersistentObjectBases/Subject.DisplayName",

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Microsoft.VisualStudio.Modeling;
-using Microsoft.VisualStudio.Modeling.Design.Serialization;
 using System.Collections.Generic;
 
 namespace dratenix.Dsl
