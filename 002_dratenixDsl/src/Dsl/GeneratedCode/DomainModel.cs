@@ -743,7 +743,7 @@ namespace dratenix.Dsl
 	/// <summary>
 	/// Metaclass PersistentRelationChangeRule.
 	/// </summary>
-	[RuleOn(typeof(global::dratenix.Dsl.PersistentRelation), FireTime=TimeToFire.TopLevelCommit)]
+	[RuleOn(typeof(global::dratenix.Dsl.PersistentRelation), FireTime=TimeToFire.Inline)]
 	internal class PersistentRelationChangeRule : ChangeRule
 	{
 		#region ElementPropertyChanged

@@ -28,12 +28,32 @@ namespace dratenix.Dsl
 
 		protected override void InitializeRequiresDictionary(string directiveName, global::System.Collections.Generic.IDictionary<string, string> requiresDictionary)
 		{
-			requiresDictionary["FileName"] = null;
+			if (!requiresDictionary.ContainsKey("fileName"))
+			{
+				requiresDictionary["fileName"] = null;
+			}
 		}
 
 		protected override void InitializeProvidesDictionary(string directiveName, global::System.Collections.Generic.IDictionary<string, string> providesDictionary)
 		{
-			providesDictionary["PersistentObjectModel"] = "PersistentObjectModel";
+			if (!providesDictionary.ContainsKey("PersistentObjectModel"))
+			{
+				providesDictionary["PersistentObjectModel"] = "PersistentObjectModel";
+			}
+		}
+
+		/// <summary>
+		/// Keeps the plain values of name='value' arguments: engines differ in what they leave of the '=' and the quotes.
+		/// </summary>
+		protected override void PostProcessArguments(string directiveName, global::System.Collections.Generic.IDictionary<string, string> requiresArguments, global::System.Collections.Generic.IDictionary<string, string> providesArguments)
+		{
+			foreach (global::System.Collections.Generic.IDictionary<string, string> arguments in new[] { requiresArguments, providesArguments })
+			{
+				foreach (string key in new global::System.Collections.Generic.List<string>(arguments.Keys))
+				{
+					arguments[key] = arguments[key].TrimStart('=').Trim().Trim('\'', '"');
+				}
+			}
 		}
 
 		/// <summary>
@@ -55,13 +75,13 @@ namespace dratenix.Dsl
 		/// </summary>
 		protected override void GeneratePostInitializationCode(string directiveName, global::System.Text.StringBuilder codeBuffer, global::System.CodeDom.Compiler.CodeDomProvider languageProvider, global::System.Collections.Generic.IDictionary<string, string> requiresArguments, global::System.Collections.Generic.IDictionary<string, string> providesArguments)
 		{
-			string fileName = this.Host.ResolvePath(requiresArguments["FileName"]);
+			string fileName = this.Host.ResolvePath(requiresArguments["fileName"]);
 			codeBuffer.AppendLine("this." + providesArguments["PersistentObjectModel"] + "Value = global::dratenix.Dsl.TangiblePersistentObjectDiagramDirectiveProcessor.LoadModel(@\"" + fileName.Replace("\"", "\"\"") + "\", this.Errors);");
 		}
 
 		public override string[] GetReferencesForProcessingRun()
 		{
-			global::System.Collections.Generic.List<string> references = new global::System.Collections.Generic.List<string>(base.GetReferencesForProcessingRun());
+			global::System.Collections.Generic.List<string> references = new global::System.Collections.Generic.List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
 			references.Add(typeof(global::dratenix.Dsl.PersistentObjectModel).Assembly.Location);
 			references.Add(typeof(global::Microsoft.VisualStudio.Modeling.ModelElement).Assembly.Location);
 			return references.ToArray();

@@ -293,7 +293,7 @@ namespace dratenix.Dsl
 		/// Persits the tracked relations in the inout map to be used with later calls.
 		/// </summary>
 		/// <param name="context">Context object containing information about the current validation pass</param>
-		public static void doValidateRelEndNamesUnique(ValidationContext context, PersistentObjectBase eachType, Dictionary<string, PersistentRelation> inoutMaps)
+		public static void doValidateRelEndNamesUnique(ValidationContext context, PersistentObjectBase eachType, Dictionary<string, PersistentRelation> inoutMaps, List<PersistentObjectBase> subclasses = null)
 		{
 			// Conditionally ignore the superclass if not inherited from
 			List<PersistentObjectBase> dependencies = new List<PersistentObjectBase>();
@@ -303,9 +303,9 @@ namespace dratenix.Dsl
 			{
 				foreach (PersistentObject superClass in dependencies)
 				{
-					if (superClass != eachType)
+					if (superClass != eachType && (subclasses == null || !subclasses.Contains(superClass)))
 					{
-						doValidateRelEndNamesUnique(null, superClass, inoutMaps);
+						doValidateRelEndNamesUnique(null, superClass, inoutMaps, new List<PersistentObjectBase>(subclasses ?? new List<PersistentObjectBase>()) { eachType });
 					}
 				}
 			}

@@ -1,0 +1,2 @@
+// Assembly attributes of the dratenix DSL.
+[assembly: System.CLSCompliant(true)]
