@@ -4,6 +4,7 @@ using System.Text;
 using dratenix.Dsl;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Validation;
 using Xunit;
 
 namespace dratenix.Tests.Dsl
@@ -14,7 +15,7 @@ namespace dratenix.Tests.Dsl
 		// As the designer's document data loads: the helper runs its own serializing transactions.
 		private static PersistentObjectModel Load(DslTestModel target, string modelFile, SerializationResult result)
 		{
-			return dratenixSerializationHelper.Instance.LoadModelAndDiagram(result, target.Store.DefaultPartition, modelFile, target.Store.DefaultPartition, modelFile + ".diagram", null, null, null);
+			return dratenixSerializationHelper.Instance.LoadModelAndDiagram(result, target.Store.DefaultPartition, modelFile, target.Store.DefaultPartition, modelFile + ".diagram", null, new ValidationController(), null);
 		}
 
 		private static void AssertSampleModel(PersistentObjectModel model)
@@ -103,6 +104,27 @@ namespace dratenix.Tests.Dsl
 				ElementLink link = (ElementLink)connector.ModelElement;
 				Assert.Same(link.LinkedElements[0], connector.FromShape.ModelElement);
 				Assert.Same(link.LinkedElements[1], connector.ToShape.ModelElement);
+			}
+		}
+
+		[Fact]
+		public void LoadTimeValidationReportsTypesWithTheSameName()
+		{
+			using (DslTestModel source = new DslTestModel())
+			using (DslTestModel target = new DslTestModel())
+			{
+				source.Do(() =>
+				{
+					source.Model = new PersistentObjectModel(source.Store) { Name = "Twins" };
+					source.AddObject("Twin");
+					source.AddObject("Twin");
+				});
+				string file = source.File("Twins.dratenix");
+				dratenixSerializationHelper.Instance.SaveModel(new SerializationResult(), source.Model, file, Encoding.UTF8, false);
+				SerializationResult result = new SerializationResult();
+
+				Assert.Null(Load(target, file, result));
+				Assert.Contains(result, m => m.Kind == SerializationMessageKind.Error && m.Message.Contains("/Twins/Twin"));
 			}
 		}
 

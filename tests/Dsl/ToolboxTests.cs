@@ -3,6 +3,8 @@ using System.Linq;
 using dratenix.Dsl;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using System.Windows.Forms;
 using Xunit;
 
 namespace dratenix.Tests.Dsl
@@ -13,7 +15,7 @@ namespace dratenix.Tests.Dsl
 		private static readonly string[] ToolIds = { "PersistentRootObjectTool", "PersistentObjectTool", "Property", "Method", "Association", "Containment", "Generalization", "Comment", "CommentLink" };
 
 		// The tools as the package's toolbox gets them: made in a store of their own.
-		private static ModelingToolboxItem[] Tools()
+		internal static ModelingToolboxItem[] Tools()
 		{
 			dratenixToolboxHelper helper = new dratenixToolboxHelper(new ServiceContainer());
 			Store toolboxStore = new Store(null, typeof(dratenixDomainModel));
@@ -36,29 +38,37 @@ namespace dratenix.Tests.Dsl
 		}
 
 		[Fact]
-		public void DroppedPrototypesMergeIntoTheModelWithOneRootObjectOnly()
+		public void DroppedToolsMergeIntoTheModelWithOneRootObjectOnly()
 		{
 			ModelingToolboxItem[] tools = Tools();
-			ElementGroupPrototype root = tools[0].Prototype, type = tools[1].Prototype, property = tools[2].Prototype, method = tools[3].Prototype, comment = tools[7].Prototype;
 			using (DslTestModel m = new DslTestModel())
 			{
-				m.Do(() => m.Model = new PersistentObjectModel(m.Store));
-				ElementOperations operations = m.Store.ElementOperations;
+				m.Do(() => new dratenixDiagram(m.Store).Associate(m.Model = new PersistentObjectModel(m.Store)));
+				using (DiagramView view = new DiagramView { Diagram = (Diagram)DiagramTests.ShapeOf(m.Model) })
+				{
+					PointD free = new PointD(20, 20);
+					Assert.True(view.Drop(Data(tools[1]), free));
+					PersistentObject dropped = m.Model.PersistentObjects.Single();
+					Assert.True(view.Drop(Data(tools[2]), DiagramTests.ShapeOf(dropped).AbsoluteBounds.Center));
+					Assert.True(view.Drop(Data(tools[0]), free));
+					Assert.True(view.Drop(Data(tools[3]), DiagramTests.ShapeOf(m.Model.PersistentRootObject).AbsoluteBounds.Center));
+					Assert.True(view.Drop(Data(tools[7]), free));
 
-				m.Do(() => operations.Merge(m.Model, type));
-				m.Do(() => operations.Merge(m.Model, comment));
-				m.Do(() => operations.Merge(m.Model, root));
-				PersistentObject added = m.Model.PersistentObjects.Single();
-				m.Do(() => operations.Merge(added, property));
-				m.Do(() => operations.Merge(m.Model.PersistentRootObject, method));
-
-				Assert.Single(m.Model.Comments);
-				Assert.Single(added.Properties);
-				Assert.Single(m.Model.PersistentRootObject.Methods);
-				Assert.False(operations.CanMerge(m.Model, root));
-				Assert.False(operations.CanMerge(m.Model, property));
-				Assert.False(operations.CanMerge(added, type));
+					Assert.False(view.Drop(Data(tools[0]), free));
+					Assert.False(view.Drop(Data(tools[2]), free));
+					Assert.Single(dropped.Properties);
+					Assert.Single(m.Model.PersistentRootObject.Methods);
+					Assert.Single(m.Model.Comments);
+					Assert.Equal(3, ((Diagram)DiagramTests.ShapeOf(m.Model)).NestedChildShapes.Count);
+				}
 			}
+		}
+
+		private static DataObject Data(ModelingToolboxItem tool)
+		{
+			DataObject data = new DataObject();
+			data.SetData(typeof(ModelingToolboxItem), tool);
+			return data;
 		}
 	}
 }
