@@ -178,9 +178,9 @@ namespace dratenix.Dsl
 			{
 				if (diagram == null)
 				{
+					// A new diagram gets a shape for each element of the model when it is associated.
 					diagram = new dratenixDiagram(diagramPartition);
 					diagram.Associate(modelRoot);
-					this.FixUpNewDiagram(modelRoot);
 				}
 				else if (diagram.ModelElement == null)
 				{
@@ -189,29 +189,6 @@ namespace dratenix.Dsl
 				t.Commit();
 			}
 			return serializationResult.Failed ? null : modelRoot;
-		}
-
-		/// <summary>
-		/// Gives each object, root object and comment of the model a shape, then each link a connector.
-		/// </summary>
-		private void FixUpNewDiagram(PersistentObjectModel modelRoot)
-		{
-			List<ModelElement> links = new List<ModelElement>();
-			foreach (ModelElement element in new List<ModelElement>(modelRoot.Partition.ElementDirectory.AllElements))
-			{
-				if (element is PersistentObjectBase || element is Comment)
-				{
-					Microsoft.VisualStudio.Modeling.Diagrams.Diagram.FixUpDiagram(modelRoot, element);
-				}
-				else if (element is PersistentRelation || element is Generalization || element is CommentsReferencePersistentObjectBases)
-				{
-					links.Add(element);
-				}
-			}
-			foreach (ModelElement link in links)
-			{
-				Microsoft.VisualStudio.Modeling.Diagrams.Diagram.FixUpDiagram(modelRoot, link);
-			}
 		}
 
 		/// <summary>
