@@ -101,7 +101,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public double Width { get; set; }
 		public double Height { get; set; }
-		public bool IsEmpty => Width <= 0 && Height <= 0;
 	}
 
 	public struct RectangleD
@@ -122,8 +121,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public double Y { get; set; }
 		public double Width { get; set; }
 		public double Height { get; set; }
-		public double Left => X;
-		public double Top => Y;
 		public double Right => X + Width;
 		public double Bottom => Y + Height;
 		public PointD Location => new PointD(X, Y);
@@ -674,6 +671,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			if (subject == null)
 			{
 				return;
+			}
+			if (string.IsNullOrEmpty(Name))
+			{
+				Name = subject.GetDomainClass().NameDomainProperty?.GetValue(subject) as string;
 			}
 			var embedded = new List<ModelElement>();
 			new DepthFirstElementWalker(new Collector(embedded), new EmbeddingVisitorFilter(), false).DoTraverse(subject);
