@@ -1,10 +1,10 @@
 using System.ComponentModel.Design;
+using System.Drawing.Design;
 using System.Linq;
+using System.Windows.Forms;
 using dratenix.Dsl;
-using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
-using System.Windows.Forms;
 using Xunit;
 
 namespace dratenix.Tests.Dsl
@@ -14,15 +14,12 @@ namespace dratenix.Tests.Dsl
 	{
 		private static readonly string[] ToolIds = { "PersistentRootObjectTool", "PersistentObjectTool", "Property", "Method", "Association", "Containment", "Generalization", "Comment", "CommentLink" };
 
-		// The tools as the package's toolbox gets them: made in a store of their own.
+		// The tools as the package hands them to the toolbox (Package.GetToolboxItemData through the toolbox helper).
 		internal static ModelingToolboxItem[] Tools()
 		{
 			dratenixToolboxHelper helper = new dratenixToolboxHelper(new ServiceContainer());
-			Store toolboxStore = new Store(null, typeof(dratenixDomainModel));
-			using (Transaction t = toolboxStore.TransactionManager.BeginTransaction("tools"))
-			{
-				return ToolIds.Select(id => helper.GetToolboxItem("dratenix.DslPackage." + id + "ToolboxItem", toolboxStore)).ToArray();
-			}
+			DataFormats.Format format = DataFormats.GetFormat("CF_TOOLBOXITEMCONTAINER");
+			return ToolIds.Select(id => (ModelingToolboxItem)((ToolboxItemContainer)helper.GetToolboxItemData("dratenix.DslPackage." + id + "ToolboxItem", format)).GetToolboxItem(null)).ToArray();
 		}
 
 		[Fact]
