@@ -174,19 +174,15 @@ namespace dratenix.Dsl
 					t.Commit();
 				}
 			}
-			using (Transaction t = diagramPartition.Store.TransactionManager.BeginTransaction("Bind diagram"))
+			if (diagram == null || diagram.ModelElement == null)
 			{
-				if (diagram == null)
+				using (Transaction t = diagramPartition.Store.TransactionManager.BeginTransaction("Bind diagram"))
 				{
 					// A new diagram gets a shape for each element of the model when it is associated.
-					diagram = new dratenixDiagram(diagramPartition);
+					diagram = diagram ?? new dratenixDiagram(diagramPartition);
 					diagram.Associate(modelRoot);
+					t.Commit();
 				}
-				else if (diagram.ModelElement == null)
-				{
-					diagram.Associate(modelRoot);
-				}
-				t.Commit();
 			}
 			return serializationResult.Failed ? null : modelRoot;
 		}
