@@ -1,0 +1,86 @@
+// Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using ActiproSoftware.ComponentModel;
+
+namespace ActiproSoftware.SyntaxEditor
+{
+	// A mark over a range of the text: drawn as a background (highlighting style) or an underline (errors).
+	public abstract class SpanIndicator
+	{
+		public TextRange TextRange { get; internal set; }
+		public object Tag { get; set; }
+	}
+
+	public class HighlightingStyleSpanIndicator : SpanIndicator
+	{
+		public HighlightingStyleSpanIndicator(string name, HighlightingStyle highlightingStyle)
+		{
+			HighlightingStyle = highlightingStyle;
+		}
+
+		internal HighlightingStyle HighlightingStyle { get; private set; }
+	}
+
+	public class CompilerErrorSpanIndicator : SpanIndicator
+	{
+		public CompilerErrorSpanIndicator()
+		{
+			UnderlineColor = Color.Red;
+		}
+
+		public Color UnderlineColor { get; set; }
+	}
+
+	public class SpanIndicatorLayer : IEnumerable<SpanIndicator>
+	{
+		readonly List<SpanIndicator> indicators = new List<SpanIndicator>();
+
+		public SpanIndicatorLayer(string key, int displayPriority)
+		{
+			Key = key;
+			Visible = true;
+		}
+
+		public string Key { get; private set; }
+		public bool Visible { get; set; }
+
+		public void Clear()
+		{
+			lock (indicators)
+				indicators.Clear();
+		}
+
+		public void Add(SpanIndicator indicator, TextRange textRange, bool mustBeUnique)
+		{
+			indicator.TextRange = textRange;
+			lock (indicators)
+				indicators.Add(indicator);
+		}
+
+		public void Add(SpanIndicator indicator, int offset, int length)
+		{
+			Add(indicator, new TextRange(offset, offset + length), false);
+		}
+
+		public IEnumerator<SpanIndicator> GetEnumerator()
+		{
+			lock (indicators)
+				return ((IEnumerable<SpanIndicator>)indicators.ToArray()).GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
+
+	public class SpanIndicatorLayerCollection : KeyedObjectCollection<SpanIndicatorLayer>
+	{
+		internal SpanIndicatorLayerCollection()
+			: base(l => l.Key)
+		{
+		}
+	}
+}
