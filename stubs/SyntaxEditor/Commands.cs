@@ -34,7 +34,7 @@ namespace ActiproSoftware.SyntaxEditor.Commands
 
 		internal static string Delimiter(SyntaxLanguage language)
 		{
-			return language != null ? language.LineCommentDelimiter : "//";
+			return language != null ? language.LineCommentDelimiter : null;
 		}
 
 		internal static int LeadingWidth(string line, out int count)
@@ -61,7 +61,7 @@ namespace ActiproSoftware.SyntaxEditor.Commands
 			string delimiter = Delimiter(language);
 			int count;
 			LeadingWidth(line, out count);
-			return string.CompareOrdinal(line, count, delimiter, 0, delimiter.Length) == 0 ? line.Remove(count, delimiter.Length) : line;
+			return delimiter != null && string.CompareOrdinal(line, count, delimiter, 0, delimiter.Length) == 0 ? line.Remove(count, delimiter.Length) : line;
 		}
 	}
 

@@ -27,7 +27,6 @@ namespace ActiproSoftware.SyntaxEditor
 			ErrorDisplayEnabled = true;
 			HighlightingStyles = new HighlightingStyleCollection();
 			LexicalStates = new LexicalStateCollection(this);
-			LineCommentDelimiter = "//";
 		}
 
 		public string Key { get; internal set; }
@@ -40,6 +39,7 @@ namespace ActiproSoftware.SyntaxEditor
 		// Background of the text in this language, where its styles give none.
 		public Color BackColor { get; set; }
 
+		// What starts a line comment; none in languages without one.
 		internal string LineCommentDelimiter { get; set; }
 
 		// The languages that this language's states hand over to.

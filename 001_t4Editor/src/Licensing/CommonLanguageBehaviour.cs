@@ -355,12 +355,12 @@ namespace QualeNo
                 else
                 {
                     // Before refreshing a doc, wipe out any T4 Specific errors first.
-                    QualeNo.EditorControl.ClearT4ErrorsForFile(doc.Filename, "T4 SyntaxError");
+                    qualeNo.EditorControl.ClearT4ErrorsForFile(doc.Filename, "T4 SyntaxError");
 
                     // Syntax Error Check
                     if (T4CSharpLanguage.MatchT4OpeningBracket.Matches(doc.Text).Count != T4CSharpLanguage.MatchT4ClosingBracket.Matches(doc.Text).Count)
                     {
-                        QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Error, "The number of opening brackets ('<#') does not match the number of closing brackets ('#>')", "T4 SyntaxError", doc.Filename, 1, 1);
+                        qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, "The number of opening brackets ('<#') does not match the number of closing brackets ('#>')", "T4 SyntaxError", doc.Filename, 1, 1);
                     }
 
                     // should be cs or vb
@@ -628,7 +628,7 @@ namespace QualeNo
 
                 if (assembliesToLoad != null)
                 {
-                    EnvDTE.ProjectItem pitem = QualeNo.EditorPackage.ApplicationObject.Solution.FindProjectItem(doc.Filename);
+                    EnvDTE.ProjectItem pitem = qualeNo.EditorPackage.ApplicationObject.Solution.FindProjectItem(doc.Filename);
                     string fulldirectoryPath = "";
 
                     if (pitem != null)
@@ -1884,7 +1884,7 @@ End Property
                     {
                         if ((sender as Document).Tag != null)
                         {
-                            QualeNo.EditorControl.ClearT4ErrorsForFile(((sender as Document).Tag as Document).Filename, "T4SemanticParse");
+                            qualeNo.EditorControl.ClearT4ErrorsForFile(((sender as Document).Tag as Document).Filename, "T4SemanticParse");
                         }
                     }
                     catch
@@ -1981,7 +1981,7 @@ End Property
                                             {
                                                 if (parsedDocument.GetTokenText(parsedDocument.Tokens.GetTokenAtOffset(error.TextRange.StartOffset - 3)) != "<#+")
                                                 {
-                                                    QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                                    qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                                 }
                                                 else
                                                 {
@@ -1990,17 +1990,17 @@ End Property
                                             }
                                             catch
                                             {
-                                                QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                                qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                             }
                                         }
                                         else
                                         {
-                                            QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                            qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                         }
                                     }
                                     else
                                     {
-                                        QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                        qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                     }
                                 }
                                 catch (Exception)
@@ -2112,7 +2112,7 @@ End Property
                                     // Write Errors to the Task Bar
                                     try
                                     {
-                                        QualeNo.EditorControl.WriteVisualStudioErrorList(QualeNo.EditorControl.MessageCategory.Warning, "IntelliSense is not available for assembly '" + m.Groups[1].Value + "' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example", "T4SemanticParse", parsedDocument.Filename, 1, 1);
+                                        qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Warning, "IntelliSense is not available for assembly '" + m.Groups[1].Value + "' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example", "T4SemanticParse", parsedDocument.Filename, 1, 1);
                                     }
                                     catch
                                     {
