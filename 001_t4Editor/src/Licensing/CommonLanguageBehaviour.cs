@@ -866,9 +866,9 @@ namespace QualeNo
 
         #region Include file helpers
 
-        public static Regex RegExForFileInclude = new Regex(@"<#@\s*include\s*file\s*=\s*""\s*([\w|\.|\\|\s+|:|,|%|\$|\.|\(|\)|\-]*)\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
-        public static Regex RegExForAssemblyImport = new Regex(@"<#@\s*(?:assembly|volatileassembly)\s*(?:processor=""[\w|\.]*"")?\s*name\s*=\s*""\s*([\w|\.|\\|\s+|:|,|%|\$|\.|\(|\)|\-]*)\s*(?:processor=""[\w|\.]*"")?\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
-        public static Regex RegExForNamespaceUsing = new Regex(@"<#@\s*import\s*namespace\s*=\s*""\s*([\w|\.]*)\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+        public static Regex RegExForFileInclude = new Regex(@"<#@\s*include\s*file\s*=\s*""\s*([\w|\.|\\|\s+|:|,|%|\$|\.|\(|\)|\-]*)\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
+        public static Regex RegExForAssemblyImport = new Regex(@"<#@\s*(?:assembly|volatileassembly)\s*(?:processor=""[\w|\.]*"")?\s*name\s*=\s*""\s*([\w|\.|\\|\s+|:|,|%|\$|\.|\(|\)|\-]*)\s*(?:processor=""[\w|\.]*"")?\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
+        public static Regex RegExForNamespaceUsing = new Regex(@"<#@\s*import\s*namespace\s*=\s*""\s*([\w|\.]*)\s*""\s*#>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
         public static string VBNetHeaderText = @"partial public class GeneratedTextTransformation : inherits %baseclass%: private ß as object = nothing: Public Property Host() As Microsoft.VisualStudio.TextTemplating.ITextTemplatingEngineHost
 Get
