@@ -1,0 +1,70 @@
+// Stand-in for Microsoft's DSL Tools runtime (Microsoft.VisualStudio.Modeling.Shell): the validation controller in the shell and the error list items of a designer, plain.
+using System;
+using Microsoft.VisualStudio.Modeling.Validation;
+using Microsoft.VisualStudio.Shell;
+
+namespace Microsoft.VisualStudio.Modeling.Shell
+{
+	public class ErrorListItem : ErrorTask
+	{
+	}
+
+	public class SimpleErrorListItem : ErrorListItem
+	{
+		public SimpleErrorListItem(string text, string fileName, TaskPriority priority, TaskErrorCategory errorCategory)
+		{
+			Text = text;
+			Document = fileName;
+			Priority = priority;
+			ErrorCategory = errorCategory;
+		}
+	}
+
+	// A message of a load or save, at its line and column of the file (the error list counts lines from 0).
+	public class SerializationErrorListItem : ErrorListItem
+	{
+		public SerializationErrorListItem(IServiceProvider serviceProvider, SerializationMessage message)
+		{
+			Text = message.Message;
+			Document = message.Location;
+			Line = Math.Max(0, message.Line - 1);
+			Column = Math.Max(0, message.Column - 1);
+			ErrorCategory = message.Kind == SerializationMessageKind.Error ? TaskErrorCategory.Error : message.Kind == SerializationMessageKind.Warning ? TaskErrorCategory.Warning : TaskErrorCategory.Message;
+		}
+	}
+
+	// Puts the messages of each validation run into the host's error list, in place of the previous run's.
+	public class ErrorListObserver : ValidationMessageObserver, IDisposable
+	{
+		private readonly ErrorListProvider errorListProvider;
+
+		public ErrorListObserver(IServiceProvider serviceProvider)
+		{
+			errorListProvider = new ErrorListProvider(serviceProvider);
+		}
+
+		protected internal override void OnValidationMessageAdded(ValidationMessage message)
+		{
+			TaskErrorCategory category = message.Type == ViolationType.Error ? TaskErrorCategory.Error : message.Type == ViolationType.Warning ? TaskErrorCategory.Warning : TaskErrorCategory.Message;
+			errorListProvider.Tasks.Add(new SimpleErrorListItem(message.Description, null, TaskPriority.Normal, category));
+		}
+
+		protected internal override void OnValidationMessagesCleared()
+		{
+			errorListProvider.Tasks.Clear();
+		}
+
+		public void Dispose()
+		{
+			errorListProvider.Dispose();
+		}
+	}
+
+	// The validation controller of a document in Visual Studio.
+	public class VsValidationController : ValidationController
+	{
+		public VsValidationController(IServiceProvider serviceProvider, Type modelExplorerToolWindowType)
+		{
+		}
+	}
+}
