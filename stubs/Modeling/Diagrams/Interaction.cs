@@ -24,10 +24,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramHitTestInfo(DiagramClientView view)
 		{
-			DiagramClientView = view;
 		}
 
-		public DiagramClientView DiagramClientView { get; }
 		public DiagramItem HitDiagramItem { get; set; } = new DiagramItem(null);
 	}
 
@@ -80,7 +78,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					return Data.GetData(typeof(ElementGroupPrototype)) as ElementGroupPrototype;
 				}
-				var item = Data.GetData(typeof(ModelingToolboxItem)) as ModelingToolboxItem;
+				var item = Data.GetData(typeof(ModelingToolboxItem)) as ModelingToolboxItem
+					?? (Data.GetData(ToolboxItemContainer.Format) as ToolboxItemContainer)?.GetToolboxItem(null) as ModelingToolboxItem;
 				return item?.Prototype;
 			}
 		}
