@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using EnvDTE;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -201,6 +202,10 @@ namespace VisualStudio
 			{
 				Print("  directive processor " + processor.ProcessorName + ": " + processor.ProcessorType.FullName);
 			}
+			foreach (ProvideMenuResourceAttribute menu in type.GetCustomAttributes<ProvideMenuResourceAttribute>(true))
+			{
+				PrintCommandTable(new System.Resources.ResourceManager("VSPackage", type.Assembly).GetString(menu.ResourceID));
+			}
 			try
 			{
 				var package = (IVsPackage)Activator.CreateInstance(type, true);
@@ -211,6 +216,25 @@ namespace VisualStudio
 			catch (Exception e)
 			{
 				Print("  failed to start: " + (e is TargetInvocationException ? e.InnerException : e));
+			}
+		}
+
+		// The package's command table (its .vsct source stands in for the compiled one): the commands its menus show, which
+		// --exec runs.
+		void PrintCommandTable(string table)
+		{
+			XElement root = XElement.Parse(table);
+			XNamespace vsct = root.Name.Namespace;
+			var symbols = root.Descendants(vsct + "GuidSymbol").ToDictionary(g => (string)g.Attribute("name"));
+			var commands = root.Descendants().Where(e => e.Name == vsct + "Button" || e.Name == vsct + "CommandPlacement").Select(command =>
+			{
+				XElement group = symbols[(string)command.Attribute("guid")];
+				XElement id = group.Elements(vsct + "IDSymbol").First(i => (string)i.Attribute("name") == (string)command.Attribute("id"));
+				return "  menu command " + (string)group.Attribute("value") + ":" + (string)id.Attribute("value") + " " + ((string)command.Descendants(vsct + "ButtonText").FirstOrDefault() ?? (string)id.Attribute("name"));
+			});
+			foreach (string command in commands.Distinct())
+			{
+				Print(command);
 			}
 		}
 
