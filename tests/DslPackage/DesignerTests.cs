@@ -1,0 +1,233 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using dratenix.Dsl;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using Xunit;
+
+namespace dratenix.Tests.DslPackage
+{
+	public class DesignerTests
+	{
+		private static string[] Subjects(Diagram diagram) => diagram.NestedChildShapes.OfType<NodeShape>().Select(s => s.ModelElement is Comment c ? c.Text : ((NamedElement)s.ModelElement).Name).OrderBy(n => n).ToArray();
+
+		[Fact]
+		public void OpensAModelWithoutItsDiagramAndThenWithTheDiagramItSaved()
+		{
+			string savedDiagram;
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false)))
+			{
+				sitting.Open("Staff.dratenix");
+				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
+				sitting.Host.Save();
+				savedDiagram = File.ReadAllText(sitting.Path("Staff.dratenix.diagram"));
+			}
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false), "Staff.dratenix.diagram", savedDiagram.Replace("absoluteBounds=\"0.5, 0.5,", "absoluteBounds=\"6, 5,")))
+			{
+				sitting.Open("Staff.dratenix");
+
+				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
+				Assert.Contains(sitting.Diagram.NestedChildShapes.OfType<NodeShape>(), s => s.Location.X == 6 && s.Location.Y == 5);
+				// The diagram file is held in the running document table as the model's subordinate document.
+				var documents = (IVsRunningDocumentTable)Package.GetGlobalService(typeof(SVsRunningDocumentTable));
+				Assert.Equal(0, documents.FindAndLockDocument((uint)_VSRDTFLAGS.RDT_NoLock, sitting.Path("Staff.dratenix.diagram"), out _, out uint itemId, out IntPtr docData, out _));
+				Assert.IsType<SubordinateDocData>(Marshal.GetObjectForIUnknown(docData));
+				Assert.NotEqual(Microsoft.VisualStudio.VSConstants.VSITEMID_NIL, itemId);
+			}
+		}
+
+		[Fact]
+		public void AModelThatDoesNotLoadIsNotOpenedAndItsErrorsAreListed()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", "<PersistentObjectModel name=\"Broken\"><persistentObjects>"))
+			{
+				var e = Assert.Throws<InvalidOperationException>(() => sitting.Open("Staff.dratenix"));
+
+				Assert.Equal("The document cannot be opened: it holds errors.", e.Message);
+				Assert.NotEmpty(sitting.Host.ErrorList);
+				sitting.Host.ErrorList[0].Document(out string document);
+				Assert.Equal(sitting.Path("Staff.dratenix"), document);
+			}
+		}
+
+		[Fact]
+		public void SavesModelAndDiagramAndAsksFirstWhenTheModelHasErrors()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))
+			{
+				sitting.Open("Staff.dratenix");
+				string question = null;
+				try
+				{
+					PackageUtility.Answer = message => { question = message; return DialogResult.No; };
+					sitting.Host.Save();
+					Assert.Equal("The model has errors that will keep the saved file from loading again. Save anyway?", question);
+					Assert.False(File.Exists(sitting.Path("Staff.dratenix.diagram")));
+
+					PackageUtility.Answer = message => DialogResult.Yes;
+					sitting.Host.Save();
+				}
+				finally
+				{
+					PackageUtility.Answer = null;
+				}
+				Assert.Contains("Name=\"Orphan\"", File.ReadAllText(sitting.Path("Staff.dratenix")));
+				Assert.Contains("persistentObjectShape", File.ReadAllText(sitting.Path("Staff.dratenix.diagram")));
+			}
+		}
+
+		[Fact]
+		public void ValidateAndValidateAllPutTheModelsErrorsInTheErrorList()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))
+			{
+				sitting.Open("Staff.dratenix");
+				Assert.Empty(sitting.Errors);
+
+				Assert.True(sitting.Host.Exec(DesignerSitting.ModelingCommands, DesignerSitting.ValidateModel));
+				Assert.Equal(new[] { "The class 'Orphan' is not reachable via containment relationships via the PersistentRootObject." }, sitting.Errors);
+
+				// Validate takes the selection (the diagram, hence its model and all it embeds); each run replaces the last one's messages.
+				Assert.True(sitting.Host.Exec(DesignerSitting.ModelingCommands, DesignerSitting.Validate));
+				Assert.Equal(new[] { "The class 'Orphan' is not reachable via containment relationships via the PersistentRootObject." }, sitting.Errors);
+			}
+		}
+
+		[Fact]
+		public void LayoutDiagramMovesTheShapesOnlyWhileADiagramIsOpen()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))
+			{
+				Assert.False(sitting.Host.Exec(DesignerSitting.CommandSet, DesignerSitting.LayoutDiagram));
+				sitting.Open("Staff.dratenix");
+				RectangleD[] before = sitting.Diagram.NestedChildShapes.OfType<NodeShape>().Select(s => s.AbsoluteBounds).ToArray();
+
+				Assert.True(sitting.Host.Exec(DesignerSitting.CommandSet, DesignerSitting.LayoutDiagram));
+
+				RectangleD[] after = sitting.Diagram.NestedChildShapes.OfType<NodeShape>().Select(s => s.AbsoluteBounds).ToArray();
+				Assert.NotEqual(before, after);
+				Assert.All(after, a => Assert.Single(after, b => b.IntersectsWith(a)));
+			}
+		}
+
+		[Fact]
+		public void ExportImageWritesTheDiagramWithTheEvaluationWatermark()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false)))
+			{
+				sitting.Open("Staff.dratenix");
+				string offered = null, file = sitting.Path("Exported.bmp");
+				// The person at the Save dialog: types the file name over the one offered and presses Save.
+				var person = new Timer { Interval = 50 };
+				person.Tick += (sender, e) =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+					ComboBox name = dialog == null ? null : Controls(dialog).OfType<ComboBox>().FirstOrDefault(c => c.Text.EndsWith(".bmp"));
+					if (name != null)
+					{
+						person.Stop();
+						offered = name.Text;
+						name.Text = file;
+						((Button)dialog.AcceptButton).PerformClick();
+					}
+				};
+				person.Start();
+
+				Assert.True(sitting.Host.Exec(DesignerSitting.CommandSet, DesignerSitting.ExportImage));
+
+				person.Dispose();
+				Assert.EndsWith(".bmp", offered);
+				using (var exported = new Bitmap(file))
+				using (Bitmap plain = sitting.Diagram.CreateBitmap(sitting.Diagram.NestedChildShapes, Diagram.CreateBitmapPreference.FavorSmallSizeOverClarity))
+				{
+					Assert.Equal(plain.Size, exported.Size);
+					Assert.False(HasWatermarkColor(plain));
+					Assert.True(HasWatermarkColor(exported));
+				}
+			}
+		}
+
+		// "Evaluation" in light steel blue at alpha 200 over the white background.
+		private static bool HasWatermarkColor(Bitmap bitmap)
+		{
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				for (int y = 0; y < bitmap.Height; y++)
+				{
+					Color c = bitmap.GetPixel(x, y);
+					if (Math.Abs(c.R - 193) <= 2 && Math.Abs(c.G - 209) <= 2 && Math.Abs(c.B - 229) <= 2)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+		[Fact]
+		public void DroppedToolboxItemsBecomeElementsWhereTheDiagramTakesThem()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false)))
+			{
+				sitting.Open("Staff.dratenix");
+
+				sitting.Host.Drop("dratenix.DslPackage.PersistentObjectToolToolboxItem");
+				sitting.Host.Drop("dratenix.DslPackage.PropertyToolboxItem");
+
+				Assert.Equal(new[] { "Department", "PersistentObject1" }, sitting.Model.PersistentObjects.Select(o => o.Name));
+				Assert.Contains("PersistentObject1", Subjects(sitting.Diagram));
+				// A property belongs in a persistent object: the diagram's merge does not take it.
+				Assert.Contains("--drop dratenix.DslPackage.PropertyToolboxItem: no diagram takes it", sitting.Host.Log);
+			}
+		}
+
+		[Fact]
+		public void ConnectDrawsTheToolsConnectionBetweenTheNamedElementsShapes()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))
+			{
+				sitting.Open("Staff.dratenix");
+
+				sitting.Host.Connect("dratenix.DslPackage.ContainmentToolboxItem", "Company", "Orphan");
+				sitting.Host.Connect("dratenix.DslPackage.CommentLinkToolboxItem", "Paid monthly", "Department");
+				sitting.Host.Connect("dratenix.DslPackage.CommentLinkToolboxItem", "Department", "Paid monthly");
+				sitting.Host.Connect("dratenix.DslPackage.GeneralizationToolboxItem", "Nobody", "Department");
+
+				Assert.Equal(new[] { "Department", "Orphan" }, sitting.Model.PersistentRootObject.ContainedTargets.Select(o => o.Name));
+				Assert.Equal(new[] { "Department" }, sitting.Model.Comments.Single().Subjects.Select(o => o.Name));
+				Assert.Equal(2, sitting.Diagram.NestedChildShapes.OfType<ContainmentConnector>().Count());
+				Assert.Single(sitting.Diagram.NestedChildShapes.OfType<CommentConnector>());
+				// A comment link starts at the comment; an element that is not there has no shape to start at.
+				Assert.Contains("--connect dratenix.DslPackage.CommentLinkToolboxItem: no diagram takes it", sitting.Host.Log);
+				Assert.Contains("--connect: the diagram shows no element named Nobody", sitting.Host.Log);
+			}
+		}
+
+		[Fact]
+		public void ViewModelExplorerShowsTheModelsTree()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))
+			{
+				sitting.Open("Staff.dratenix");
+
+				Assert.True(sitting.Host.Exec(DesignerSitting.CommandSet, DesignerSitting.ViewModelExplorer));
+
+				ModelingPackage package = sitting.Host.Packages.OfType<ModelingPackage>().Single();
+				var explorer = (ModelExplorerToolWindow)package.GetToolWindow(package.GetType().Assembly.GetType("dratenix.DslPackage.dratenixExplorerToolWindow"), false);
+				TreeNode root = explorer.TreeContainer.ObjectModelBrowser.Nodes.Cast<TreeNode>().Single();
+				Assert.Equal("Staff (PersistentObjectModel)", root.Text);
+				Assert.Equal(new[] { "Comment", "Department (PersistentObject)", "Orphan (PersistentObject)", "Company (PersistentRootObject)" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.True(explorer.TreeContainer.FindForm().Visible);
+			}
+		}
+	}
+}
