@@ -143,7 +143,7 @@ namespace dratenix.Tests.DslPackage
 				Assert.True(sitting.Host.Exec(DesignerSitting.CommandSet, DesignerSitting.ExportImage));
 
 				person.Dispose();
-				Assert.EndsWith(".bmp", offered);
+				Assert.Equal("Staff.bmp", offered);
 				using (var exported = new Bitmap(file))
 				using (Bitmap plain = sitting.Diagram.CreateBitmap(sitting.Diagram.NestedChildShapes, Diagram.CreateBitmapPreference.FavorSmallSizeOverClarity))
 				{
