@@ -1,4 +1,6 @@
 // Stand-in for Microsoft's DSL Tools runtime (Microsoft.VisualStudio.Modeling.Shell): the editor factory, the document data and its subordinate documents, plain.
+// The shell layer sits on the MPF and the interop assemblies, which are not CLS-compliant.
+#pragma warning disable CS3001, CS3002, CS3003, CS3009
 using System;
 using System.Collections.Generic;
 using System.Linq;
