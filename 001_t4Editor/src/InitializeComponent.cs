@@ -164,16 +164,16 @@ namespace qualeNo
 				XmlDocument myDocument = new XmlDocument();
 				try
 				{
-					if (!System.IO.Directory.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010")))
-						System.IO.Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010"));
-					if (!File.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010\", @"DragAndDropActions.xml")))
+					if (!System.IO.Directory.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010")))
+						System.IO.Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010"));
+					if (!File.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010", @"DragAndDropActions.xml")))
 					{
-						if (!System.IO.Directory.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010")))
-							System.IO.Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010"));
-						File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "DragAndDropActions.xml"), Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010\", @"DragAndDropActions.xml"));
+						if (!System.IO.Directory.Exists(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010")))
+							System.IO.Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010"));
+						File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "DragAndDropActions.xml"), Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010", @"DragAndDropActions.xml"));
 					}
 
-						myDocument.Load(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Contoso SelviRex 2010\", @"DragAndDropActions.xml"));
+						myDocument.Load(Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Contoso SelviRex 2010", @"DragAndDropActions.xml"));
 
 				}
 				catch (Exception e)
