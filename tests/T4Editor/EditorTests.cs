@@ -1,9 +1,16 @@
+using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ActiproSoftware.SyntaxEditor;
+using QualeNo;
 using qualeNo;
 using Xunit;
 
 namespace dratenix.Tests.T4Editor
 {
+	// The T4 editor's jobs, from the start: the Visual Studio stand-in opens a template in the editor the package registers.
 	[Collection("T4Editor")]
 	public class EditorTests
 	{
@@ -20,6 +27,232 @@ namespace dratenix.Tests.T4Editor
 				sitting.Host.Save();
 
 				Assert.Equal("<#@ template language=\"C#\" #>\r\nSay Hello <#= 1 #>\r\n", File.ReadAllText(sitting.Path("Demo.tt")));
+			}
+		}
+
+		[Fact]
+		public void CompletesBlocksThenDirectivesThenAttributesWhileTyping()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "Hello\r\n"))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				editor.Caret.Offset = editor.Document.Length;
+
+				T4Sitting.Type(editor, "<");
+				Assert.Equal(new[] { "<#", "<#+", "<#=", "<#@" }, T4Sitting.MemberList(editor));
+				T4Sitting.Key(editor, Keys.Down);
+				T4Sitting.Key(editor, Keys.Down);
+				T4Sitting.Key(editor, Keys.Down);
+				T4Sitting.Key(editor, Keys.Enter);
+				Assert.Equal("Hello\n<#@ #>", editor.Document.Text);
+
+				T4Sitting.Type(editor, " ");
+				Assert.Equal(new[] { "assembly", "import", "include", "output", "parameter", "template" }, T4Sitting.MemberList(editor));
+				T4Sitting.Type(editor, "te");
+				T4Sitting.Key(editor, Keys.Enter);
+				Assert.Equal("Hello\n<#@ template #>", editor.Document.Text);
+
+				T4Sitting.Type(editor, " ");
+				Assert.Contains("language=\"C#\"", T4Sitting.MemberList(editor));
+				Assert.Contains("hostSpecific=\"true\"", T4Sitting.MemberList(editor));
+			}
+		}
+
+		// Each directive offers the attributes it still lacks; inside a block nothing is offered.
+		[Theory]
+		[InlineData("<#@ template language=\"C#\" | #>", "debug=\"true\"|hostSpecific=\"true\"|inherits=\"Microsoft.VisualStudio.TextTemplating.VSHost.ModelingTextTransformation\"")]
+		[InlineData("<#@ output extension=\".cs\" | #>", "encoding=\"ASCII\"|encoding=\"UNICODE\"|encoding=\"UTF8\"")]
+		[InlineData("<#@ assembly | #>", "name=\"\"|name=\"System.Core.dll\"|name=\"System.dll\"")]
+		[InlineData("<#@ assembly name=\"System\" | #>", "")]
+		[InlineData("<#@ import | #>", "namespace=\"\"|namespace=\"System\"|namespace=\"System.Diagnostics\"|namespace=\"System.Linq\"|namespace=\"System.Xml.Linq\"")]
+		[InlineData("<#@ parameter type=\"int\" | #>", "name=\"\"")]
+		[InlineData("<#@ include | #>", "file=\"\"")]
+		[InlineData("<# var x = 1;| #>", "")]
+		public void OffersTheAttributesADirectiveLacks(string template, string offered)
+		{
+			using (var sitting = new T4Sitting("Demo.tt", template.Replace("|", "")))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				editor.Caret.Offset = template.IndexOf('|');
+
+				T4Sitting.Type(editor, " ");
+
+				Assert.Equal(offered, string.Join("|", T4Sitting.MemberList(editor).OrderBy(i => i, StringComparer.Ordinal)));
+			}
+		}
+
+		[Fact]
+		public void MatchesTheBracketsOfABlock()
+		{
+			string text = "Hello <#= Name #>\n<#@ import namespace=\"System\" #>\n";
+			using (var sitting = new T4Sitting("Demo.tt", text))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+
+				editor.Caret.Offset = text.IndexOf("<#=");
+				var forward = new EditorViewBracketHighlightingEventArgs(editor.SelectedView);
+				CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(editor, forward);
+				editor.Caret.Offset = text.LastIndexOf("#>");
+				var backward = new EditorViewBracketHighlightingEventArgs(editor.SelectedView);
+				CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(editor, backward);
+
+				Assert.Equal(new[] { text.IndexOf("<#="), text.IndexOf("#>") }, new[] { forward.BracketToken.StartOffset, forward.MatchingBracketToken.StartOffset });
+				Assert.Equal(new[] { text.IndexOf("<#@"), text.LastIndexOf("#>") }, new[] { backward.BracketToken.StartOffset, backward.MatchingBracketToken.StartOffset });
+			}
+		}
+
+		// The parse after an edit: unbalanced brackets are an error; an assembly outside the FREE edition's list is a warning.
+		[Fact]
+		public void ParsesTheTemplateWithItsErrorsToTheErrorList()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo.Bar\" #>\n<#@ assembly name=\"System.Core\" #>\n<# if (true) {\n"))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				T4Sitting.EditAfterAWhile(editor, "x");
+
+				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2), string.Join("\n", sitting.Errors));
+				Assert.Contains("The number of opening brackets ('<#') does not match the number of closing brackets ('#>')", sitting.Errors);
+				Assert.Contains("IntelliSense is not available for assembly 'Foo.Bar' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example", sitting.Errors);
+			}
+		}
+
+		[Fact]
+		public void NavigatesFromAnErrorListItem()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo\" #>\n<# if (true) {\n"))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				T4Sitting.EditAfterAWhile(editor, "x");
+				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2));
+				editor.Caret.Offset = editor.Document.Length;
+
+				sitting.Host.ErrorList.Single(i => { i.get_Text(out string t); return t.StartsWith("The number"); }).NavigateTo();
+				Assert.Equal(0, editor.Caret.Offset);
+				sitting.Host.ErrorList.Single(i => { i.get_Text(out string t); return t.StartsWith("IntelliSense"); }).NavigateTo();
+				Assert.Contains("Navigate: http://shop.example/buy", sitting.Host.Log);
+			}
+		}
+
+		[Fact]
+		public void ContextMenuRunsTheLineCommandsOnTheSelection()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "a\n\tb\n  c\n"))
+			{
+				EditorControl control = sitting.Open("Demo.tt").editorControl;
+				SyntaxEditor editor = control.editor1;
+				string Run(string handler)
+				{
+					editor.SelectedView.Selection.TextRange = new TextRange(0, editor.Document.Text.LastIndexOf('\n'));
+					T4Sitting.MenuAction(control, handler);
+					return editor.Document.Text;
+				}
+
+				Assert.Equal("//a\n//\tb\n//  c\n", Run("Comment"));
+				Assert.Equal("a\n\tb\n  c\n", Run("UnComment"));
+				Assert.Equal("\ta\n\t\tb\n\t  c\n", Run("Indent"));
+				Assert.Equal("a\n\tb\n  c\n", Run("Outdent"));
+				Assert.Equal("a\n    b\n  c\n", Run("TabToSpaces"));
+				Assert.Equal("a\n\tb\n  c\n", Run("SpacesToTabs"));
+			}
+		}
+
+		[Fact]
+		public void CopiesTheSelectionAsHtml()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "x <b> & c\n"))
+			{
+				EditorControl control = sitting.Open("Demo.tt").editorControl;
+				control.editor1.SelectedView.Selection.TextRange = new TextRange(2, 9);
+
+				T4Sitting.MenuAction(control, "CopyAsHTML");
+
+				Assert.Equal("<div style=\"background-color:white\">&lt;b&gt; &amp; c</div>", Clipboard.GetText());
+			}
+		}
+
+		// The gallery (DragAndDropActions.xml) lists the entries for the file's extension; a built-in entry goes in at once.
+		[Fact]
+		public void InsertsCodeFromTheGallery()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "\n"))
+			{
+				EditorControl control = sitting.Open("Demo.tt").editorControl;
+				int listed = 0;
+				void Choose(int index) => T4Sitting.WhenModal<AddCodeDialog>(dialog =>
+				{
+					listed = dialog.NodesToDisplay.Count;
+					dialog.Controls.OfType<ListBox>().Single().SelectedIndex = index;
+					dialog.Controls.OfType<Button>().Single(b => b.Text == "Insert").PerformClick();
+				});
+
+				Choose(1);
+				T4Sitting.MenuAction(control, "InsertCodeFromGallery");
+				Assert.Equal(6, listed);
+				Assert.Contains("document.Load(this.Host.ResolvePath(\"%FileName%\"));", control.editor1.Document.Text);
+
+				Choose(0);
+				string xml = EditorControl.ShowGalleryForFile(control.editor1, sitting.Path("Data.xml"));
+				Assert.Equal(2, listed);
+				Assert.Contains("XDocument.Load(this.Host.ResolvePath(\"./Data.xml\"));", xml);
+
+				Assert.Equal("<#@ include file=\"./Common.ttinclude\" #>", EditorControl.ShowGalleryForFile(control.editor1, sitting.Path("Common.ttinclude")));
+			}
+		}
+
+		[Fact]
+		public void DropsTextAsGalleryCodeAndFilesAsTheirPath()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "\n"))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+
+				T4Sitting.Drop(editor, new DataObject(DataFormats.FileDrop, new[] { sitting.Path("Model.dratenix") }));
+				T4Sitting.Drop(editor, new DataObject(DataFormats.Text, "System.Text.StringBuilder"));
+
+				Assert.Equal("<#= typeof(System.Text.StringBuilder).FullName #>" + sitting.Path("Model.dratenix") + "\n", editor.Document.Text);
+			}
+		}
+
+		[Fact]
+		public void FindsInTheFindFormThenNextAndPreviousWithF3()
+		{
+			string text = "one two one two one two\n";
+			using (var sitting = new T4Sitting("Demo.tt", text))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				editor.Caret.Offset = 4;
+
+				T4Sitting.WhenModal<FindReplaceForm>(form =>
+				{
+					Button findNext = form.Controls.OfType<Button>().Single(b => b.Text == "Find Next");
+					findNext.PerformClick();
+					findNext.PerformClick();
+					form.Close();
+				});
+				Assert.True(sitting.Host.Exec(T4Sitting.StandardCommands, T4Sitting.Find));
+				Assert.Equal(new TextRange(12, 15), editor.SelectedView.Selection.TextRange);
+
+				T4Sitting.Key(editor, Keys.F3);
+				Assert.Equal(new TextRange(20, 23), editor.SelectedView.Selection.TextRange);
+				T4Sitting.Key(editor, Keys.F3 | Keys.Shift);
+				Assert.Equal(new TextRange(12, 15), editor.SelectedView.Selection.TextRange);
+			}
+		}
+
+		// The parse refreshes the drop-down, which drops the marker member of the code behind (ß).
+		[Fact]
+		public void TypeMemberDropDownDropsTheMarkerMember()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "<# var x = 1; #>\n"))
+			{
+				EditorControl control = sitting.Open("Demo.tt").editorControl;
+				ComboBox members = control.Controls.OfType<DotNetReflectionForm.TypeMemberDropDownList2>().Single().Controls.OfType<ComboBox>().Last();
+				members.Items.AddRange(new object[] { "ß", "TransformText" });
+
+				T4Sitting.EditAfterAWhile(control.editor1, " ");
+
+				Assert.True(T4Sitting.WaitFor(() => members.Items.Count == 1));
+				Assert.Equal("TransformText", members.Items[0]);
 			}
 		}
 	}

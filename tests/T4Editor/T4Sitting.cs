@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using Microsoft.VisualStudio.Shell.Interop;
+using QualeNo;
 using qualeNo;
 using VisualStudio;
 using Xunit;
@@ -29,10 +30,16 @@ namespace dratenix.Tests.T4Editor
 				items.AppendFormat("    <None Include=\"{0}\" />\n", nameAndText[i]);
 			}
 			File.WriteAllText(Path("Demo.csproj"), "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">\n  <ItemGroup>\n" + items + "  </ItemGroup>\n</Project>\n");
-			// Visual Studio is one process a sitting: the editor's error list provider belongs to the sitting's DTE
+			// Visual Studio is one process a sitting: the editor's error list provider belongs to the sitting's DTE,
+			// and the user's application data (the code gallery's copy) to the sitting
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
 			typeof(EditorControl).GetField("_errorListProvider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Host.Start(Path("Demo.csproj"));
 		}
+
+		// Visual Studio's standard command set and its Find command.
+		public static readonly Guid StandardCommands = new Guid("5efc7975-14bc-11cf-9b2b-00aa00573819");
+		public const uint Find = 97;
 
 		public string Path(string name) => System.IO.Path.Combine(Folder, name);
 
@@ -67,6 +74,36 @@ namespace dratenix.Tests.T4Editor
 			{
 				typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyPressEventArgs(c) });
 			}
+		}
+
+		// An edit a while after the last parse (the editor parses at most once a second).
+		public static void EditAfterAWhile(SyntaxEditor editor, string text)
+		{
+			CommonLanguageBehaviour.lastParsedTime.Remove(editor.Document.Filename);
+			Type(editor, text);
+		}
+
+		// Data dropped with the mouse at the top left of the editor.
+		public static void Drop(SyntaxEditor editor, IDataObject data)
+		{
+			System.Drawing.Point point = editor.PointToScreen(new System.Drawing.Point(0, 0));
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+		}
+
+		// What the user does in the next modal dialog of that type, once it shows.
+		public static void WhenModal<T>(Action<T> action) where T : Form
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (form != null)
+				{
+					timer.Dispose();
+					action(form);
+				}
+			};
+			timer.Start();
 		}
 
 		// The items of the completion list that the editor shows.
