@@ -16,11 +16,6 @@ namespace ActiproSoftware.ComponentModel
 			this.keyOf = keyOf;
 		}
 
-		public int Count
-		{
-			get { return items.Count; }
-		}
-
 		public T this[string key]
 		{
 			get

@@ -122,14 +122,12 @@ namespace ActiproSoftware.SyntaxEditor
 		public HighlightingStyle(string key, string name, Color foreColor, Color backColor)
 		{
 			Key = key;
-			Name = name;
 			ForeColor = foreColor;
 			BackColor = backColor;
 		}
 
-		public string Key { get; private set; }
-		public string Name { get; private set; }
-		public Color ForeColor { get; set; }
+		internal string Key { get; private set; }
+		internal Color ForeColor { get; private set; }
 		public Color BackColor { get; set; }
 	}
 
@@ -213,12 +211,10 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			this.type = type;
 			this.pattern = pattern;
-			TokenKey = tokenKey;
 			Style = style;
 		}
 
 		public int TokenID { get; set; }
-		internal string TokenKey { get; private set; }
 		internal HighlightingStyle Style { get; private set; }
 
 		public string LookBehindPattern

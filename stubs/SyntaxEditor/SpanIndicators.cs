@@ -43,7 +43,7 @@ namespace ActiproSoftware.SyntaxEditor
 			Visible = true;
 		}
 
-		public string Key { get; private set; }
+		internal string Key { get; private set; }
 		public bool Visible { get; set; }
 
 		public void Clear()

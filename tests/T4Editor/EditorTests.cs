@@ -171,28 +171,36 @@ namespace dratenix.Tests.T4Editor
 		}
 
 		// The gallery (DragAndDropActions.xml) lists the entries for the file's extension; a built-in entry goes in at once.
+		// An entry edited and saved in the gallery is in the gallery that opens again.
 		[Fact]
 		public void InsertsCodeFromTheGallery()
 		{
 			using (var sitting = new T4Sitting("Demo.tt", "\n"))
 			{
 				EditorControl control = sitting.Open("Demo.tt").editorControl;
-				int listed = 0;
-				void Choose(int index) => T4Sitting.WhenModal<AddCodeDialog>(dialog =>
+				var listed = new System.Collections.Generic.List<int>();
+				void Choose(int index, Form closing = null) => T4Sitting.WhenModal<AddCodeDialog>(dialog =>
 				{
-					listed = dialog.NodesToDisplay.Count;
+					listed.Add(dialog.NodesToDisplay.Count);
 					dialog.Controls.OfType<ListBox>().Single().SelectedIndex = index;
 					dialog.Controls.OfType<Button>().Single(b => b.Text == "Insert").PerformClick();
-				});
+				}, closing);
 
-				Choose(1);
+				T4Sitting.WhenModal<AddCodeDialog>(dialog =>
+				{
+					listed.Add(dialog.NodesToDisplay.Count);
+					dialog.Controls.OfType<ListBox>().Single().SelectedIndex = 1;
+					dialog.Controls.OfType<TextBox>().Single().Text = "<# Load(\"%rel_file_name%\"); #>";
+					Choose(1, dialog);
+					dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+				});
 				T4Sitting.MenuAction(control, "InsertCodeFromGallery");
-				Assert.Equal(6, listed);
-				Assert.Contains("document.Load(this.Host.ResolvePath(\"%FileName%\"));", control.editor1.Document.Text);
+				Assert.Equal(new[] { 6, 6 }, listed);
+				Assert.Equal("<# Load(\"%FileName%\"); #>\n", control.editor1.Document.Text);
 
 				Choose(0);
 				string xml = EditorControl.ShowGalleryForFile(control.editor1, sitting.Path("Data.xml"));
-				Assert.Equal(2, listed);
+				Assert.Equal(2, listed.Last());
 				Assert.Contains("XDocument.Load(this.Host.ResolvePath(\"./Data.xml\"));", xml);
 
 				Assert.Equal("<#@ include file=\"./Common.ttinclude\" #>", EditorControl.ShowGalleryForFile(control.editor1, sitting.Path("Common.ttinclude")));

@@ -90,13 +90,13 @@ namespace dratenix.Tests.T4Editor
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
 		}
 
-		// What the user does in the next modal dialog of that type, once it shows.
-		public static void WhenModal<T>(Action<T> action) where T : Form
+		// What the user does in the next modal dialog of that type (other than one that is closing), once it shows.
+		public static void WhenModal<T>(Action<T> action, Form closing = null) where T : Form
 		{
 			var timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += (s, e) =>
 			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f != closing);
 				if (form != null)
 				{
 					timer.Dispose();
