@@ -6,11 +6,9 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
-using Microsoft.VisualStudio.Shell.Interop;
 using QualeNo;
 using qualeNo;
 using VisualStudio;
-using Xunit;
 
 namespace dratenix.Tests.T4Editor
 {
