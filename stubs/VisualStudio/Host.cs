@@ -1,5 +1,6 @@
 // Plain stand-in for Visual Studio: loads the parts' packages, sites them and does what a user does in one sitting.
 using System;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
@@ -7,13 +8,13 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using EnvDTE;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextTemplating;
 using Microsoft.VisualStudio.TextTemplating.VSHost;
 using Mono.TextTemplating;
 
@@ -30,7 +31,6 @@ namespace VisualStudio
 		readonly List<(Type Type, IVsPackage Instance)> packages = new List<(Type, IVsPackage)>();
 		readonly OutputWindowModel outputWindow;
 		readonly ErrorListModel errorList;
-		readonly RunningDocumentTableModel documents;
 		Dte dte;
 		Form mainWindow;
 
@@ -39,7 +39,7 @@ namespace VisualStudio
 			writer = output;
 			outputWindow = new OutputWindowModel(this);
 			errorList = new ErrorListModel(this);
-			documents = new RunningDocumentTableModel(this);
+			Documents = new RunningDocumentTableModel(this);
 			Guid build = buildPane;
 			outputWindow.CreatePane(ref build, "Build", 1, 0);
 			Site.Add(ComProxy.Create<IVsShell>(new ShellModel()), typeof(SVsShell), typeof(IVsShell));
@@ -48,7 +48,7 @@ namespace VisualStudio
 			Site.Add(ComProxy.Create<IVsTaskList>(errorList), typeof(SVsErrorList), typeof(IVsTaskList));
 			Site.Add(ComProxy.Create<IVsUIShell>(new UIShellModel(this)), typeof(SVsUIShell), typeof(IVsUIShell));
 			Site.Add(ComProxy.Create<IVsUIShellOpenDocument>(new OpenDocumentModel(this)), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
-			Site.Add(ComProxy.Create<IVsRunningDocumentTable>(documents), typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
+			Site.Add(ComProxy.Create<IVsRunningDocumentTable>(Documents), typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
 			Site.Add(ComProxy.Create<IVsMonitorSelection>(new MonitorSelectionModel(this)), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
 			Site.Add(ComProxy.Create<IVsSolution>(new SolutionServiceModel(this)), typeof(SVsSolution), typeof(IVsSolution));
 		}
@@ -57,6 +57,7 @@ namespace VisualStudio
 		internal ProjectFile Project { get; private set; }
 		internal Dictionary<Guid, IVsEditorFactory> EditorFactories { get; } = new Dictionary<Guid, IVsEditorFactory>();
 		internal List<WindowFrame> Frames { get; } = new List<WindowFrame>();
+		internal RunningDocumentTableModel Documents { get; }
 		internal WindowFrame ActiveFrame { get; set; }
 
 		public bool ExitRequested { get; private set; }
@@ -236,7 +237,7 @@ namespace VisualStudio
 			ErrorHandler.ThrowOnFailure(factory.CreateEditorInstance(VSConstants.CEF_OPENFILE | VSConstants.CEF_SILENT, file, physicalView, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, IntPtr.Zero,
 				out IntPtr docViewUnknown, out IntPtr docDataUnknown, out string caption, out Guid commandUI, out int flags));
 			object docView = FromUnknown(docViewUnknown), docData = FromUnknown(docDataUnknown);
-			documents.Register(file, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, docData);
+			Documents.Register(file, node == null ? null : Project.Hierarchy, node?.Id ?? VSConstants.VSITEMID_NIL, docData);
 			if (docData is IVsPersistDocData persistDocData)
 			{
 				ErrorHandler.ThrowOnFailure(persistDocData.LoadDocData(file));
@@ -369,23 +370,60 @@ namespace VisualStudio
 			}
 		}
 
-		// The TextTemplatingFileGenerator custom tool: runs the template with the registered directive processors and writes
-		// the output beside it.
+		// The TextTemplatingFileGenerator custom tool: the T4 engine parses the template and generates its transformation
+		// class with the registered directive processors; the framework's C# compiler compiles it (the engine's own compile
+		// step wants a csc that Mono doesn't ship); the output is written beside the template.
 		public bool Transform(string template)
 		{
+			template = Path.GetFullPath(template);
 			var generator = new TemplateGenerator();
+			var engineHost = (ITextTemplatingEngineHost)generator;
 			foreach (ProvideDirectiveProcessorAttribute processor in packages.SelectMany(p => p.Type.GetCustomAttributes<ProvideDirectiveProcessorAttribute>(true)))
 			{
 				generator.AddDirectiveProcessor(processor.ProcessorName, processor.ProcessorType.FullName, processor.ProcessorType.Assembly.Location);
 			}
-			template = Path.GetFullPath(template);
-			bool done = generator.ProcessTemplateAsync(template, Path.ChangeExtension(template, ".cs"), CancellationToken.None).Result;
-			foreach (CompilerError error in generator.Errors)
+			string content = File.ReadAllText(template);
+			ParsedTemplate parsed = generator.ParseTemplate(template, content);
+			TemplateSettings settings = TemplatingEngine.GetSettings(generator, parsed);
+			settings.RelativeLinePragmas = true;
+			CodeCompileUnit unit = parsed.Errors.HasErrors ? null : TemplatingEngine.GenerateCompileUnit(generator, content, parsed, settings);
+			var errors = new CompilerErrorCollection(parsed.Errors);
+			string output = null;
+			if (unit != null && !generator.Errors.HasErrors)
+			{
+				var parameters = new CompilerParameters { GenerateInMemory = true };
+				parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Core.dll", typeof(TextTransformation).Assembly.Location });
+				parameters.ReferencedAssemblies.AddRange(settings.Assemblies.Select(engineHost.ResolveAssemblyReference).ToArray());
+				CompilerResults compiled = settings.Provider.CompileAssemblyFromDom(parameters, unit);
+				foreach (CompilerError error in compiled.Errors.Cast<CompilerError>().Where(e => e.FileName.StartsWith(Path.GetTempPath())))
+				{
+					// The line pragmas are relative to the template, the compiler took them relative to its temporary source.
+					error.FileName = Path.Combine(Path.GetDirectoryName(template), error.FileName.Substring(Path.GetTempPath().Length));
+				}
+				errors.AddRange(compiled.Errors);
+				if (!compiled.Errors.HasErrors)
+				{
+					var transformation = (TextTransformation)compiled.CompiledAssembly.CreateInstance(settings.GetFullName());
+					transformation.GetType().GetProperty("Host")?.SetValue(transformation, generator);
+					transformation.Initialize();
+					output = transformation.TransformText();
+					errors.AddRange((CompilerErrorCollection)typeof(TextTransformation).GetProperty("Errors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(transformation));
+				}
+			}
+			errors.AddRange(generator.Errors);
+			foreach (CompilerError error in errors)
 			{
 				Print(string.Format("{0}({1},{2}): {3} {4}: {5}", error.FileName, error.Line, error.Column, error.IsWarning ? "warning" : "error", error.ErrorNumber, error.ErrorText));
 			}
-			Print(done ? "Transformed " + template + " into " + generator.OutputFile : "Transformation of " + template + " failed");
-			return done;
+			if (output == null || errors.HasErrors)
+			{
+				Print("Transformation of " + template + " failed");
+				return false;
+			}
+			string outputFile = Path.ChangeExtension(template, settings.Extension ?? ".cs");
+			File.WriteAllText(outputFile, output, settings.Encoding ?? new UTF8Encoding(true));
+			Print("Transformed " + template + " into " + outputFile);
+			return true;
 		}
 
 		// Closes the windows and the packages, as Visual Studio does on exit.
