@@ -42,7 +42,7 @@ namespace dratenix.Tests.Dsl
 				dratenixSerializationHelper.Instance.SaveModel(saved, m.Model, m.File("Staff.dratenix"), Encoding.UTF8, false);
 				string template = m.File("Classes.tt");
 				File.WriteAllText(template, "<#@ template language=\"C#\" #>\n"
-					+ "<#@ dratenix processor=\"TangiblePersistentObjectDiagramDirectiveProcessor\" requires=\"fileName='" + m.File("Staff.dratenix") + "'\" provides=\"PersistentObjectModel=Staff\" #>\n"
+					+ "<#@ TangiblePersistentObjectDiagram processor=\"TangiblePersistentObjectDiagramDirectiveProcessor\" requires=\"fileName='" + m.File("Staff.dratenix") + "'\" provides=\"PersistentObjectModel=Staff\" #>\n"
 					+ "<# foreach (var type in this.Staff.PersistentObjects) { #>class <#= type.Name #> {}\n<# } #>");
 				CompilerErrorCollection errors = new CompilerErrorCollection();
 

@@ -234,7 +234,7 @@ namespace dratenix.Tests.DslPackage
 		public void ATemplateReadsTheModelThroughTheDirectiveProcessorThePackageRegisters()
 		{
 			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true), "Classes.tt", "<#@ template language=\"C#\" #>\n<#@ output extension=\".txt\" #>\n"
-				+ "<#@ dratenix processor=\"TangiblePersistentObjectDiagramDirectiveProcessor\" requires=\"fileName='Staff.dratenix'\" provides=\"PersistentObjectModel=Staff\" #>\n"
+				+ "<#@ TangiblePersistentObjectDiagram processor=\"TangiblePersistentObjectDiagramDirectiveProcessor\" requires=\"fileName='Staff.dratenix'\" provides=\"PersistentObjectModel=Staff\" #>\n"
 				+ "<# foreach (var type in this.Staff.PersistentObjects) { #>class <#= type.Name #> {}\n<# } #>"))
 			{
 				Assert.True(sitting.Host.Transform(sitting.Path("Classes.tt")));

@@ -6,7 +6,7 @@ namespace dratenix.Dsl
 
 	/// <summary>
 	/// Gives a text template the persistent object model of a .dratenix file, as a property of the transformation:
-	/// &lt;#@ dratenix processor="TangiblePersistentObjectDiagramDirectiveProcessor" requires="fileName='Model.dratenix'" #&gt;
+	/// &lt;#@ TangiblePersistentObjectDiagram processor="TangiblePersistentObjectDiagramDirectiveProcessor" requires="fileName='Model.dratenix'" #&gt;
 	/// provides the property PersistentObjectModel (another name with provides="PersistentObjectModel=OtherName").
 	/// </summary>
 	public sealed partial class TangiblePersistentObjectDiagramDirectiveProcessor : global::Microsoft.VisualStudio.TextTemplating.RequiresProvidesDirectiveProcessor
@@ -14,7 +14,7 @@ namespace dratenix.Dsl
 		/// <summary>
 		/// The name of the directive this processor handles.
 		/// </summary>
-		public const string DirectiveName = "dratenix";
+		public const string DirectiveName = "TangiblePersistentObjectDiagram";
 
 		protected override string FriendlyName
 		{
