@@ -9,8 +9,7 @@ namespace Microsoft.VisualStudio.Shell
 	public enum TaskPriority
 	{
 		High = VSTASKPRIORITY.TP_HIGH,
-		Normal = VSTASKPRIORITY.TP_NORMAL,
-		Low = VSTASKPRIORITY.TP_LOW
+		Normal = VSTASKPRIORITY.TP_NORMAL
 	}
 
 	public enum TaskErrorCategory
@@ -142,8 +141,6 @@ namespace Microsoft.VisualStudio.Shell
 			}
 
 			public int Count => items.Count;
-
-			public Task this[int index] => items[index];
 
 			public int Add(Task task)
 			{

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -11,13 +10,12 @@ using Microsoft.VisualStudio.Shell.Interop;
 namespace Microsoft.VisualStudio.Shell
 {
 	// The base of a package: the host sites it (SetSite), which runs Initialize; services come from the package's own
-	// container first, then from the site; editor factories, output panes and tool windows go through the host's services.
+	// container first, then from the site; editor factories and output panes go through the host's services.
 	public abstract class Package : IVsPackage, System.IServiceProvider, IOleCommandTarget, IVsToolboxItemProvider
 	{
 		static System.IServiceProvider globalProvider;
 		readonly ServiceContainer services = new ServiceContainer();
 		readonly List<uint> editorFactoryCookies = new List<uint>();
-		readonly Dictionary<Type, ToolWindowPane> toolWindows = new Dictionary<Type, ToolWindowPane>();
 		ServiceProvider site;
 
 		protected Package()
@@ -73,26 +71,6 @@ namespace Microsoft.VisualStudio.Shell
 			return pane;
 		}
 
-		// Finds the package's tool window of that type; creates it (with the package as its service provider) and asks
-		// the host's IVsUIShell for its frame when it doesn't exist yet and create is true.
-		public ToolWindowPane FindToolWindow(Type toolWindowType, int id, bool create)
-		{
-			if (toolWindows.TryGetValue(toolWindowType, out ToolWindowPane pane) || !create)
-			{
-				return pane;
-			}
-			const BindingFlags anyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			pane = toolWindowType.GetConstructor(anyInstance, null, new[] { typeof(System.IServiceProvider) }, null) != null
-				? (ToolWindowPane)Activator.CreateInstance(toolWindowType, anyInstance, null, new object[] { this }, null)
-				: (ToolWindowPane)Activator.CreateInstance(toolWindowType, true);
-			var uiShell = (IVsUIShell)GetService(typeof(SVsUIShell));
-			Guid empty = Guid.Empty, slot = toolWindowType.GUID;
-			ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow(0, (uint)id, pane, ref empty, ref slot, ref empty, null, pane.Caption, null, out IVsWindowFrame frame));
-			pane.Frame = frame;
-			toolWindows[toolWindowType] = pane;
-			return pane;
-		}
-
 		protected virtual object GetToolboxItemData(string itemId, DataFormats.Format format)
 		{
 			return null;
@@ -112,11 +90,6 @@ namespace Microsoft.VisualStudio.Shell
 			{
 				return;
 			}
-			foreach (ToolWindowPane pane in toolWindows.Values)
-			{
-				pane.Dispose();
-			}
-			toolWindows.Clear();
 			var registerEditors = GetService(typeof(SVsRegisterEditors)) as IVsRegisterEditors;
 			foreach (uint cookie in editorFactoryCookies)
 			{

@@ -82,21 +82,4 @@ namespace Microsoft.VisualStudio.Shell
 		int IVsWindowPane.TranslateAccelerator(MSG[] lpmsg) => VSConstants.E_NOTIMPL;
 		#endregion
 	}
-
-	// A tool window pane: the package creates it (Package.FindToolWindow) and the host's frame shows it.
-	public abstract class ToolWindowPane : WindowPane
-	{
-		protected ToolWindowPane()
-		{
-		}
-
-		protected ToolWindowPane(System.IServiceProvider provider)
-			: base(provider)
-		{
-		}
-
-		public string Caption { get; set; }
-
-		public object Frame { get; set; }
-	}
 }
