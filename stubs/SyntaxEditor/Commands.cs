@@ -39,10 +39,33 @@ namespace ActiproSoftware.SyntaxEditor.Commands
 
 		internal static int LeadingWidth(string line, out int count)
 		{
+			count = 0;
+			while (count < line.Length && (line[count] == ' ' || line[count] == '\t'))
+				count++;
+			return Width(line, count);
+		}
+
+		// The display width of the first characters of the text: a tab runs to the next tab stop.
+		internal static int Width(string text, int length)
+		{
 			int width = 0;
-			for (count = 0; count < line.Length && (line[count] == ' ' || line[count] == '\t'); count++)
-				width = line[count] == '\t' ? (width / TabSize + 1) * TabSize : width + 1;
+			for (int i = 0; i < length && i < text.Length; i++)
+				width = text[i] == '\t' ? (width / TabSize + 1) * TabSize : width + 1;
 			return width;
+		}
+
+		// The text, starting at that display column, with each tab turned into the spaces up to the next tab stop.
+		internal static string ExpandTabs(string text, int column)
+		{
+			StringBuilder result = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (c == '\t')
+					result.Append(' ', TabSize - (column + result.Length) % TabSize);
+				else
+					result.Append(c);
+			}
+			return result.ToString();
 		}
 	}
 
@@ -90,15 +113,7 @@ namespace ActiproSoftware.SyntaxEditor.Commands
 	{
 		internal override string TransformLine(string line, SyntaxLanguage language)
 		{
-			StringBuilder result = new StringBuilder();
-			foreach (char c in line)
-			{
-				if (c == '\t')
-					result.Append(' ', TabSize - result.Length % TabSize);
-				else
-					result.Append(c);
-			}
-			return result.ToString();
+			return ExpandTabs(line, 0);
 		}
 	}
 

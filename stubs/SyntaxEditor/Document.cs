@@ -27,7 +27,6 @@ namespace ActiproSoftware.SyntaxEditor
 
 	public enum OutliningMode
 	{
-		None,
 		Automatic
 	}
 
@@ -224,6 +223,21 @@ namespace ActiproSoftware.SyntaxEditor
 			return char.IsLetterOrDigit(c) || c == '_';
 		}
 
+		// The index of the last of the items (lines or tokens, in order) that starts at or before the offset.
+		internal static int IndexAtOffset<T>(List<T> items, int offset, Func<T, int> startOffset)
+		{
+			int lo = 0, hi = items.Count - 1;
+			while (lo < hi)
+			{
+				int mid = (lo + hi + 1) / 2;
+				if (startOffset(items[mid]) <= offset)
+					lo = mid;
+				else
+					hi = mid - 1;
+			}
+			return lo;
+		}
+
 		public string GetSubstring(int offset, int length)
 		{
 			return text.Substring(offset, length);
@@ -410,16 +424,7 @@ namespace ActiproSoftware.SyntaxEditor
 
 		internal int IndexAtOffset(int offset)
 		{
-			int lo = 0, hi = lines.Count - 1;
-			while (lo < hi)
-			{
-				int mid = (lo + hi + 1) / 2;
-				if (lines[mid].StartOffset <= offset)
-					lo = mid;
-				else
-					hi = mid - 1;
-			}
-			return lo;
+			return Document.IndexAtOffset(lines, offset, l => l.StartOffset);
 		}
 	}
 

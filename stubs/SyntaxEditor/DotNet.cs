@@ -143,7 +143,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 {
 	public enum AutomaticOutliningBehavior
 	{
-		Automatic,
 		None
 	}
 
@@ -202,7 +201,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 		public DotNetProjectResolver()
 		{
 			SourceProjectContent = new SourceProjectContent();
-			CodeSnippetFolders = new CodeSnippetFolderCollection();
 		}
 
 		public string CachePath { get; set; }

@@ -24,7 +24,6 @@ namespace ActiproSoftware.SyntaxEditor
 	{
 		protected SyntaxLanguage()
 		{
-			ErrorDisplayEnabled = true;
 			HighlightingStyles = new HighlightingStyleCollection();
 			LexicalStates = new LexicalStateCollection(this);
 		}

@@ -18,14 +18,8 @@ namespace ActiproSoftware.SyntaxEditor
 
 	public class SyntaxError
 	{
-		internal SyntaxError(TextRange textRange, string message)
-		{
-			TextRange = textRange;
-			Message = message;
-		}
-
-		public TextRange TextRange { get; private set; }
-		public string Message { get; private set; }
+		public TextRange TextRange { get; }
+		public string Message { get; }
 	}
 
 	public class SemanticParserServiceRequest
@@ -132,12 +126,7 @@ namespace ActiproSoftware.SyntaxEditor
 	{
 		public CodeSnippetFolder(string name, string path)
 		{
-			Name = name;
-			Path = path;
 		}
-
-		internal string Name { get; private set; }
-		internal string Path { get; private set; }
 	}
 
 	public class CodeSnippetFolderCollection

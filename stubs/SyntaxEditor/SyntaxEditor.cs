@@ -1,7 +1,6 @@
 // Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
 using System;
 using System.Drawing;
-using System.Text;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor.Commands;
 
@@ -10,7 +9,6 @@ namespace ActiproSoftware.SyntaxEditor
 	public enum IndentType
 	{
 		None,
-		Block,
 		Smart
 	}
 
@@ -563,11 +561,7 @@ namespace ActiproSoftware.SyntaxEditor
 		// The display column of an offset of a line: tabs run to the next tab stop.
 		int Column(DocumentLine line, int offset)
 		{
-			int column = 0;
-			string text = line.Text;
-			for (int i = 0; i < offset - line.StartOffset && i < text.Length; i++)
-				column = text[i] == '\t' ? (column / EditCommand.TabSize + 1) * EditCommand.TabSize : column + 1;
-			return column;
+			return EditCommand.Width(line.Text, offset - line.StartOffset);
 		}
 
 		internal Point OffsetToPoint(int offset)
@@ -668,15 +662,8 @@ namespace ActiproSoftware.SyntaxEditor
 			int startColumn = Column(line, from), endColumn = Column(line, to);
 			int x = MarginWidth + (int)(startColumn * charWidth);
 			Fill(g, back, x, y, (int)((endColumn - startColumn) * charWidth));
-			StringBuilder text = new StringBuilder();
-			foreach (char c in document.GetSubstring(from, to - from))
-			{
-				if (c == '\t')
-					text.Append(' ', EditCommand.TabSize - (startColumn + text.Length) % EditCommand.TabSize);
-				else
-					text.Append(c);
-			}
-			TextRenderer.DrawText(g, text.ToString(), textFont, new Point(x, y), fore, TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix);
+			string text = EditCommand.ExpandTabs(document.GetSubstring(from, to - from), startColumn);
+			TextRenderer.DrawText(g, text, textFont, new Point(x, y), fore, TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix);
 		}
 
 		#endregion

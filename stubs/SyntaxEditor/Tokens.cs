@@ -66,16 +66,7 @@ namespace ActiproSoftware.SyntaxEditor
 
 		internal int IndexAtOffset(int offset)
 		{
-			int lo = 0, hi = tokens.Count - 1;
-			while (lo < hi)
-			{
-				int mid = (lo + hi + 1) / 2;
-				if (tokens[mid].StartOffset <= offset)
-					lo = mid;
-				else
-					hi = mid - 1;
-			}
-			return lo;
+			return Document.IndexAtOffset(tokens, offset, t => t.StartOffset);
 		}
 	}
 
@@ -122,29 +113,21 @@ namespace ActiproSoftware.SyntaxEditor
 		}
 	}
 
-	public class TokenStream : IDisposable
+	public class TokenStream : TextStream
 	{
-		readonly TokenCollection tokens;
-		int index;
-
 		internal TokenStream(TokenCollection tokens, int index)
+			: base(tokens, index)
 		{
-			this.tokens = tokens;
-			this.index = index;
 		}
 
 		public bool IsDocumentEnd
 		{
-			get { return index >= tokens.Count; }
+			get { return IsAtDocumentEnd; }
 		}
 
 		public IToken Read()
 		{
-			return tokens[index++];
-		}
-
-		public void Dispose()
-		{
+			return ReadToken();
 		}
 	}
 }
