@@ -163,6 +163,31 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 
+	// Hands on each element that a walk visits (an element group's members, a diagram's embedded elements).
+	internal sealed class ElementCollector : IElementVisitor
+	{
+		private readonly Action<ModelElement> collect;
+
+		public ElementCollector(Action<ModelElement> collect)
+		{
+			this.collect = collect;
+		}
+
+		public void StartTraverse(ElementWalker walker)
+		{
+		}
+
+		public bool Visit(ElementWalker walker, ModelElement element)
+		{
+			collect(element);
+			return true;
+		}
+
+		public void EndTraverse(ElementWalker walker)
+		{
+		}
+	}
+
 	public class ElementGroup
 	{
 		private readonly List<ModelElement> elements = new List<ModelElement>();
@@ -200,34 +225,10 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				filter.AddFilter(new EmbeddingVisitorFilter());
 			}
-			new DepthFirstElementWalker(new Collector(this), filter, true).DoTraverse(element);
+			new DepthFirstElementWalker(new ElementCollector(e => Add(e, false)), filter, true).DoTraverse(element);
 		}
 
 		public ElementGroupPrototype CreatePrototype() => new ElementGroupPrototype(this);
-
-		private sealed class Collector : IElementVisitor
-		{
-			private readonly ElementGroup group;
-
-			public Collector(ElementGroup group)
-			{
-				this.group = group;
-			}
-
-			public void StartTraverse(ElementWalker walker)
-			{
-			}
-
-			public bool Visit(ElementWalker walker, ModelElement element)
-			{
-				group.Add(element, false);
-				return true;
-			}
-
-			public void EndTraverse(ElementWalker walker)
-			{
-			}
-		}
 	}
 
 	[Serializable]

@@ -58,17 +58,13 @@ namespace Microsoft.VisualStudio.Modeling.Design
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName,
 			string contextSensitiveHelpKeyword, string description, ElementGroupPrototype prototype, ICollection<ToolboxItemFilterAttribute> filters)
 		{
-			Id = id;
 			DisplayName = displayName;
 			Bitmap = bitmap;
-			TabName = tabName;
 			Description = description;
 			Prototype = prototype;
 			Filter = new List<ToolboxItemFilterAttribute>(filters ?? new ToolboxItemFilterAttribute[0]).ToArray();
 		}
 
-		public string Id { get; }
-		public string TabName { get; }
 		public ElementGroupPrototype Prototype { get; }
 	}
 }

@@ -110,12 +110,6 @@ namespace Microsoft.VisualStudio.Modeling
 			return byId.TryGetValue(domainClassId, out info) ? info as DomainClassInfo : null;
 		}
 
-		public DomainClassInfo GetDomainClass(Type implementationClass)
-		{
-			DomainClassInfo info;
-			return byType.TryGetValue(implementationClass, out info) ? info : null;
-		}
-
 		public DomainRoleInfo GetDomainRole(Guid domainRoleId)
 		{
 			object info;
@@ -464,7 +458,7 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				store.TransactionManager.CurrentTransaction.UndoLog.Add(() => SetValue(element, oldValue));
 			}
-			store.RuleManager.Raise(element, new ElementPropertyChangedEventArgs(element, store.DomainDataDirectory.FindDomainProperty(id), oldValue, newValue));
+			store.RuleManager.Raise(element, new ElementPropertyChangedEventArgs(element, store.DomainDataDirectory.FindDomainProperty(id), oldValue));
 		}
 	}
 
@@ -478,21 +472,18 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		ZeroOne,
 		ZeroMany,
-		One,
-		OneMany
+		One
 	}
 
 	public enum PropagatesCopyOption
 	{
 		DoNotPropagateCopy,
-		PropagateCopyToLinkOnly,
 		PropagateCopyToLinkAndOppositeRolePlayer
 	}
 
 	public enum DomainPropertyKind
 	{
 		Normal,
-		Calculated,
 		CustomStorage
 	}
 
@@ -512,10 +503,7 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public DomainModelOwnerAttribute(Type domainModelType)
 		{
-			DomainModelType = domainModelType;
 		}
-
-		public Type DomainModelType { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

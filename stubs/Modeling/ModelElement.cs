@@ -10,8 +10,6 @@ namespace Microsoft.VisualStudio.Modeling
 	[DomainObjectId("a1b5e3f2-1c64-4a38-9a64-0f1e3c8a7d02")]
 	public abstract class ModelElement
 	{
-		public static readonly Guid DomainClassId = new Guid("a1b5e3f2-1c64-4a38-9a64-0f1e3c8a7d02");
-
 		internal readonly List<ElementLink> LinkList = new List<ElementLink>();
 		internal bool Initializing;
 
@@ -139,8 +137,6 @@ namespace Microsoft.VisualStudio.Modeling
 	[DomainObjectId("a1b5e3f2-1c64-4a38-9a64-0f1e3c8a7d03")]
 	public abstract class ElementLink : ModelElement
 	{
-		public static new readonly Guid DomainClassId = new Guid("a1b5e3f2-1c64-4a38-9a64-0f1e3c8a7d03");
-
 		private readonly ModelElement[] players = new ModelElement[2];
 
 		protected ElementLink(Partition partition, RoleAssignment[] roleAssignments, PropertyAssignment[] propertyAssignments)
@@ -180,7 +176,7 @@ namespace Microsoft.VisualStudio.Modeling
 			Store.TransactionManager.CurrentTransaction?.UndoLog.Add(() => Replace(role.Index, old, oldPosition));
 			if (old != null)
 			{
-				Store.RuleManager.Raise(this, new RolePlayerChangedEventArgs(this, role, old, player));
+				Store.RuleManager.Raise(this, new RolePlayerChangedEventArgs(this, role, player));
 			}
 		}
 

@@ -86,45 +86,35 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public class ElementPropertyChangedEventArgs : EventArgs
 	{
-		public ElementPropertyChangedEventArgs(ModelElement element, DomainPropertyInfo domainProperty, object oldValue, object newValue)
+		public ElementPropertyChangedEventArgs(ModelElement element, DomainPropertyInfo domainProperty, object oldValue)
 		{
 			ModelElement = element;
 			DomainProperty = domainProperty;
 			OldValue = oldValue;
-			NewValue = newValue;
 		}
 
 		public ModelElement ModelElement { get; }
 		public DomainPropertyInfo DomainProperty { get; }
 		public object OldValue { get; }
-		public object NewValue { get; }
 	}
 
 	public class RolePlayerChangedEventArgs : EventArgs
 	{
-		public RolePlayerChangedEventArgs(ElementLink link, DomainRoleInfo domainRole, ModelElement oldRolePlayer, ModelElement newRolePlayer)
+		public RolePlayerChangedEventArgs(ElementLink link, DomainRoleInfo domainRole, ModelElement newRolePlayer)
 		{
 			ElementLink = link;
 			DomainRole = domainRole;
-			OldRolePlayer = oldRolePlayer;
 			NewRolePlayer = newRolePlayer;
 		}
 
 		public ElementLink ElementLink { get; }
 		public DomainRoleInfo DomainRole { get; }
 		public DomainRelationshipInfo DomainRelationship => DomainRole.DomainRelationship;
-		public ModelElement OldRolePlayer { get; }
 		public ModelElement NewRolePlayer { get; }
 	}
 
 	public class RolePlayerOrderChangedEventArgs : EventArgs
 	{
-		public RolePlayerOrderChangedEventArgs(DomainRoleInfo counterpartDomainRole, ModelElement counterpartRolePlayer)
-		{
-			CounterpartDomainRole = counterpartDomainRole;
-			CounterpartRolePlayer = counterpartRolePlayer;
-		}
-
 		public DomainRoleInfo CounterpartDomainRole { get; }
 		public ModelElement CounterpartRolePlayer { get; }
 		public DomainRelationshipInfo DomainRelationship => CounterpartDomainRole.DomainRelationship;
@@ -135,8 +125,6 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly List<EventHandler<TEventArgs>> handlers = new List<EventHandler<TEventArgs>>();
 
 		public void Add(EventHandler<TEventArgs> handler) => handlers.Add(handler);
-
-		public void Remove(EventHandler<TEventArgs> handler) => handlers.Remove(handler);
 
 		internal void Raise(object sender, TEventArgs args) => handlers.ToList().ForEach(h => h(sender, args));
 	}
@@ -173,10 +161,6 @@ namespace Microsoft.VisualStudio.Modeling
 			else if (args is RolePlayerChangedEventArgs rolePlayerChanged)
 			{
 				RolePlayerChanged.Raise(store, rolePlayerChanged);
-			}
-			else if (args is RolePlayerOrderChangedEventArgs orderChanged)
-			{
-				RolePlayerOrderChanged.Raise(store, orderChanged);
 			}
 		}
 	}
@@ -227,35 +211,26 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public void DisableRule(Type ruleType) => disabled.Add(ruleType);
 
-		private static bool Fire(Rule rule, EventArgs args)
+		// The rule's handler of the event; null when the rule takes no event of that kind.
+		private static Action Handler(Rule rule, EventArgs args)
 		{
-			if (rule is AddRule && args is ElementAddedEventArgs)
+			if (rule is AddRule addRule && args is ElementAddedEventArgs added)
 			{
-				((AddRule)rule).ElementAdded((ElementAddedEventArgs)args);
+				return () => addRule.ElementAdded(added);
 			}
-			else if (rule is DeleteRule && args is ElementDeletedEventArgs)
+			if (rule is DeleteRule deleteRule && args is ElementDeletedEventArgs deleted)
 			{
-				((DeleteRule)rule).ElementDeleted((ElementDeletedEventArgs)args);
+				return () => deleteRule.ElementDeleted(deleted);
 			}
-			else if (rule is ChangeRule && args is ElementPropertyChangedEventArgs)
+			if (rule is ChangeRule changeRule && args is ElementPropertyChangedEventArgs changed)
 			{
-				((ChangeRule)rule).ElementPropertyChanged((ElementPropertyChangedEventArgs)args);
+				return () => changeRule.ElementPropertyChanged(changed);
 			}
-			else if (rule is RolePlayerChangeRule && args is RolePlayerChangedEventArgs)
+			if (rule is RolePlayerChangeRule rolePlayerChangeRule && args is RolePlayerChangedEventArgs rolePlayerChanged)
 			{
-				((RolePlayerChangeRule)rule).RolePlayerChanged((RolePlayerChangedEventArgs)args);
+				return () => rolePlayerChangeRule.RolePlayerChanged(rolePlayerChanged);
 			}
-			else
-			{
-				return false;
-			}
-			return true;
-		}
-
-		private static bool Handles(Rule rule, EventArgs args)
-		{
-			return rule is AddRule && args is ElementAddedEventArgs || rule is DeleteRule && args is ElementDeletedEventArgs
-				|| rule is ChangeRule && args is ElementPropertyChangedEventArgs || rule is RolePlayerChangeRule && args is RolePlayerChangedEventArgs;
+			return null;
 		}
 
 		internal void Raise(ModelElement element, EventArgs args)
@@ -268,18 +243,18 @@ namespace Microsoft.VisualStudio.Modeling
 			Transaction transaction = store.TransactionManager.CurrentTransaction;
 			foreach (Entry entry in entries.ToList())
 			{
-				if (!Handles(entry.Rule, args) || disabled.Contains(entry.Rule.GetType()) || !entry.On.TypeRuleIsDefinedOn.IsInstanceOfType(element) || !fired.Add(entry.Rule))
+				Action fire = Handler(entry.Rule, args);
+				if (fire == null || disabled.Contains(entry.Rule.GetType()) || !entry.On.TypeRuleIsDefinedOn.IsInstanceOfType(element) || !fired.Add(entry.Rule))
 				{
 					continue;
 				}
-				Rule rule = entry.Rule;
 				if (entry.On.FireTime == TimeToFire.Inline || transaction == null)
 				{
-					Fire(rule, args);
+					fire();
 				}
 				else
 				{
-					transaction.PendingRules.Add(new PendingRule { Priority = entry.On.Priority, Sequence = sequence++, Fire = () => Fire(rule, args) });
+					transaction.PendingRules.Add(new PendingRule { Priority = entry.On.Priority, Sequence = sequence++, Fire = fire });
 				}
 			}
 			if (transaction == null)

@@ -115,12 +115,6 @@ namespace Microsoft.VisualStudio.Modeling
 			AddMessage(serializationContext.Result, serializationContext.Location, kind, message, lineInfo?.LineNumber ?? 0, lineInfo?.LinePosition ?? 0);
 		}
 
-		public static void AddMessage(SerializationContext serializationContext, SerializationMessageKind kind, Exception exception)
-		{
-			var xml = exception as XmlException;
-			AddMessage(serializationContext.Result, serializationContext.Location, kind, exception.Message, xml?.LineNumber ?? 0, xml?.LinePosition ?? 0);
-		}
-
 		public static void AddMessage(SerializationResult serializationResult, string location, SerializationMessageKind kind, string message, int line, int column)
 		{
 			serializationResult.AddMessage(new SerializationMessage(kind, message, location, line, column));
@@ -210,11 +204,9 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainXmlSerializerNamespaceEntry(string xmlNamespace, Type domainModelType)
 		{
 			XmlNamespace = xmlNamespace;
-			DomainModelType = domainModelType;
 		}
 
 		public string XmlNamespace { get; }
-		public Type DomainModelType { get; }
 	}
 
 	public abstract class DomainXmlSerializationBehavior
@@ -560,15 +552,10 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public interface ISchemaResolver
 	{
-		IList<string> ResolveSchema(string targetNamespace);
 	}
 
 	public interface IDomainModelSerializer
 	{
-		string DomainModelNamespace { get; }
-		Type DomainModelType { get; }
-		ModelElement LoadModel(SerializationResult serializationResult, Partition partition, string fileName, ISerializerLocator serializerLocator);
-		void SaveModel(SerializationResult serializationResult, ModelElement modelRoot, string fileName, Encoding encoding);
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -576,34 +563,17 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public DomainModelSerializerAttribute(Type domainModelType, string xmlNamespace, string fileExtension)
 		{
-			DomainModelType = domainModelType;
-			XmlNamespace = xmlNamespace;
-			FileExtension = fileExtension;
 		}
-
-		public Type DomainModelType { get; }
-		public string XmlNamespace { get; }
-		public string FileExtension { get; }
 	}
 
 	public interface ISerializerLocator
 	{
-		IDomainModelSerializer GetSerializer(Guid domainModelId);
 	}
 
 	public class StandardSerializerLocator : ISerializerLocator
 	{
-		private readonly ExportProvider exportProvider;
-
 		public StandardSerializerLocator(ExportProvider exportProvider)
 		{
-			this.exportProvider = exportProvider;
-		}
-
-		public IDomainModelSerializer GetSerializer(Guid domainModelId)
-		{
-			return exportProvider?.GetExportedValues<IDomainModelSerializer>().FirstOrDefault(s =>
-				s.DomainModelType.GetCustomAttributes(typeof(DomainObjectIdAttribute), false).Cast<DomainObjectIdAttribute>().Any(a => a.Id == domainModelId));
 		}
 	}
 

@@ -18,11 +18,10 @@ namespace Microsoft.VisualStudio.Modeling
 		public Store(IServiceProvider serviceProvider, params Type[] domainModelTypes)
 		{
 			DomainDataDirectory = new DomainDataDirectory(this);
-			ElementDirectory = new ElementDirectory(this, null);
+			ElementDirectory = new ElementDirectory(this);
 			ElementFactory = new ElementFactory(this);
 			RuleManager = new RuleManager(this);
 			EventManagerDirectory = new EventManagerDirectory(this);
-			ElementOperations = new ElementOperations(this);
 			TransactionManager = new TransactionManager(this);
 			Partitions = new Dictionary<Guid, Partition>();
 			PropertyBag = new Dictionary<object, object>();
@@ -35,7 +34,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ElementFactory ElementFactory { get; }
 		public RuleManager RuleManager { get; }
 		public EventManagerDirectory EventManagerDirectory { get; }
-		public ElementOperations ElementOperations { get; }
 		public TransactionManager TransactionManager { get; }
 		public IDictionary<Guid, Partition> Partitions { get; }
 		public Dictionary<object, object> PropertyBag { get; }
@@ -108,7 +106,7 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			Store = store ?? throw new ArgumentNullException(nameof(store));
 			Id = Guid.NewGuid();
-			ElementDirectory = new ElementDirectory(store, this);
+			ElementDirectory = new ElementDirectory(store);
 			store.Partitions[Id] = this;
 		}
 
@@ -121,14 +119,12 @@ namespace Microsoft.VisualStudio.Modeling
 	public class ElementDirectory
 	{
 		private readonly Store store;
-		private readonly Partition partition;
 		private readonly List<ModelElement> elements = new List<ModelElement>();
 		private readonly Dictionary<Guid, ModelElement> byId = new Dictionary<Guid, ModelElement>();
 
-		internal ElementDirectory(Store store, Partition partition)
+		internal ElementDirectory(Store store)
 		{
 			this.store = store;
-			this.partition = partition;
 		}
 
 		public ReadOnlyCollection<ModelElement> AllElements => elements.ToList().AsReadOnly();
@@ -188,17 +184,6 @@ namespace Microsoft.VisualStudio.Modeling
 			DomainClassInfo domainClass = store.DomainDataDirectory.GetDomainClass(domainRelationshipId);
 			return domainClass.DomainModel.DomainModel.CreateElementLink(partition, domainClass.ImplementationClass, roleAssignments, propertyAssignments);
 		}
-	}
-
-	public class ElementOperations
-	{
-		internal ElementOperations(Store store)
-		{
-		}
-
-		public bool CanMerge(ModelElement targetElement, ElementGroupPrototype sourcePrototype) => sourcePrototype != null && sourcePrototype.CanMerge(targetElement);
-
-		public ElementGroup Merge(ModelElement targetElement, ElementGroupPrototype sourcePrototype) => sourcePrototype.Merge(targetElement);
 	}
 
 	public class PropertyAssignment

@@ -18,15 +18,13 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 	public enum ValidationState
 	{
-		Enabled,
-		Disabled
+		Enabled
 	}
 
 	public enum ViolationType
 	{
 		Error,
-		Warning,
-		Message
+		Warning
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -53,18 +51,14 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 	public class ValidationMessage
 	{
-		public ValidationMessage(ViolationType type, string description, string code, IEnumerable<ModelElement> referencedModelElements)
+		public ValidationMessage(ViolationType type, string description)
 		{
 			Type = type;
 			Description = description;
-			Code = code;
-			ReferencedModelElements = (referencedModelElements ?? Enumerable.Empty<ModelElement>()).Where(e => e != null).ToList().AsReadOnly();
 		}
 
 		public ViolationType Type { get; }
 		public string Description { get; }
-		public string Code { get; }
-		public ReadOnlyCollection<ModelElement> ReferencedModelElements { get; }
 	}
 
 	public class ValidationContext
@@ -82,7 +76,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public void LogViolation(ViolationType type, string description, string code, params ModelElement[] elements)
 		{
-			controller.Add(new ValidationMessage(type, description, code, elements));
+			controller.Add(new ValidationMessage(type, description));
 		}
 	}
 
@@ -104,11 +98,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public ExtensionEnablement.ValidationExtensionRegistrar ValidationExtensionRegistrar { get; set; }
 
-		public ReadOnlyCollection<ValidationMessage> ValidationMessages => messages.AsReadOnly();
-
 		public ReadOnlyCollection<ValidationMessage> ErrorMessages => messages.Where(m => m.Type == ViolationType.Error).ToList().AsReadOnly();
-
-		public ReadOnlyCollection<ValidationMessage> WarningMessages => messages.Where(m => m.Type == ViolationType.Warning).ToList().AsReadOnly();
 
 		public void AddObserver(ValidationMessageObserver observer)
 		{
@@ -131,8 +121,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			messages.Add(message);
 			observers.ToList().ForEach(o => o.OnValidationMessageAdded(message));
 		}
-
-		public bool Validate(Partition partition, ValidationCategories categories) => Validate(partition.ElementDirectory.AllElements, categories);
 
 		public virtual bool Validate(IEnumerable<ModelElement> elements, ValidationCategories categories)
 		{

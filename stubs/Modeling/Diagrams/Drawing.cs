@@ -35,7 +35,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				shapes = NestedChildShapes.ToList();
 			}
 			shapes = shapes.SelectMany(s => new[] { s }.Concat(AllShapes(s))).Where(s => !(s is Compartment) && !s.IsDeleted).Distinct().ToList();
-			float ppi = preference == CreateBitmapPreference.FavorSmallSizeOverClarity ? PixelsPerInch : 2 * PixelsPerInch;
+			float ppi = PixelsPerInch;
 			RectangleD area = shapes.Count == 0 ? new RectangleD(0, 0, 1, 1) : shapes.Select(s => s.AbsoluteBounds).Aggregate(RectangleD.Union);
 			area = new RectangleD(area.X - 0.2, area.Y - 0.2, area.Width + 0.4, area.Height + 0.4);
 			var bitmap = new Bitmap(Math.Max(1, (int)Math.Ceiling(area.Width * ppi)), Math.Max(1, (int)Math.Ceiling(area.Height * ppi)));

@@ -83,18 +83,15 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class ShapeGeometry
 	{
-		internal ShapeGeometry(bool rounded)
+		internal ShapeGeometry()
 		{
-			Rounded = rounded;
 		}
-
-		internal bool Rounded { get; }
 	}
 
 	public static class ShapeGeometries
 	{
-		public static readonly ShapeGeometry Rectangle = new ShapeGeometry(false);
-		public static readonly ShapeGeometry RoundedRectangle = new ShapeGeometry(true);
+		public static readonly ShapeGeometry Rectangle = new ShapeGeometry();
+		public static readonly ShapeGeometry RoundedRectangle = new ShapeGeometry();
 	}
 
 	public class LinkDecorator
@@ -189,8 +186,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		SourceTop,
 		SourceBottom,
 		TargetTop,
-		TargetBottom,
-		Center
+		TargetBottom
 	}
 
 	public abstract class Decorator
@@ -320,8 +316,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public enum VGRoutingStyle
 		{
-			VGRouteStraight,
-			VGRouteRectilinear
+			VGRouteStraight
 		}
 	}
 }

@@ -26,18 +26,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class PresentationViewsSubjectSerializer : DomainRelationshipXmlSerializer
 	{
-		public override Moniker MonikerizeReference(SerializationContext serializationContext, ModelElement sourceElement, Guid domainClassId, string monikerString, Store store)
-		{
-			return new Moniker(new MonikerKey(monikerString, PresentationViewsSubject.DomainClassId, domainClassId, store), store);
-		}
 	}
 
 	public class LinkConnectsToNodeSerializer : DomainRelationshipXmlSerializer
 	{
-		public override Moniker MonikerizeReference(SerializationContext serializationContext, ModelElement sourceElement, Guid domainClassId, string monikerString, Store store)
-		{
-			return new Moniker(new MonikerKey(monikerString, LinkConnectsToNode.DomainClassId, domainClassId, store), store);
-		}
 	}
 
 	public abstract class ShapeElementSerializer : DomainClassXmlSerializer

@@ -91,8 +91,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public struct SizeD
 	{
-		public static readonly SizeD Empty = new SizeD(0, 0);
-
 		public SizeD(double width, double height)
 		{
 			Width = width;
@@ -155,10 +153,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public enum BoundsFixupState
 	{
-		Invalid,
 		ViewFixup,
-		NestedChildShapesFixup,
-		AnchoringChange
+		NestedChildShapesFixup
 	}
 
 	[DomainObjectId("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e01")]
@@ -324,8 +320,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		public virtual ShapeElement FixUpChildShapes(ModelElement childElement) => FixUpChildShapes(childElement, false);
-
 		internal ShapeElement FixUpChildShapes(ModelElement childElement, bool createdDuringViewFixup)
 		{
 			if (childElement == null || childElement.IsDeleted
@@ -414,12 +408,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			get => AbsoluteBounds.Location;
 			set => AbsoluteBounds = new RectangleD(value, AbsoluteBounds.Size);
 		}
-
-		public SizeD Size
-		{
-			get => AbsoluteBounds.Size;
-			set => AbsoluteBounds = new RectangleD(AbsoluteBounds.Location, value);
-		}
 	}
 
 	[DomainObjectId("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e04")]
@@ -474,7 +462,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			double height = HeaderHeight + Compartments.Sum(c => LineHeight * (1 + Math.Max(1, c.Items.Count))) + 0.05;
 			if (AbsoluteBounds.Height < height)
 			{
-				Size = new SizeD(Math.Max(AbsoluteBounds.Width, DefaultSize.Width), height);
+				AbsoluteBounds = new RectangleD(AbsoluteBounds.Location, new SizeD(Math.Max(AbsoluteBounds.Width, DefaultSize.Width), height));
 			}
 		}
 	}
@@ -525,15 +513,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		internal LinkDecorator FromDecorator { get; private set; }
-		internal LinkDecorator ToDecorator { get; private set; }
-
 		protected virtual GraphObject.VGRoutingStyle DefaultRoutingStyle => GraphObject.VGRoutingStyle.VGRouteStraight;
 
 		protected void SetDecorators(LinkDecorator fromDecorator, SizeD fromDecoratorSize, LinkDecorator toDecorator, SizeD toDecoratorSize, bool setDefault)
 		{
-			FromDecorator = fromDecorator;
-			ToDecorator = toDecorator;
 		}
 
 		private LinkConnectsToNode End(bool from) => DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).FirstOrDefault(l => l.IsFrom == from);
@@ -605,7 +588,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public enum CreateBitmapPreference
 		{
-			FavorClarityOverSmallSize,
 			FavorSmallSizeOverClarity
 		}
 
@@ -677,7 +659,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				Name = subject.GetDomainClass().NameDomainProperty?.GetValue(subject) as string;
 			}
 			var embedded = new List<ModelElement>();
-			new DepthFirstElementWalker(new Collector(embedded), new EmbeddingVisitorFilter(), false).DoTraverse(subject);
+			new DepthFirstElementWalker(new ElementCollector(embedded.Add), new EmbeddingVisitorFilter(), false).DoTraverse(subject);
 			foreach (ModelElement element in embedded.Where(e => e != subject))
 			{
 				ModelElement parent = DomainClassInfo.FindEmbeddingElement(element);
@@ -738,37 +720,13 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual void OnViewMouseEnter(DiagramPointEventArgs pointArgs)
 		{
 		}
-
-		private sealed class Collector : IElementVisitor
-		{
-			private readonly List<ModelElement> elements;
-
-			public Collector(List<ModelElement> elements)
-			{
-				this.elements = elements;
-			}
-
-			public void StartTraverse(ElementWalker walker)
-			{
-			}
-
-			public bool Visit(ElementWalker walker, ModelElement element)
-			{
-				elements.Add(element);
-				return true;
-			}
-
-			public void EndTraverse(ElementWalker walker)
-			{
-			}
-		}
 	}
 
 	[DomainObjectId("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e10")]
 	[DomainRelationship(AllowsDuplicates = false)]
 	public class PresentationViewsSubject : ElementLink
 	{
-		public static new readonly Guid DomainClassId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e10");
+		public static readonly Guid DomainClassId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e10");
 		public static readonly Guid SubjectDomainRoleId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e11");
 		public static readonly Guid PresentationDomainRoleId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e12");
 
@@ -839,7 +797,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainRelationship(AllowsDuplicates = true)]
 	public class LinkConnectsToNode : ElementLink
 	{
-		public static new readonly Guid DomainClassId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e40");
+		public static readonly Guid DomainClassId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e40");
 		public static readonly Guid LinkDomainRoleId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e41");
 		public static readonly Guid NodesDomainRoleId = new Guid("b2c6f4a3-2d75-4b49-8b75-1f2e4d9b8e42");
 

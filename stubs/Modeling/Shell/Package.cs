@@ -64,7 +64,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 	}
 
-	// Registration: kept arguments only, read by the host as Visual Studio reads a pkgdef.
+	// Registration that the host doesn't read: the attributes keep only what the parts set.
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
 	public sealed class RegisterAsDslToolsEditorAttribute : RegistrationAttribute
 	{
@@ -80,12 +80,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		public ProvideRelatedFileAttribute(string fileExtension, string relatedFileExtension)
 		{
-			FileExtension = fileExtension;
-			RelatedFileExtension = relatedFileExtension;
 		}
 
-		public string FileExtension { get; }
-		public string RelatedFileExtension { get; }
 		public string ProjectSystem { get; set; }
 		public RelatedFileType FileOptions { get; set; }
 	}
@@ -103,11 +99,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		public ModelingSchemaResolver(IServiceProvider serviceProvider)
 		{
-		}
-
-		public IList<string> ResolveSchema(string targetNamespace)
-		{
-			return new List<string>();
 		}
 	}
 

@@ -47,7 +47,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected internal override void OnValidationMessageAdded(ValidationMessage message)
 		{
-			TaskErrorCategory category = message.Type == ViolationType.Error ? TaskErrorCategory.Error : message.Type == ViolationType.Warning ? TaskErrorCategory.Warning : TaskErrorCategory.Message;
+			TaskErrorCategory category = message.Type == ViolationType.Error ? TaskErrorCategory.Error : TaskErrorCategory.Warning;
 			errorListProvider.Tasks.Add(new SimpleErrorListItem(message.Description, null, TaskPriority.Normal, category));
 		}
 
