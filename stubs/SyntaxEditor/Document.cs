@@ -269,9 +269,7 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public void LoadFile(string path)
 		{
-			string loaded = Normalize(File.ReadAllText(path));
-			UndoRedo.Clear();
-			Replace(0, text.Length, loaded, false);
+			Text = File.ReadAllText(path);
 			Modified = false;
 			Filename = path;
 		}

@@ -224,12 +224,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
-		int IPersistFileFormat.IsDirty(out int pfIsDirty)
-		{
-			pfIsDirty = dirty ? 1 : 0;
-			return VSConstants.S_OK;
-		}
-
+		int IPersistFileFormat.IsDirty(out int pfIsDirty) => ((IVsPersistDocData)this).IsDocDataDirty(out pfIsDirty);
 		int IPersistFileFormat.Load(string pszFilename, uint grfMode, int fReadOnly) => ((IVsPersistDocData)this).LoadDocData(pszFilename);
 		int IPersistFileFormat.SaveCompleted(string pszFilename) => VSConstants.S_OK;
 		int IPersistFileFormat.InitNew(uint nFormatIndex) => VSConstants.E_NOTIMPL;
