@@ -40,7 +40,7 @@ namespace VisualStudio
 			writer = output;
 			outputWindow = new OutputWindowModel(this);
 			errorList = new ErrorListModel(this);
-			Documents = new RunningDocumentTableModel(this);
+			Documents = new RunningDocumentTableModel();
 			Guid build = buildPane;
 			outputWindow.CreatePane(ref build, "Build", 1, 0);
 			Site.Add(ComProxy.Create<IVsShell>(new ShellModel()), typeof(SVsShell), typeof(IVsShell));

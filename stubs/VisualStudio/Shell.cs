@@ -273,13 +273,6 @@ namespace VisualStudio
 	// IVsRunningDocumentTable: the documents that are open (their DocData), by moniker and cookie.
 	sealed class RunningDocumentTableModel
 	{
-		readonly Host host;
-
-		public RunningDocumentTableModel(Host host)
-		{
-			this.host = host;
-		}
-
 		public List<Document> Documents { get; } = new List<Document>();
 
 		public Document Register(string moniker, IVsHierarchy hierarchy, uint itemId, object docData)
