@@ -87,8 +87,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public abstract class MouseAction
 	{
-		public delegate void MouseActionDeactivatedEventHandler(object sender, DiagramEventArgs e);
-
 		protected MouseAction(Diagram diagram)
 		{
 			Diagram = diagram;
@@ -96,14 +94,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public Diagram Diagram { get; }
 
-		public event MouseActionDeactivatedEventHandler MouseActionDeactivated;
-
 		public virtual Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition) => currentCursor;
-
-		protected void Deactivate(DiagramClientView clientView)
-		{
-			MouseActionDeactivated?.Invoke(this, new DiagramEventArgs(clientView));
-		}
 	}
 
 	public abstract class ConnectAction : MouseAction
@@ -116,7 +107,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		protected virtual ConnectionType[] GetConnectionTypes(ShapeElement sourceShapeElement, ShapeElement targetShapeElement) => new ConnectionType[0];
 
-		public bool Connect(ShapeElement sourceShape, ShapeElement targetShape, DiagramClientView clientView)
+		public bool Connect(ShapeElement sourceShape, ShapeElement targetShape)
 		{
 			MouseDownHitShape = sourceShape;
 			try
@@ -139,7 +130,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			finally
 			{
 				MouseDownHitShape = null;
-				Deactivate(clientView);
 			}
 		}
 	}
@@ -241,7 +231,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				diagram.OnViewMouseEnter(new DiagramPointEventArgs(sourceShape.AbsoluteBounds.Center, DiagramClientView));
 				var action = DiagramClientView.ActiveMouseAction as ConnectAction;
-				bool connected = action != null && action.Connect(sourceShape, targetShape, DiagramClientView);
+				bool connected = action != null && action.Connect(sourceShape, targetShape);
 				DiagramClientView.Invalidate();
 				return connected;
 			}
