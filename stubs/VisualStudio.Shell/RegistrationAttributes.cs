@@ -1,5 +1,5 @@
 // Stand-in for Visual Studio's managed package framework (MPF): plain, only the registration attributes the parts use.
-// Each keeps only the arguments that the host reads from the package class, as Visual Studio reads a pkgdef.
+// Each keeps its arguments; the host reads them from the package class as Visual Studio reads a pkgdef.
 using System;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -7,16 +7,19 @@ namespace Microsoft.VisualStudio.Shell
 {
 	public enum RegistrationMethod
 	{
+		Default,
 		Assembly
 	}
 
 	public enum VsDockStyle
 	{
+		none,
 		Tabbed
 	}
 
 	public enum ToolWindowOrientation
 	{
+		none,
 		Right
 	}
 
@@ -37,7 +40,10 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public DefaultRegistryRootAttribute(string root)
 		{
+			Root = root;
 		}
+
+		public string Root { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
@@ -50,7 +56,10 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideAutoLoadAttribute(string cmdUIContextGuid)
 		{
+			LoadGuid = new Guid(cmdUIContextGuid);
 		}
+
+		public Guid LoadGuid { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
@@ -58,8 +67,14 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public InstalledProductRegistrationAttribute(string productName, string productDetails, string productId)
 		{
+			ProductName = productName;
+			ProductDetails = productDetails;
+			ProductId = productId;
 		}
 
+		public string ProductName { get; }
+		public string ProductDetails { get; }
+		public string ProductId { get; }
 		public int IconResourceID { get; set; }
 	}
 
@@ -68,7 +83,18 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideLoadKeyAttribute(string minimumEdition, string productVersion, string productName, string companyName, short resourceId)
 		{
+			MinimumEdition = minimumEdition;
+			ProductVersion = productVersion;
+			ProductName = productName;
+			CompanyName = companyName;
+			ResourceId = resourceId;
 		}
+
+		public string MinimumEdition { get; }
+		public string ProductVersion { get; }
+		public string ProductName { get; }
+		public string CompanyName { get; }
+		public short ResourceId { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -76,8 +102,12 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideEditorFactoryAttribute(Type factoryType, short nameResourceID)
 		{
+			FactoryType = factoryType;
+			NameResourceID = nameResourceID;
 		}
 
+		public Type FactoryType { get; }
+		public short NameResourceID { get; }
 		public __VSEDITORTRUSTLEVEL TrustLevel { get; set; }
 	}
 
@@ -101,7 +131,12 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideEditorLogicalViewAttribute(Type factoryType, string logicalViewGuid)
 		{
+			FactoryType = factoryType;
+			LogicalView = new Guid(logicalViewGuid);
 		}
+
+		public Type FactoryType { get; }
+		public Guid LogicalView { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -109,7 +144,12 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideXmlEditorChooserBlockSxSWithXmlEditorAttribute(string name, Type factoryType)
 		{
+			Name = name;
+			FactoryType = factoryType;
 		}
+
+		public string Name { get; }
+		public Type FactoryType { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -132,7 +172,12 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideToolWindowVisibilityAttribute(Type toolWindow, string commandUIGuid)
 		{
+			ToolWindow = toolWindow;
+			CommandUIGuid = new Guid(commandUIGuid);
 		}
+
+		public Type ToolWindow { get; }
+		public Guid CommandUIGuid { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -140,7 +185,12 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideStaticToolboxGroupAttribute(string name, string id)
 		{
+			Name = name;
+			Id = id;
 		}
+
+		public string Name { get; }
+		public string Id { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -148,12 +198,22 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideStaticToolboxItemAttribute(string groupId, string name, string id, string formats, string helpKeyword, string bitmap, int transparentColor)
 		{
+			GroupId = groupId;
+			Name = name;
 			Id = id;
 			Formats = formats;
+			HelpKeyword = helpKeyword;
+			Bitmap = bitmap;
+			TransparentColor = transparentColor;
 		}
 
+		public string GroupId { get; }
+		public string Name { get; }
 		public string Id { get; }
 		public string Formats { get; }
+		public string HelpKeyword { get; }
+		public string Bitmap { get; }
+		public int TransparentColor { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
@@ -161,7 +221,10 @@ namespace Microsoft.VisualStudio.Shell
 	{
 		public ProvideToolboxItemsAttribute(int version)
 		{
+			Version = version;
 		}
+
+		public int Version { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -170,9 +233,11 @@ namespace Microsoft.VisualStudio.Shell
 		public ProvideMenuResourceAttribute(string resourceID, int version)
 		{
 			ResourceID = resourceID;
+			Version = version;
 		}
 
 		public string ResourceID { get; }
+		public int Version { get; }
 	}
 }
 
@@ -185,9 +250,11 @@ namespace Microsoft.VisualStudio.TextTemplating.VSHost
 		{
 			ProcessorType = type;
 			ProcessorName = processorName;
+			Description = description;
 		}
 
 		public Type ProcessorType { get; }
 		public string ProcessorName { get; }
+		public string Description { get; }
 	}
 }
