@@ -3,7 +3,8 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace QualeNo
 {
-	public class CSharpHostLanguage : DynamicSyntaxLanguage
+	// What the ten host languages below share, as each of CHostLanguage.cs has it: T4 brackets, parse and highlighting by CommonLanguageBehaviour.
+	public abstract class HostLanguage : DynamicSyntaxLanguage
 	{
         protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
         {
@@ -12,344 +13,122 @@ namespace QualeNo
             CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
         }
 
+        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
+        {
+            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
+        }
+
+        public override HighlightingStyle GetHighlightingStyle(IToken token)
+        {
+            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
+        }
+
+        public override bool IntelliPromptMemberListSupported
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+
+	public class CSharpHostLanguage : HostLanguage
+	{
         public static CSharpHostLanguage CreateLanguage()
         {
             CSharpHostLanguage sl = (CSharpHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.CSharp.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class VBHostLanguage : DynamicSyntaxLanguage
+	public class VBHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static VBHostLanguage CreateLanguage()
         {
             VBHostLanguage sl = (VBHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.VBDotNet.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class XmlHostLanguage : DynamicSyntaxLanguage
+	public class XmlHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static XmlHostLanguage CreateLanguage()
         {
             XmlHostLanguage sl = (XmlHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.XML.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class XamlHostLanguage : DynamicSyntaxLanguage
+	public class XamlHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static XamlHostLanguage CreateLanguage()
         {
             XamlHostLanguage sl = (XamlHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.XAML.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class HTMLHostLanguage : DynamicSyntaxLanguage
+	public class HTMLHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static HTMLHostLanguage CreateLanguage()
         {
             HTMLHostLanguage sl = (HTMLHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.HTML.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class PHPHostLanguage : DynamicSyntaxLanguage
+	public class PHPHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static PHPHostLanguage CreateLanguage()
         {
             PHPHostLanguage sl = (PHPHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.PHP.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class CssHostLanguage : DynamicSyntaxLanguage
+	public class CssHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static CssHostLanguage CreateLanguage()
         {
             CssHostLanguage sl = (CssHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.CSS.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class JScriptHostLanguage : DynamicSyntaxLanguage
+	public class JScriptHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static JScriptHostLanguage CreateLanguage()
         {
             JScriptHostLanguage sl = (JScriptHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.JScript.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class JavaHostLanguage : DynamicSyntaxLanguage
+	public class JavaHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static JavaHostLanguage CreateLanguage()
         {
             JavaHostLanguage sl = (JavaHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.Java.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
         }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
-        }
     }
 
-	public class SQLHostLanguage : DynamicSyntaxLanguage
+	public class SQLHostLanguage : HostLanguage
 	{
-        protected override void OnSyntaxEditorViewBracketHighlightingUpdate(SyntaxEditor syntaxEditor, EditorViewBracketHighlightingEventArgs e)
-        {
-            base.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-
-            CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(syntaxEditor, e);
-        }
-
         public static SQLHostLanguage CreateLanguage()
         {
             SQLHostLanguage sl = (SQLHostLanguage)DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.SQL.xml", 0);
             sl.ErrorDisplayEnabled = false;
             return sl;
-        }
-
-        public override void PerformSemanticParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.TextRange parseTextRange, ActiproSoftware.SyntaxEditor.SemanticParseFlags flags)
-        {
-            CommonLanguageBehaviour.PerformSemanticParse(document, parseTextRange, flags);
-        }
-
-        public override HighlightingStyle GetHighlightingStyle(IToken token)
-        {
-            return CommonLanguageBehaviour.GetHighlightingStyle(token, base.GetHighlightingStyle(token));
-        }
-
-        public override bool IntelliPromptMemberListSupported
-        {
-            get
-            {
-                return true;
-            }
         }
     }
 }
