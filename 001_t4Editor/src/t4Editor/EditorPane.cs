@@ -26,6 +26,7 @@ namespace qualeNo
 		private const uint cmdidSelectAll = 31;
 		private const uint cmdidUndo = 43;
 		private const uint cmdidFind = 97;
+		private const uint cmdidReplace = 230;
 
 		public string fileName;
 		public EditorControl editorControl;
@@ -238,6 +239,7 @@ namespace qualeNo
 						break;
 					case cmdidSelectAll:
 					case cmdidFind:
+					case cmdidReplace:
 						enabled = true;
 						break;
 					default:
@@ -276,6 +278,7 @@ namespace qualeNo
 					editorControl.SelectAll();
 					break;
 				case cmdidFind:
+				case cmdidReplace:
 					editorControl.ShowFindReplaceForm();
 					break;
 				default:
