@@ -117,6 +117,7 @@ namespace VisualStudio
 							uint id = command[1].StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToUInt32(command[1].Substring(2), 16) : uint.Parse(command[1]);
 							verbs.Add(() => Exec(group, id));
 							break;
+						case "--navigate": int number = int.Parse(args[++i]); verbs.Add(() => Navigate(number)); break;
 						case "--save": verbs.Add(Save); break;
 						case "--transform": string template = args[++i]; verbs.Add(() => Transform(template)); break;
 						case "--exit": ExitRequested = true; break;
@@ -132,7 +133,7 @@ namespace VisualStudio
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
 			{
-				Print("Usage: VisualStudio.exe [--project <file.csproj>] [--set <item>:<property>=<value>]... [--build] [--drop <toolboxItemId>]... [--connect <toolboxItemId> <source> <target>]... [--exec <guid>:<id>]... [--save] [--transform <template.tt>] [--exit] [<file>]");
+				Print("Usage: VisualStudio.exe [--project <file.csproj>] [--set <item>:<property>=<value>]... [--build] [--drop <toolboxItemId>]... [--connect <toolboxItemId> <source> <target>]... [--exec <guid>:<id>]... [--navigate <n>] [--save] [--transform <template.tt>] [--exit] [<file>]");
 				Print(e.Message);
 				return 2;
 			}
@@ -379,11 +380,17 @@ namespace VisualStudio
 		// File > Save of the open document, through its DocData.
 		public void Save()
 		{
-			WindowFrame frame = ActiveFrame ?? throw new InvalidOperationException("No document is open");
+			Save(ActiveFrame ?? throw new InvalidOperationException("No document is open"));
+		}
+
+		// Saves the frame's document; false when the save was canceled.
+		internal bool Save(WindowFrame frame)
+		{
 			if (frame.DocData is IVsPersistDocData persistDocData)
 			{
 				ErrorHandler.ThrowOnFailure(persistDocData.SaveDocData(VSSAVEFLAGS.VSSAVE_Save, out string saved, out int canceled));
 				Print(canceled != 0 ? "Save of " + frame.Moniker + " canceled" : "Saved " + saved);
+				return canceled == 0;
 			}
 			else
 			{
@@ -391,7 +398,23 @@ namespace VisualStudio
 				ErrorHandler.ThrowOnFailure(persistFile.Save(frame.Moniker, 1, 0));
 				persistFile.SaveCompleted(frame.Moniker);
 				Print("Saved " + frame.Moniker);
+				return true;
 			}
+		}
+
+		// A double-click on the n-th item of the error list (from 1, in the list's order): the item navigates, through the
+		// handler that its provider gave it. The user double-clicks once the item shows: until then (a few seconds at most)
+		// the window handles its messages, and the editors' background parses report.
+		public void Navigate(int n)
+		{
+			for (int wait = 0; wait < 100 && ErrorList.Count < n; wait++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(30);
+			}
+			IVsTaskItem item = n > 0 && n <= ErrorList.Count ? ErrorList[n - 1] : throw new ArgumentException("The error list holds no item " + n);
+			Print("Navigate to " + ErrorListModel.Describe(item));
+			ErrorHandler.ThrowOnFailure(item.NavigateTo());
 		}
 
 		// The TextTemplatingFileGenerator custom tool: the T4 engine parses the template and generates its transformation

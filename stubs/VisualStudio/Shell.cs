@@ -346,6 +346,9 @@ namespace VisualStudio
 	// IVsWindowFrame: a document or tool window shown in a Form that holds the pane's window.
 	sealed class WindowFrame
 	{
+		// Visual Studio's standard command set (VSStd97) and its Find and Replace commands.
+		static readonly Guid standardCommands = new Guid("5efc7975-14bc-11cf-9b2b-00aa00573819");
+		const uint cmdidFind = 97, cmdidReplace = 230;
 		readonly Host host;
 
 		public WindowFrame(Host host, object docView, object docData, string moniker, string caption)
@@ -370,7 +373,9 @@ namespace VisualStudio
 		{
 			if (Form == null)
 			{
-				Form = new Form { Text = Caption + " - Visual Studio (stand-in)", Width = 900, Height = 650 };
+				Form = new Form { Text = Caption + " - Visual Studio (stand-in)", Width = 900, Height = 650, KeyPreview = true };
+				Form.KeyDown += OnKeyDown;
+				Form.FormClosing += OnClosing;
 				ErrorHandler.ThrowOnFailure(((IVsWindowPane)DocView).CreatePaneWindow(Form.Handle, 0, 0, Form.ClientSize.Width, Form.ClientSize.Height, out IntPtr hwnd));
 				Control window = Control.FromHandle(hwnd);
 				if (window != null)
@@ -388,6 +393,54 @@ namespace VisualStudio
 		}
 
 		public int ShowNoActivate() => Show();
+
+		// Visual Studio's keys for what the host routes: Ctrl+S saves the active document (File > Save), Ctrl+F and Ctrl+H
+		// run the Find and Replace commands.
+		void OnKeyDown(object sender, KeyEventArgs e)
+		{
+			switch (e.KeyData)
+			{
+				case Keys.Control | Keys.S: Run(() => { host.Save(); return true; }); break;
+				case Keys.Control | Keys.F: Run(() => host.Exec(standardCommands, cmdidFind)); break;
+				case Keys.Control | Keys.H: Run(() => host.Exec(standardCommands, cmdidReplace)); break;
+				default: return;
+			}
+			e.Handled = e.SuppressKeyPress = true;
+		}
+
+		// Closing the window of a changed document (the DocData's own dirty state) asks, as Visual Studio does: Yes saves
+		// it (a canceled or failed save keeps the window open), No drops the changes, Cancel keeps the window open.
+		void OnClosing(object sender, FormClosingEventArgs e)
+		{
+			int dirty = 0;
+			if (DocData is IVsPersistDocData persistDocData)
+			{
+				persistDocData.IsDocDataDirty(out dirty);
+			}
+			else
+			{
+				(DocData as IPersistFileFormat)?.IsDirty(out dirty);
+			}
+			if (dirty != 0)
+			{
+				DialogResult answer = MessageBox.Show(Form, "Save changes to the following items?\n\n" + Moniker, "Microsoft Visual Studio", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+				e.Cancel = answer == DialogResult.Cancel || answer == DialogResult.Yes && !Run(() => host.Save(this));
+			}
+		}
+
+		// A key's command or a save on closing runs as a verb does: a failure is printed.
+		bool Run(Func<bool> command)
+		{
+			try
+			{
+				return command();
+			}
+			catch (Exception e)
+			{
+				host.Print("Error: " + e.Message);
+				return false;
+			}
+		}
 
 		public int Hide()
 		{

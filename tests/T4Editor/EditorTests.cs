@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using QualeNo;
@@ -24,9 +25,22 @@ namespace dratenix.Tests.T4Editor
 
 				pane.editorControl.editor1.Caret.Offset = pane.editorControl.editor1.Document.Text.IndexOf("Hello");
 				T4Sitting.Type(pane.editorControl.editor1, "Say ");
-				sitting.Host.Save();
-
+				Form window = sitting.Host.MainWindow;
+				T4Sitting.Key(window, Keys.Control | Keys.S);
 				Assert.Equal("<#@ template language=\"C#\" #>\r\nSay Hello <#= 1 #>\r\n", File.ReadAllText(sitting.Path("Demo.tt")));
+
+				// Closing the window of a changed document asks: Cancel keeps the window open, Yes saves the change.
+				T4Sitting.Type(pane.editorControl.editor1, "now ");
+				void CloseAnswering(string answer)
+				{
+					T4Sitting.WhenModal<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text == answer).PerformClick(), window);
+					window.Close();
+				}
+				CloseAnswering("Cancel");
+				Assert.True(window.Visible);
+				CloseAnswering("Yes");
+				Assert.False(window.Visible);
+				Assert.Equal("<#@ template language=\"C#\" #>\r\nSay now Hello <#= 1 #>\r\n", File.ReadAllText(sitting.Path("Demo.tt")));
 			}
 		}
 
@@ -84,20 +98,19 @@ namespace dratenix.Tests.T4Editor
 		[Fact]
 		public void MatchesTheBracketsOfABlock()
 		{
-			string text = "Hello <#= Name #>\n<#@ import namespace=\"System\" #>\n";
+			string text = "<#= Name #> Hello\n<#@ import namespace=\"System\" #>";
 			using (var sitting = new T4Sitting("Demo.tt", text))
 			{
 				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				// The brackets that the editor highlights for the caret
+				int[] Highlighted() => new[] { "bracketToken", "matchingBracketToken" }.Select(name => ((IToken)typeof(SyntaxEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor)).StartOffset).ToArray();
 
-				editor.Caret.Offset = text.IndexOf("<#=");
-				var forward = new EditorViewBracketHighlightingEventArgs(editor.SelectedView);
-				CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(editor, forward);
-				editor.Caret.Offset = text.LastIndexOf("#>");
-				var backward = new EditorViewBracketHighlightingEventArgs(editor.SelectedView);
-				CommonLanguageBehaviour.OnSyntaxEditorViewBracketHighlightingUpdate(editor, backward);
-
-				Assert.Equal(new[] { text.IndexOf("<#="), text.IndexOf("#>") }, new[] { forward.BracketToken.StartOffset, forward.MatchingBracketToken.StartOffset });
-				Assert.Equal(new[] { text.IndexOf("<#@"), text.LastIndexOf("#>") }, new[] { backward.BracketToken.StartOffset, backward.MatchingBracketToken.StartOffset });
+				T4Sitting.Key(editor, Keys.Control | Keys.Home);
+				Assert.Equal(new[] { 0, text.IndexOf("#>") }, Highlighted());
+				T4Sitting.Key(editor, Keys.Control | Keys.End);
+				T4Sitting.Key(editor, Keys.Left);
+				T4Sitting.Key(editor, Keys.Left);
+				Assert.Equal(new[] { text.IndexOf("<#@"), text.LastIndexOf("#>") }, Highlighted());
 			}
 		}
 
@@ -126,9 +139,9 @@ namespace dratenix.Tests.T4Editor
 				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2));
 				editor.Caret.Offset = editor.Document.Length;
 
-				sitting.Host.ErrorList.Single(i => { i.get_Text(out string t); return t.StartsWith("The number"); }).NavigateTo();
+				sitting.Host.Navigate(Array.FindIndex(sitting.Errors, e => e.StartsWith("The number")) + 1);
 				Assert.Equal(0, editor.Caret.Offset);
-				sitting.Host.ErrorList.Single(i => { i.get_Text(out string t); return t.StartsWith("IntelliSense"); }).NavigateTo();
+				sitting.Host.Navigate(Array.FindIndex(sitting.Errors, e => e.StartsWith("IntelliSense")) + 1);
 				Assert.Contains("Navigate: http://shop.example/buy", sitting.Host.Log);
 			}
 		}
