@@ -1,17 +1,21 @@
-// Stand-in for Microsoft's DSL Tools runtime (Microsoft.VisualStudio.Modeling.Shell): the designer's command set and its menu commands, plain.
+// Stand-in for Microsoft's DSL Tools runtime (Microsoft.VisualStudio.Modeling.Shell): the designer's command set (its own and the standard Delete, Cut, Copy and Paste) and its menu commands, plain.
 // The shell layer sits on the MPF and the interop assemblies, which are not CLS-compliant.
 #pragma warning disable CS3001, CS3002, CS3003, CS3009
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	// The commands of a designer: Initialize adds them to the menu command service of its service provider (the package's
-	// own, which the host's command routing reaches).
+	// own, which the host's command routing reaches). The standard Delete, Cut, Copy and Paste act on the doc view's
+	// selection through the DSL's closures and merge.
 	public abstract class CommandSet
 	{
 		protected CommandSet(IServiceProvider serviceProvider)
@@ -36,7 +40,77 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 		}
 
-		protected virtual IList<MenuCommand> GetMenuCommands() => new List<MenuCommand>();
+		protected virtual IList<MenuCommand> GetMenuCommands() => new List<MenuCommand>
+		{
+			new DynamicStatusMenuCommand(OnStatusSelection, OnMenuDelete, StandardCommands.Delete),
+			new DynamicStatusMenuCommand(OnStatusSelection, OnMenuCut, StandardCommands.Cut),
+			new DynamicStatusMenuCommand(OnStatusSelection, OnMenuCopy, StandardCommands.Copy),
+			new DynamicStatusMenuCommand(OnStatusPaste, OnMenuPaste, StandardCommands.Paste)
+		};
+
+		// The model elements of the selected shapes, the diagram's own aside.
+		private List<ModelElement> SelectedElements => CurrentSelection.Cast<object>().Where(o => !(o is Diagram))
+			.Select(o => o is PresentationElement shape ? shape.ModelElement : o as ModelElement).Where(e => e != null && !e.IsDeleted).Distinct().ToList();
+
+		// Paste merges into the selected element (the diagram's, when the diagram is selected).
+		private ModelElement PasteTarget => (CurrentDocView?.PrimarySelection as PresentationElement)?.ModelElement ?? CurrentDocView?.PrimarySelection as ModelElement;
+
+		private static ElementGroupPrototype ClipboardPrototype => Clipboard.GetDataObject()?.GetData(typeof(ElementGroupPrototype)) as ElementGroupPrototype;
+
+		private void OnStatusSelection(object sender, EventArgs e)
+		{
+			var command = (MenuCommand)sender;
+			command.Visible = CurrentDocView != null;
+			command.Enabled = command.Visible && SelectedElements.Count > 0;
+		}
+
+		private void OnStatusPaste(object sender, EventArgs e)
+		{
+			var command = (MenuCommand)sender;
+			command.Visible = CurrentDocView != null;
+			ModelElement target = PasteTarget;
+			command.Enabled = target != null && !target.IsDeleted && ClipboardPrototype?.CanMerge(target) == true;
+		}
+
+		// Delete takes what the delete closure takes along; the diagram is selected afterwards.
+		private void OnMenuDelete(object sender, EventArgs e)
+		{
+			DiagramDocView view = CurrentDocView;
+			using (Transaction transaction = view.CurrentDiagram.Store.TransactionManager.BeginTransaction("Delete"))
+			{
+				SelectedElements.ForEach(element => element.Delete());
+				transaction.Commit();
+			}
+			view.SelectObjects(1, new object[] { view.CurrentDiagram }, 0);
+			view.CurrentDesigner.DiagramClientView.Invalidate();
+		}
+
+		private void OnMenuCut(object sender, EventArgs e)
+		{
+			OnMenuCopy(sender, e);
+			OnMenuDelete(sender, e);
+		}
+
+		// Copy puts the prototype of what the copy closure takes into the clipboard.
+		private void OnMenuCopy(object sender, EventArgs e)
+		{
+			var group = new ElementGroup(CurrentDocView.CurrentDiagram.Partition);
+			SelectedElements.ForEach(element => group.AddGraph(element, true));
+			var data = new DataObject();
+			data.SetData(group.CreatePrototype());
+			Clipboard.SetDataObject(data, false);
+		}
+
+		private void OnMenuPaste(object sender, EventArgs e)
+		{
+			DiagramDocView view = CurrentDocView;
+			using (Transaction transaction = view.CurrentDiagram.Store.TransactionManager.BeginTransaction("Paste"))
+			{
+				ClipboardPrototype.Merge(PasteTarget);
+				transaction.Commit();
+			}
+			view.CurrentDesigner.DiagramClientView.Invalidate();
+		}
 	}
 
 	// The shell's active document window (IVsMonitorSelection): its view and its document.

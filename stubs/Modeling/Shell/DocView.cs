@@ -26,6 +26,12 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public ICollection GetSelectedComponents() => selection;
 
+		// ISelectionContainer.SelectObjects: what is picked in the pane (a click on shapes, the host's --select) becomes its selection.
+		public void SelectObjects(uint count, object[] objects, uint flags)
+		{
+			SetSelectedComponents(objects.Take((int)count).ToArray());
+		}
+
 		protected void SetSelectedComponents(ICollection components)
 		{
 			selection = components ?? new object[0];
@@ -56,7 +62,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual bool LoadView() => DocData.Store != null;
 	}
 
-	// A view that shows a diagram in the plain diagram control; nothing else is picked in it, so the diagram is its selection.
+	// A view that shows a diagram in the plain diagram control; the diagram is its selection until shapes are picked.
 	public abstract class DiagramDocView : ModelingDocView
 	{
 		private DiagramView designer;
