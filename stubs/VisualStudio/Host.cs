@@ -91,6 +91,8 @@ namespace VisualStudio
 		{
 			string project = null, file = null;
 			var verbs = new List<Action>();
+			// An element name runs up to the next option or the file.
+			bool IsName(int at) => at < args.Length && !args[at].StartsWith("--") && !File.Exists(args[at]);
 			try
 			{
 				for (int i = 0; i < args.Length; i++)
@@ -109,7 +111,8 @@ namespace VisualStudio
 							verbs.Add(() => Set(set.Substring(0, colon), set.Substring(colon + 1, equals - colon - 1), set.Substring(equals + 1)));
 							break;
 						case "--build": verbs.Add(Build); break;
-						case "--drop": string item = args[++i]; verbs.Add(() => Drop(item)); break;
+						case "--select": var names = new List<string>(); while (IsName(i + 1)) { names.Add(args[++i]); } verbs.Add(() => Select(names.ToArray())); break;
+						case "--drop": string item = args[++i], onto = IsName(i + 1) ? args[++i] : null; verbs.Add(() => Drop(item, onto)); break;
 						case "--connect": string tool = args[++i], source = args[++i], target = args[++i]; verbs.Add(() => Connect(tool, source, target)); break;
 						case "--exec":
 							string[] command = args[++i].Split(':');
@@ -132,7 +135,7 @@ namespace VisualStudio
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
 			{
-				Print("Usage: VisualStudio.exe [--project <file.csproj>] [--set <item>:<property>=<value>]... [--build] [--drop <toolboxItemId>]... [--connect <toolboxItemId> <source> <target>]... [--exec <guid>:<id>]... [--save] [--transform <template.tt>] [--exit] [<file>]");
+				Print("Usage: VisualStudio.exe [--project <file.csproj>] [--set <item>:<property>=<value>]... [--build] [--select <element>...]... [--drop <toolboxItemId> [<element>]]... [--connect <toolboxItemId> <source> <target>]... [--exec <guid>:<id>]... [--save] [--transform <template.tt>] [--exit] [<file>]");
 				Print(e.Message);
 				return 2;
 			}
@@ -308,15 +311,26 @@ namespace VisualStudio
 			pane.OutputString("========== Build: done ==========\n");
 		}
 
-		partial void DropToolboxItem(string toolboxItemId, ref bool done);
+		partial void SelectShapes(string[] elements, ref bool done);
+		partial void DropToolboxItem(string toolboxItemId, string element, ref bool done);
 		partial void ConnectShapes(string toolboxItemId, string source, string target, ref bool done);
 
-		// Dragging a toolbox item onto the open diagram, and drawing a connection tool between two shapes: the designer's
-		// part of the host does them (a partial of this class); without it the verb says so.
-		public void Drop(string toolboxItemId)
+		// Clicking shapes on the open diagram, dragging a toolbox item onto it, and drawing a connection tool between two
+		// shapes: the designer's part of the host does them (a partial of this class); without it the verb says so.
+		public void Select(params string[] elements)
 		{
 			bool done = false;
-			DropToolboxItem(toolboxItemId, ref done);
+			SelectShapes(elements, ref done);
+			if (!done)
+			{
+				Print("--select: no diagram is open");
+			}
+		}
+
+		public void Drop(string toolboxItemId, string element = null)
+		{
+			bool done = false;
+			DropToolboxItem(toolboxItemId, element, ref done);
 			if (!done)
 			{
 				Print("--drop " + toolboxItemId + ": no diagram takes it");

@@ -15,6 +15,9 @@ namespace dratenix.Tests.DslPackage
 	{
 		public static readonly Guid CommandSet = new Guid("c747ff4d-d857-4d9f-bf65-1436bb161e2f"), ModelingCommands = new Guid("166f9488-c855-4a3e-b517-299ae3d3bd35");
 		public const uint ViewModelExplorer = 0x1, ExportImage = 0x200, LayoutDiagram = 0x300, Validate = 0x1, ValidateModel = 0x2;
+		// Visual Studio's standard commands (VSStd97).
+		public static readonly Guid StandardCommands = new Guid("5efc7975-14bc-11cf-9b2b-00aa00573819");
+		public const uint Copy = 15, Cut = 16, Delete = 17, Paste = 26;
 
 		// Company (the root object) contains Department; Orphan is contained by no one, which validation reports as an error.
 		public static string ModelFile(bool withOrphan) => "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n"

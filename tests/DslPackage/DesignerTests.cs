@@ -182,11 +182,77 @@ namespace dratenix.Tests.DslPackage
 
 				sitting.Host.Drop("dratenix.DslPackage.PersistentObjectToolToolboxItem");
 				sitting.Host.Drop("dratenix.DslPackage.PropertyToolboxItem");
+				sitting.Host.Drop("dratenix.DslPackage.PropertyToolboxItem", "Department");
 
 				Assert.Equal(new[] { "Department", "PersistentObject1" }, sitting.Model.PersistentObjects.Select(o => o.Name));
 				Assert.Contains("PersistentObject1", Subjects(sitting.Diagram));
-				// A property belongs in a persistent object: the diagram's merge does not take it.
+				// A property belongs in a persistent object: the diagram's merge does not take it, the object's shape does.
 				Assert.Contains("--drop dratenix.DslPackage.PropertyToolboxItem: no diagram takes it", sitting.Host.Log);
+				Assert.Equal(new[] { "Property1" }, sitting.Model.PersistentObjects[0].Properties.Select(p => p.Name));
+			}
+		}
+
+		// Department has two properties and a method, is contained by Company, noted by the comment and generalizes Orphan.
+		private static readonly string DepartmentWithMembersAndRelations = DesignerSitting.ModelFile(true)
+			.Replace("Text=\"Paid monthly\" />", "Text=\"Paid monthly\"><Subjects><PersistentObjectMoniker Name=\"/Staff/Department\" /></Subjects></Comment>")
+			.Replace("Name=\"Department\" />", "Name=\"Department\"><Properties><Property Id=\"a0000000-0000-0000-0000-000000000006\" Name=\"Name\" />"
+				+ "<Property Id=\"a0000000-0000-0000-0000-000000000007\" Name=\"Salary\" type=\"Decimal\" /></Properties><Methods><method Name=\"Promote\" /></Methods>"
+				+ "<Subclasses><PersistentObjectMoniker Name=\"/Staff/Orphan\" /></Subclasses></PersistentObject>");
+
+		[Fact]
+		public void CopyPasteAndDeleteTakeWhatTheClosuresTakeFromTheSelectedShapes()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DepartmentWithMembersAndRelations))
+			{
+				sitting.Open("Staff.dratenix");
+				PersistentObject department = sitting.Model.PersistentObjects[0], orphan = sitting.Model.PersistentObjects[1];
+				ModelElement[] members = department.Properties.Concat<ModelElement>(department.Methods).ToArray();
+				Assert.Equal(3, sitting.Diagram.NestedChildShapes.OfType<LinkShape>().Count());
+
+				// Copy takes the object with its properties and methods, not its relations; pasted into the diagram, they are a new object.
+				sitting.Host.Select("Department");
+				Assert.True(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Copy));
+				sitting.Host.Select();
+				Assert.True(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Paste));
+
+				PersistentObject copy = sitting.Model.PersistentObjects.Last();
+				Assert.Equal(new[] { "Department", "Orphan", "PersistentObject1" }, sitting.Model.PersistentObjects.Select(o => o.Name));
+				Assert.Equal(new[] { "Name : String", "Salary : Decimal" }, copy.Properties.Select(p => p.NameAndType));
+				Assert.Equal(new[] { "Promote" }, copy.Methods.Select(m => m.Name));
+				Assert.Empty(copy.ContainedSources.Concat<ModelElement>(copy.Subclasses).Concat(copy.MyComments));
+				Assert.Contains("PersistentObject1", Subjects(sitting.Diagram));
+
+				// Delete takes the members and the relations along, with their shapes and connectors; the others stay.
+				ShapeElement shape = PresentationViewsSubject.GetPresentation(department).OfType<ShapeElement>().Single();
+				sitting.Host.Select("Department");
+				Assert.True(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Delete));
+
+				Assert.True(department.IsDeleted && shape.IsDeleted && members.All(m => m.IsDeleted));
+				Assert.Empty(sitting.Diagram.NestedChildShapes.OfType<LinkShape>());
+				Assert.Empty(sitting.Model.Comments.Single().Subjects);
+				Assert.Null(orphan.Superclass);
+				Assert.Empty(sitting.Model.PersistentRootObject.ContainedTargets);
+				Assert.Equal(new[] { "Company", "Orphan", "Paid monthly", "PersistentObject1" }, Subjects(sitting.Diagram));
+				Assert.False(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Delete));
+			}
+		}
+
+		[Fact]
+		public void CutRootObjectPastesBackOnceAndASecondRootObjectIsRefused()
+		{
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false)))
+			{
+				sitting.Open("Staff.dratenix");
+
+				sitting.Host.Select("Company");
+				Assert.True(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Cut));
+				Assert.Null(sitting.Model.PersistentRootObject);
+				Assert.True(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Paste));
+				Assert.Equal("Company", sitting.Model.PersistentRootObject.Name);
+
+				Assert.False(sitting.Host.Exec(DesignerSitting.StandardCommands, DesignerSitting.Paste));
+				Assert.Contains("Command {5efc7975-14bc-11cf-9b2b-00aa00573819}:0x1A is disabled", sitting.Host.Log);
+				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
 			}
 		}
 
