@@ -24,6 +24,12 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
 		}
 
 		public bool CodeSnippetsEnabled { get; set; }
+
+		internal override bool LexCode(string text, int start, int end, List<IToken> tokens)
+		{
+			DotNetLexer.Lex(this, this is VB.VBSyntaxLanguage, text, start, end, tokens);
+			return true;
+		}
 	}
 }
 

@@ -66,6 +66,13 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 		}
 
+		// Lexes the text from start to end into tokens where the language does so in code (the .NET languages); false
+		// where its states' patterns lex it.
+		internal virtual bool LexCode(string text, int start, int end, List<IToken> tokens)
+		{
+			return false;
+		}
+
 		public virtual HighlightingStyle GetHighlightingStyle(IToken token)
 		{
 			Token t = token as Token;
@@ -211,10 +218,17 @@ namespace ActiproSoftware.SyntaxEditor
 			this.type = type;
 			this.pattern = pattern;
 			Style = style;
+			if (type == LexicalPatternType.Explicit && pattern.Length > 0)
+				FirstCharacters = pattern.Substring(0, 1);
 		}
 
 		public int TokenID { get; set; }
 		internal HighlightingStyle Style { get; private set; }
+
+		internal bool IgnoreCase { get; set; }
+
+		// The characters that a match starts with (null: any), so that the lexer tries no pattern where none can match.
+		internal string FirstCharacters { get; set; }
 
 		public string LookBehindPattern
 		{
@@ -229,11 +243,13 @@ namespace ActiproSoftware.SyntaxEditor
 		// The length of the match at offset, or 0.
 		internal int Match(string text, int offset)
 		{
+			if (FirstCharacters != null && (offset >= text.Length || FirstCharacters.IndexOf(text[offset]) < 0))
+				return 0;
 			if (regex == null)
 			{
 				string body = type == LexicalPatternType.Explicit ? Regex.Escape(pattern) : pattern;
 				string behind = string.IsNullOrEmpty(lookBehindPattern) ? "" : "(?<=" + lookBehindPattern + ")";
-				regex = new Regex(@"\G" + behind + "(?:" + body + ")");
+				regex = new Regex(@"\G" + behind + "(?:" + body + ")", IgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
 			}
 			Match m = regex.Match(text, offset);
 			return m.Success ? m.Length : 0;
