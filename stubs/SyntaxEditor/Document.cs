@@ -253,12 +253,46 @@ namespace ActiproSoftware.SyntaxEditor
 			return Terminate(text, lineTerminator);
 		}
 
+		// The text in a page, each run of tokens in its colours (as the editor paints them) in a span of its own.
 		public string GetSubstringAsHtml(HtmlExportType exportType, int offset, int length, LineTerminator lineTerminator)
 		{
 			string nl = Terminate("\n", lineTerminator);
+			StringBuilder html = new StringBuilder();
+			TokenCollection t = Tokens;
+			string open = "";
+			for (int i = t.IndexAtOffset(offset); i < t.Count && t[i].StartOffset < offset + length; i++)
+			{
+				int from = Math.Max(t[i].StartOffset, offset), to = Math.Min(t[i].EndOffset, offset + length);
+				if (from >= to)
+					continue;
+				Color fore, back;
+				GetColors(t[i], out fore, out back);
+				List<string> style = new List<string>();
+				if (!fore.IsEmpty)
+					style.Add("color:" + ColorTranslator.ToHtml(fore));
+				if (!back.IsEmpty)
+					style.Add("background-color:" + ColorTranslator.ToHtml(back));
+				string css = string.Join(";", style);
+				if (css != open)
+				{
+					html.Append(open.Length > 0 ? "</span>" : "").Append(css.Length > 0 ? "<span style=\"" + css + "\">" : "");
+					open = css;
+				}
+				html.Append(WebUtility.HtmlEncode(GetSubstring(from, to - from, lineTerminator)));
+			}
+			html.Append(open.Length > 0 ? "</span>" : "");
 			return "<html>" + nl + "<head><title>" + WebUtility.HtmlEncode(Path.GetFileName(filename ?? "")) + "</title></head>" + nl +
-				"<body>" + nl + "<pre><!-- SyntaxEditor HTML export -->" + WebUtility.HtmlEncode(GetSubstring(offset, length, lineTerminator)) + "</pre>" + nl +
+				"<body>" + nl + "<pre><!-- SyntaxEditor HTML export -->" + html + "</pre>" + nl +
 				"</body>" + nl + "</html>" + nl;
+		}
+
+		// A token's colours as its language gives them, Color.Empty where it gives none: its style's, the background
+		// else the language's.
+		internal static void GetColors(IToken token, out Color fore, out Color back)
+		{
+			HighlightingStyle style = token.Language != null ? token.Language.GetHighlightingStyle(token) : null;
+			fore = style != null ? style.ForeColor : Color.Empty;
+			back = style != null && !style.BackColor.IsEmpty ? style.BackColor : token.Language != null ? token.Language.BackColor : Color.Empty;
 		}
 
 		// The core buffer ends with the line end that closes the last line.

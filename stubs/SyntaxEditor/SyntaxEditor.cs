@@ -601,15 +601,14 @@ namespace ActiproSoftware.SyntaxEditor
 				for (int t = tokens.IndexAtOffset(line.StartOffset); t < tokens.Count && tokens[t].StartOffset < line.EndOffset; t++)
 				{
 					IToken token = tokens[t];
-					HighlightingStyle style = token.Language != null ? token.Language.GetHighlightingStyle(token) : null;
-					Color back = style != null && !style.BackColor.IsEmpty ? style.BackColor : token.Language != null ? token.Language.BackColor : Color.Empty;
+					Color fore, back;
+					Document.GetColors(token, out fore, out back);
 					if (token == bracketToken || token == matchingBracketToken)
 					{
 						HighlightingStyle bracketStyle = document.Language.HighlightingStyles["BracketHighlightingStyle"];
 						back = bracketStyle != null ? bracketStyle.BackColor : Color.LightGreen;
 					}
-					Color fore = style != null && !style.ForeColor.IsEmpty ? style.ForeColor : ForeColor;
-					DrawSpan(g, line, Math.Max(token.StartOffset, line.StartOffset), Math.Min(token.EndOffset, line.EndOffset), y, back, fore);
+					DrawSpan(g, line, Math.Max(token.StartOffset, line.StartOffset), Math.Min(token.EndOffset, line.EndOffset), y, back, fore.IsEmpty ? ForeColor : fore);
 				}
 				int from = Math.Max(selectionStart, line.StartOffset), to = Math.Min(selectionEnd, line.EndOffset);
 				if (from < to)
@@ -662,8 +661,13 @@ namespace ActiproSoftware.SyntaxEditor
 			int startColumn = Column(line, from), endColumn = Column(line, to);
 			int x = MarginWidth + (int)(startColumn * charWidth);
 			Fill(g, back, x, y, (int)((endColumn - startColumn) * charWidth));
+			// Each character in its own column: drawn as one text, the font's ligatures ("fi") would make it narrower than its columns
 			string text = EditCommand.ExpandTabs(document.GetSubstring(from, to - from), startColumn);
-			TextRenderer.DrawText(g, text, textFont, new Point(x, y), fore, TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix);
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (text[i] != ' ')
+					TextRenderer.DrawText(g, text[i].ToString(), textFont, new Point(MarginWidth + (int)((startColumn + i) * charWidth), y), fore, TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix);
+			}
 		}
 
 		#endregion

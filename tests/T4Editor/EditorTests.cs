@@ -159,14 +159,14 @@ namespace dratenix.Tests.T4Editor
 		[Fact]
 		public void CopiesTheSelectionAsHtml()
 		{
-			using (var sitting = new T4Sitting("Demo.tt", "x <b> & c\n"))
+			using (var sitting = new T4Sitting("Demo.tt", "x <b> & public\n"))
 			{
 				EditorControl control = sitting.Open("Demo.tt").editorControl;
-				control.editor1.SelectedView.Selection.TextRange = new TextRange(2, 9);
+				control.editor1.SelectedView.Selection.TextRange = new TextRange(2, 14);
 
 				T4Sitting.MenuAction(control, "CopyAsHTML");
 
-				Assert.Equal("<div style=\"background-color:white\">&lt;b&gt; &amp; c</div>", Clipboard.GetText());
+				Assert.Equal("<div style=\"background-color:white\">&lt;b&gt; &amp; <span style=\"color:Blue\">public</span></div>", Clipboard.GetText());
 			}
 		}
 
