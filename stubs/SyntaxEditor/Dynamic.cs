@@ -11,9 +11,9 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
 {
 	// A language read from a language definition file, the elements of the format that the files use:
 	//   <SyntaxLanguage Key="..." SyntaxLanguageTypeName="Namespace.Class, Assembly" [LineCommentDelimiter="//"]>
-	//     <Styles> <Style Key="..." [Name="..."] [ForeColor="Blue"] [BackColor="..."] /> </Styles>
+	//     <Styles> <Style Key="..." Name="..." ForeColor="Blue" /> </Styles>
 	//     <States>
-	//       <State Key="DefaultState" [DefaultTokenKey="..."] [DefaultHighlightingStyle="style key"]>
+	//       <State Key="DefaultState" [DefaultHighlightingStyle="style key"]>
 	//         <Scopes> <Scope> start and end pattern groups, Type="StartScope" / Type="EndScope" </Scope> </Scopes>
 	//         <PatternGroups>
 	//           <ExplicitPatternGroup TokenKey="..." [Style="..."] [LookAhead="regex"] [CaseSensitivity="Insensitive"]
@@ -44,12 +44,11 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
 				language.LineCommentDelimiter = root.GetAttribute("LineCommentDelimiter");
 			foreach (XmlElement element in Children(root, "Styles", "Style"))
 			{
-				language.HighlightingStyles.Add(new HighlightingStyle(element.GetAttribute("Key"), element.GetAttribute("Name"), ReadColor(element, "ForeColor"), ReadColor(element, "BackColor")));
+				language.HighlightingStyles.Add(new HighlightingStyle(element.GetAttribute("Key"), element.GetAttribute("Name"), ColorTranslator.FromHtml(element.GetAttribute("ForeColor")), Color.Empty));
 			}
 			foreach (XmlElement element in Children(root, "States", "State"))
 			{
 				DynamicLexicalState state = new DynamicLexicalState(0, element.GetAttribute("Key"));
-				state.DefaultTokenKey = element.GetAttribute("DefaultTokenKey");
 				state.DefaultHighlightingStyle = language.HighlightingStyles[element.GetAttribute("DefaultHighlightingStyle")];
 				foreach (XmlElement scope in Children(element, "Scopes", "Scope"))
 				{
@@ -83,11 +82,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
 		static IEnumerable<XmlElement> Children(XmlElement parent, string list, string item)
 		{
 			return parent.ChildNodes.OfType<XmlElement>().Where(e => e.LocalName == list).SelectMany(e => e.ChildNodes.OfType<XmlElement>()).Where(e => item == null || e.LocalName == item);
-		}
-
-		static Color ReadColor(XmlElement element, string name)
-		{
-			return element.HasAttribute(name) ? ColorTranslator.FromHtml(element.GetAttribute(name)) : Color.Empty;
 		}
 
 		// An explicit group matches its text or any of its words, a regex group its pattern; either only where its look-ahead follows.
