@@ -146,7 +146,11 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				int index = Store.DomainDataDirectory.GetDomainRole(assignment.DomainRoleId).Index;
 				players[index] = assignment.RolePlayer;
-				assignment.RolePlayer?.LinkList.Add(this);
+				// A link is listed once in its player's links, whichever roles the player plays in it.
+				if (assignment.RolePlayer != null && !assignment.RolePlayer.LinkList.Contains(this))
+				{
+					assignment.RolePlayer.LinkList.Add(this);
+				}
 				if (assignment.RolePlayerMoniker != null)
 				{
 					DomainRoleInfo.SetRolePlayerMoniker(this, assignment.DomainRoleId, assignment.RolePlayerMoniker);
@@ -182,12 +186,12 @@ namespace Microsoft.VisualStudio.Modeling
 
 		private void Replace(int index, ModelElement player, int position)
 		{
-			if (players[index] != null && !IsDeleted)
+			if (players[index] != null && players[index] != players[1 - index] && !IsDeleted)
 			{
 				players[index].LinkList.Remove(this);
 			}
 			players[index] = player;
-			if (player != null && !IsDeleted)
+			if (player != null && !player.LinkList.Contains(this) && !IsDeleted)
 			{
 				player.LinkList.Insert(position < 0 || position > player.LinkList.Count ? player.LinkList.Count : position, this);
 			}

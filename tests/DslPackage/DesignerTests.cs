@@ -84,6 +84,43 @@ namespace dratenix.Tests.DslPackage
 		}
 
 		[Fact]
+		public void AModelWithASelfAssociationSavesTheLinkOnceAndOpensAgain()
+		{
+			string saved, model = DesignerSitting.ModelFile(false).Replace("Name=\"Department\" />", "Name=\"Department\">\n      <AssociationTargets>\n"
+				+ "        <Association Id=\"a0000000-0000-0000-0000-000000000006\" name=\"Sequence\" sourceRoleName=\"Next\" targetRoleName=\"Previous\">\n"
+				+ "          <PersistentObjectMoniker Name=\"/Staff/Department\" />\n        </Association>\n      </AssociationTargets>\n    </PersistentObject>");
+			using (var sitting = new DesignerSitting("Staff.dratenix", model))
+			{
+				sitting.Open("Staff.dratenix");
+				string question = null;
+				try
+				{
+					PackageUtility.Answer = message => { question = message; return DialogResult.No; };
+					sitting.Host.Save();
+				}
+				finally
+				{
+					PackageUtility.Answer = null;
+				}
+				// The link's two ends are not two relation ends of the same name.
+				Assert.Null(question);
+				Assert.Empty(sitting.Errors);
+				saved = File.ReadAllText(sitting.Path("Staff.dratenix"));
+			}
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(saved, "a0000000-0000-0000-0000-000000000006"));
+			using (var sitting = new DesignerSitting("Staff.dratenix", saved))
+			{
+				sitting.Open("Staff.dratenix");
+
+				PersistentObject department = sitting.Model.PersistentObjects.Single();
+				Association association = PersistentRelation.GetLinksToTargets(department).OfType<Association>().Single();
+				Assert.Same(department, association.Target);
+				Assert.Equal("Previous", association.TargetRoleName);
+				Assert.Single(sitting.Diagram.NestedChildShapes.OfType<AssociationConnector>());
+			}
+		}
+
+		[Fact]
 		public void ValidateAndValidateAllPutTheModelsErrorsInTheErrorList()
 		{
 			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(true)))

@@ -146,7 +146,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			PointF a = map(start.X, start.Y), b = map(end.X, end.Y);
 			using (Pen pen = PenFor(link, DiagramPens.ConnectionLine, ppi))
 			{
-				graphics.DrawLine(pen, a, b);
+				if (from == to)
+				{
+					// A link from a shape to itself loops over the shape's top right corner.
+					PointF corner = map(from.AbsoluteBounds.Right, from.AbsoluteBounds.Y);
+					float reach = 0.25f * ppi;
+					a = new PointF(corner.X - reach, corner.Y);
+					b = new PointF(corner.X, corner.Y + reach);
+					graphics.DrawLines(pen, new[] { a, new PointF(a.X, a.Y - reach), new PointF(b.X + reach, a.Y - reach), new PointF(b.X + reach, b.Y), b });
+				}
+				else
+				{
+					graphics.DrawLine(pen, a, b);
+				}
 			}
 			foreach (ConnectorDecorator decorator in link.Decorators.OfType<ConnectorDecorator>())
 			{
