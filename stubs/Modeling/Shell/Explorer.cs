@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -65,6 +66,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 	public abstract class ModelExplorerTreeContainer : UserControl
 	{
+		private Store store;
+
 		protected ModelExplorerTreeContainer(IServiceProvider serviceProvider)
 		{
 			ObjectModelBrowser = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
@@ -82,9 +85,20 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected abstract IList FindRootElements(Store store);
 
-		// The tree of each root element and what it embeds, walked by the explorer's visitor.
+		// The tree of each root element and what it embeds, walked by the explorer's visitor. It follows the store's changes
+		// as each transaction raises them: an element embedded or moved, one shown deleted or renamed, walks the tree again.
 		internal void Fill(Store store)
 		{
+			if (store != null && store != this.store)
+			{
+				EventManagerDirectory events = store.EventManagerDirectory;
+				events.ElementAdded.Add((sender, e) => Follow(e.ModelElement, e.ModelElement is ElementLink link && link.GetDomainRelationship().IsEmbedding && !Shows(link.Target)));
+				events.ElementDeleted.Add((sender, e) => Follow(e.ModelElement, Shows(e.ModelElement is ElementLink link && link.GetDomainRelationship().IsEmbedding ? link.Target : e.ModelElement)));
+				events.RolePlayerChanged.Add((sender, e) => Follow(e.ElementLink, e.DomainRelationship.IsEmbedding));
+				events.ElementPropertyChanged.Add((sender, e) => Follow(e.ModelElement, e.DomainProperty == e.ModelElement.GetDomainClass().NameDomainProperty && Shows(e.ModelElement)));
+			}
+			this.store = store;
+			object selected = ObjectModelBrowser.SelectedNode?.Tag;
 			ObjectModelBrowser.BeginUpdate();
 			ObjectModelBrowser.Nodes.Clear();
 			if (store != null)
@@ -96,8 +110,21 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				}
 			}
 			ObjectModelBrowser.ExpandAll();
+			ObjectModelBrowser.SelectedNode = Nodes(ObjectModelBrowser.Nodes).FirstOrDefault(n => n.Tag == selected);
 			ObjectModelBrowser.EndUpdate();
 		}
+
+		private void Follow(ModelElement element, bool changesTree)
+		{
+			if (changesTree && element.Store == store && !IsDisposed)
+			{
+				Fill(store);
+			}
+		}
+
+		private bool Shows(ModelElement element) => Nodes(ObjectModelBrowser.Nodes).Any(n => n.Tag == element);
+
+		private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 	}
 
 	// Adds a node for each element it visits, under the node of the element that embeds it; the node shows the element's name.
