@@ -51,14 +51,16 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 	public class ValidationMessage
 	{
-		public ValidationMessage(ViolationType type, string description)
+		public ValidationMessage(ViolationType type, string description, params ModelElement[] referencedModelElements)
 		{
 			Type = type;
 			Description = description;
+			ReferencedModelElements = Array.AsReadOnly(referencedModelElements ?? new ModelElement[0]);
 		}
 
 		public ViolationType Type { get; }
 		public string Description { get; }
+		internal IList<ModelElement> ReferencedModelElements { get; }
 	}
 
 	public class ValidationContext
@@ -76,7 +78,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public void LogViolation(ViolationType type, string description, string code, params ModelElement[] elements)
 		{
-			controller.Add(new ValidationMessage(type, description));
+			controller.Add(new ValidationMessage(type, description, elements));
 		}
 	}
 

@@ -271,6 +271,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public virtual void Initialize(Store sharedStore)
 		{
 			Store = sharedStore;
+			Store.PropertyBag[typeof(ModelingDocData)] = this;
 			ModelingDocStore = new ModelingDocStore();
 		}
 

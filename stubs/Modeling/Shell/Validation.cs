@@ -2,6 +2,7 @@
 // The shell layer sits on the MPF and the interop assemblies, which are not CLS-compliant.
 #pragma warning disable CS3001, CS3002, CS3003, CS3009
 using System;
+using System.Linq;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Microsoft.VisualStudio.Shell;
 
@@ -45,10 +46,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			errorListProvider = new ErrorListProvider(serviceProvider);
 		}
 
+		// The item is in the file of the document whose store holds the elements the message is about.
 		protected internal override void OnValidationMessageAdded(ValidationMessage message)
 		{
 			TaskErrorCategory category = message.Type == ViolationType.Error ? TaskErrorCategory.Error : TaskErrorCategory.Warning;
-			errorListProvider.Tasks.Add(new SimpleErrorListItem(message.Description, null, TaskPriority.Normal, category));
+			object docData = null;
+			message.ReferencedModelElements.FirstOrDefault()?.Store.PropertyBag.TryGetValue(typeof(ModelingDocData), out docData);
+			errorListProvider.Tasks.Add(new SimpleErrorListItem(message.Description, (docData as ModelingDocData)?.FileName, TaskPriority.Normal, category));
 		}
 
 		protected internal override void OnValidationMessagesCleared()
