@@ -158,6 +158,13 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramView DiagramView { get; }
 		public MouseAction ActiveMouseAction { get; set; }
 
+		// What changes the shapes invalidates the view: it may have to grow or shrink with them.
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			base.OnInvalidated(e);
+			DiagramView.FitClientView();
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
@@ -173,8 +180,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		private Diagram diagram;
 
+		// The client view fills the view and draws the diagram from its top left corner; where the shapes reach beyond the window, the view scrolls over it.
 		public DiagramView()
 		{
+			AutoScroll = true;
 			DiagramClientView = new DiagramClientView(this) { Dock = DockStyle.Fill };
 			Controls.Add(DiagramClientView);
 		}
@@ -196,6 +205,18 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					diagram.ActiveDiagramView = this;
 				}
 				DiagramClientView.Invalidate();
+			}
+		}
+
+		// The scrolled area reaches as far as the shapes do, with a margin of half an inch.
+		internal void FitClientView()
+		{
+			var shapes = diagram == null || diagram.IsDeleted ? new NodeShape[0] : Diagram.AllShapes(diagram).OfType<NodeShape>().ToArray();
+			double right = shapes.Select(s => s.AbsoluteBounds.Right).DefaultIfEmpty(0).Max() + 0.5, bottom = shapes.Select(s => s.AbsoluteBounds.Bottom).DefaultIfEmpty(0).Max() + 0.5;
+			var size = new Size((int)Math.Ceiling(right * Diagram.PixelsPerInch), (int)Math.Ceiling(bottom * Diagram.PixelsPerInch));
+			if (AutoScrollMinSize != size)
+			{
+				AutoScrollMinSize = size;
 			}
 		}
 
