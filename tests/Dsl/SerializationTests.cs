@@ -67,29 +67,6 @@ namespace dratenix.Tests.Dsl
 			}
 		}
 
-		[Fact]
-		public void ModelWithoutDiagramFileGetsANewDiagramWithAShapeForEachElement()
-		{
-			using (DslTestModel source = new DslTestModel().Build(withDiagram: false))
-			using (DslTestModel target = new DslTestModel())
-			{
-				string file = source.File("Staff.dratenix");
-				SerializationResult saved = new SerializationResult();
-				dratenixSerializationHelper.Instance.SaveModel(saved, source.Model, file, Encoding.UTF8, false);
-
-				SerializationResult loaded = new SerializationResult();
-				PersistentObjectModel model = Load(target, file, loaded);
-
-				Assert.False(loaded.Failed, string.Join("\n", loaded));
-				AssertSampleModel(model);
-				dratenixDiagram diagram = (dratenixDiagram)PresentationViewsSubject.GetPresentation(model).Single();
-				Assert.Single(PresentationViewsSubject.GetPresentation(model.PersistentRootObject).OfType<PersistentRootObjectShape>());
-				Assert.All(model.PersistentObjects, o => Assert.Single(PresentationViewsSubject.GetPresentation(o).OfType<PersistentObjectShape>()));
-				Assert.Single(PresentationViewsSubject.GetPresentation(model.Comments[0]).OfType<CommentBoxShape>());
-				AssertConnected(diagram);
-			}
-		}
-
 		// Each relationship kind has its connector, joined to the shapes of its two role players.
 		private static void AssertConnected(dratenixDiagram diagram)
 		{
@@ -125,26 +102,6 @@ namespace dratenix.Tests.Dsl
 
 				Assert.Null(Load(target, file, result));
 				Assert.Contains(result, m => m.Kind == SerializationMessageKind.Error && m.Message.Contains("/Twins/Twin"));
-			}
-		}
-
-		[Theory]
-		[InlineData("<PersistentObjectModel name=\"Broken\"><persistentObjects>")]
-		[InlineData("<SomethingElse />")]
-		[InlineData("<PersistentObjectModel dslVersion=\"9.0.0.0\" name=\"Later\" />")]
-		public void MalformedModelFileIsReportedAsMessages(string content)
-		{
-			using (DslTestModel target = new DslTestModel())
-			{
-				string file = target.File("Broken.dratenix");
-				File.WriteAllText(file, content);
-				SerializationResult result = new SerializationResult();
-
-				PersistentObjectModel model = Load(target, file, result);
-
-				Assert.Null(model);
-				Assert.True(result.Failed);
-				Assert.Contains(result, m => m.Kind == SerializationMessageKind.Error && m.Location == file);
 			}
 		}
 	}

@@ -16,11 +16,15 @@ namespace dratenix.Tests.Dsl
 		}
 
 		[Fact]
-		public void SampleModelIsValid()
+		public void SampleModelIsValidUntilAClassIsNotReachable()
 		{
 			using (DslTestModel m = new DslTestModel().Build(withDiagram: false))
 			{
 				Assert.Empty(Errors(m));
+
+				m.Do(() => m.AddObject("Orphan"));
+
+				Assert.Equal(new[] { "The class 'Orphan' is not reachable via containment relationships via the PersistentRootObject." }, Errors(m));
 			}
 		}
 

@@ -26,6 +26,9 @@ namespace dratenix.Tests.DslPackage
 			{
 				sitting.Open("Staff.dratenix");
 				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
+				// The new diagram joins the shapes of each link's role players with the link's connector.
+				ContainmentConnector connector = sitting.Diagram.NestedChildShapes.OfType<ContainmentConnector>().Single();
+				Assert.Equal(new[] { "Company", "Department" }, new[] { connector.FromShape, connector.ToShape }.Select(s => ((NamedElement)s.ModelElement).Name));
 				sitting.Host.Save();
 				savedDiagram = File.ReadAllText(sitting.Path("Staff.dratenix.diagram"));
 			}
@@ -43,10 +46,13 @@ namespace dratenix.Tests.DslPackage
 			}
 		}
 
-		[Fact]
-		public void AModelThatDoesNotLoadIsNotOpenedAndItsErrorsAreListed()
+		[Theory]
+		[InlineData("<PersistentObjectModel name=\"Broken\"><persistentObjects>")]
+		[InlineData("<SomethingElse />")]
+		[InlineData("<PersistentObjectModel dslVersion=\"9.0.0.0\" name=\"Later\" />")]
+		public void AModelThatDoesNotLoadIsNotOpenedAndItsErrorsAreListed(string content)
 		{
-			using (var sitting = new DesignerSitting("Staff.dratenix", "<PersistentObjectModel name=\"Broken\"><persistentObjects>"))
+			using (var sitting = new DesignerSitting("Staff.dratenix", content))
 			{
 				var e = Assert.Throws<InvalidOperationException>(() => sitting.Open("Staff.dratenix"));
 
