@@ -26,6 +26,9 @@ namespace dratenix.Tests.DslPackage
 			{
 				sitting.Open("Staff.dratenix");
 				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
+				// The new diagram joins the shapes of each link's role players with the link's connector.
+				ContainmentConnector connector = sitting.Diagram.NestedChildShapes.OfType<ContainmentConnector>().Single();
+				Assert.Equal(new[] { "Company", "Department" }, new[] { connector.FromShape, connector.ToShape }.Select(s => ((NamedElement)s.ModelElement).Name));
 				sitting.Host.Save();
 				savedDiagram = File.ReadAllText(sitting.Path("Staff.dratenix.diagram"));
 			}
@@ -43,10 +46,13 @@ namespace dratenix.Tests.DslPackage
 			}
 		}
 
-		[Fact]
-		public void AModelThatDoesNotLoadIsNotOpenedAndItsErrorsAreListed()
+		[Theory]
+		[InlineData("<PersistentObjectModel name=\"Broken\"><persistentObjects>")]
+		[InlineData("<SomethingElse />")]
+		[InlineData("<PersistentObjectModel dslVersion=\"9.0.0.0\" name=\"Later\" />")]
+		public void AModelThatDoesNotLoadIsNotOpenedAndItsErrorsAreListed(string content)
 		{
-			using (var sitting = new DesignerSitting("Staff.dratenix", "<PersistentObjectModel name=\"Broken\"><persistentObjects>"))
+			using (var sitting = new DesignerSitting("Staff.dratenix", content))
 			{
 				var e = Assert.Throws<InvalidOperationException>(() => sitting.Open("Staff.dratenix"));
 
@@ -80,6 +86,43 @@ namespace dratenix.Tests.DslPackage
 				}
 				Assert.Contains("Name=\"Orphan\"", File.ReadAllText(sitting.Path("Staff.dratenix")));
 				Assert.Contains("persistentObjectShape", File.ReadAllText(sitting.Path("Staff.dratenix.diagram")));
+			}
+		}
+
+		[Fact]
+		public void AModelWithASelfAssociationSavesTheLinkOnceAndOpensAgain()
+		{
+			string saved, model = DesignerSitting.ModelFile(false).Replace("Name=\"Department\" />", "Name=\"Department\">\n      <AssociationTargets>\n"
+				+ "        <Association Id=\"a0000000-0000-0000-0000-000000000006\" name=\"Sequence\" sourceRoleName=\"Next\" targetRoleName=\"Previous\">\n"
+				+ "          <PersistentObjectMoniker Name=\"/Staff/Department\" />\n        </Association>\n      </AssociationTargets>\n    </PersistentObject>");
+			using (var sitting = new DesignerSitting("Staff.dratenix", model))
+			{
+				sitting.Open("Staff.dratenix");
+				string question = null;
+				try
+				{
+					PackageUtility.Answer = message => { question = message; return DialogResult.No; };
+					sitting.Host.Save();
+				}
+				finally
+				{
+					PackageUtility.Answer = null;
+				}
+				// The link's two ends are not two relation ends of the same name.
+				Assert.Null(question);
+				Assert.Empty(sitting.Errors);
+				saved = File.ReadAllText(sitting.Path("Staff.dratenix"));
+			}
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(saved, "a0000000-0000-0000-0000-000000000006"));
+			using (var sitting = new DesignerSitting("Staff.dratenix", saved))
+			{
+				sitting.Open("Staff.dratenix");
+
+				PersistentObject department = sitting.Model.PersistentObjects.Single();
+				Association association = PersistentRelation.GetLinksToTargets(department).OfType<Association>().Single();
+				Assert.Same(department, association.Target);
+				Assert.Equal("Previous", association.TargetRoleName);
+				Assert.Single(sitting.Diagram.NestedChildShapes.OfType<AssociationConnector>());
 			}
 		}
 
