@@ -120,6 +120,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRelationshipInfo DomainRelationship => CounterpartDomainRole.DomainRelationship;
 	}
 
+	// A top-level transaction that changed the store (not a load's) has committed.
+	public class TransactionCommitEventArgs : EventArgs
+	{
+	}
+
 	public class StoreEventManager<TEventArgs> where TEventArgs : EventArgs
 	{
 		private readonly List<EventHandler<TEventArgs>> handlers = new List<EventHandler<TEventArgs>>();
@@ -143,6 +148,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public StoreEventManager<ElementPropertyChangedEventArgs> ElementPropertyChanged { get; } = new StoreEventManager<ElementPropertyChangedEventArgs>();
 		public StoreEventManager<RolePlayerChangedEventArgs> RolePlayerChanged { get; } = new StoreEventManager<RolePlayerChangedEventArgs>();
 		public StoreEventManager<RolePlayerOrderChangedEventArgs> RolePlayerOrderChanged { get; } = new StoreEventManager<RolePlayerOrderChangedEventArgs>();
+		public StoreEventManager<TransactionCommitEventArgs> TransactionCommitted { get; } = new StoreEventManager<TransactionCommitEventArgs>();
 
 		internal void Raise(EventArgs args)
 		{

@@ -302,6 +302,10 @@ namespace Microsoft.VisualStudio.Modeling
 				List<EventArgs> events = PendingEvents.ToList();
 				PendingEvents.Clear();
 				events.ForEach(store.EventManagerDirectory.Raise);
+				if (!isSerializing && HasPendingChanges)
+				{
+					store.EventManagerDirectory.TransactionCommitted.Raise(store, new TransactionCommitEventArgs());
+				}
 			}
 		}
 

@@ -272,6 +272,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		{
 			Store = sharedStore;
 			Store.PropertyBag[typeof(ModelingDocData)] = this;
+			// A change the user makes (any transaction but a load's) leaves the document changed until it is saved.
+			Store.EventManagerDirectory.TransactionCommitted.Add((sender, e) => SetDocDataDirty(1));
 			ModelingDocStore = new ModelingDocStore();
 		}
 

@@ -176,7 +176,7 @@ namespace dratenix.Dsl
 			}
 			if (diagram == null || diagram.ModelElement == null)
 			{
-				using (Transaction t = diagramPartition.Store.TransactionManager.BeginTransaction("Bind diagram"))
+				using (Transaction t = diagramPartition.Store.TransactionManager.BeginTransaction("Bind diagram", true))
 				{
 					// A new diagram gets a shape for each element of the model when it is associated.
 					diagram = diagram ?? new dratenixDiagram(diagramPartition);
