@@ -1,17 +1,24 @@
 // Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
-// The .NET add-on is inert: parses come back with empty compilation units, contexts find nothing.
+// The .NET add-on hands its C# and VB work on to Roslyn: a parse is Roslyn's syntax tree of the document's code
+// (header, text and footer), with its syntax errors and nodes, and a compilation of it whose declarations the
+// type/member drop-down lists. Contexts find nothing yet, and the assemblies' code is not read.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Context;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
+using Microsoft.CodeAnalysis;
+using RoslynCSharp = Microsoft.CodeAnalysis.CSharp;
+using RoslynVB = Microsoft.CodeAnalysis.VisualBasic;
 
 namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
 {
-	// A .NET language: one default lexical state, code snippets, and a processor for the semantic parser service.
+	// A .NET language: one default lexical state, code snippets, and a processor for the semantic parser service
+	// that parses with Roslyn.
 	public abstract class DotNetSyntaxLanguage : SyntaxLanguage, ISemanticParserServiceProcessor
 	{
 		internal DotNetSyntaxLanguage(string key, string lineCommentDelimiter)
@@ -24,6 +31,9 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
 		}
 
 		public bool CodeSnippetsEnabled { get; set; }
+
+		internal abstract SyntaxTree ParseText(string code);
+		internal abstract Compilation CreateCompilation(IEnumerable<SyntaxTree> trees, IEnumerable<MetadataReference> references);
 	}
 }
 
@@ -34,6 +44,16 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
 		public CSharpSyntaxLanguage()
 			: base("C#", "//")
 		{
+		}
+
+		internal override SyntaxTree ParseText(string code)
+		{
+			return RoslynCSharp.CSharpSyntaxTree.ParseText(code);
+		}
+
+		internal override Compilation CreateCompilation(IEnumerable<SyntaxTree> trees, IEnumerable<MetadataReference> references)
+		{
+			return RoslynCSharp.CSharpCompilation.Create("GeneratedTextTransformation", trees, references, new RoslynCSharp.CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
 		}
 	}
 
@@ -63,6 +83,16 @@ namespace ActiproSoftware.SyntaxEditor.Addons.VB
 		}
 
 		public AutomaticOutliningBehavior AutomaticOutliningBehavior { get; set; }
+
+		internal override SyntaxTree ParseText(string code)
+		{
+			return RoslynVB.VisualBasicSyntaxTree.ParseText(code);
+		}
+
+		internal override Compilation CreateCompilation(IEnumerable<SyntaxTree> trees, IEnumerable<MetadataReference> references)
+		{
+			return RoslynVB.VisualBasicCompilation.Create("GeneratedTextTransformation", trees, references, new RoslynVB.VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+		}
 	}
 }
 
@@ -97,43 +127,155 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 		TextRange TextRange { get; }
 	}
 
-	public class CompilationUnit : ICompilationUnit
+	// A node of Roslyn's tree of the parsed code. Offsets are the parsed document's: its header's code lies before 0.
+	public class AstNode : IAstNode
 	{
-		internal CompilationUnit()
+		readonly SyntaxNode node;
+		readonly int headerLength;
+
+		internal AstNode(SyntaxNode node, int headerLength)
 		{
+			this.node = node;
+			this.headerLength = headerLength;
+		}
+
+		public IEnumerable<IAstNode> ChildNodes
+		{
+			get { return node.ChildNodes().Select(n => Create(n, headerLength)); }
+		}
+
+		public TextRange TextRange
+		{
+			get { return new TextRange(node.SpanStart - headerLength, node.Span.End - headerLength); }
+		}
+
+		static AstNode Create(SyntaxNode node, int headerLength)
+		{
+			if (node is RoslynCSharp.Syntax.ClassDeclarationSyntax || node is RoslynVB.Syntax.ClassBlockSyntax)
+				return new ClassDeclaration(node, headerLength);
+			if (node is RoslynCSharp.Syntax.MemberAccessExpressionSyntax || node is RoslynVB.Syntax.MemberAccessExpressionSyntax)
+				return new MemberAccess(node, headerLength);
+			if (node is RoslynCSharp.Syntax.SimpleNameSyntax || node is RoslynVB.Syntax.SimpleNameSyntax)
+				return new QualifiedIdentifier(node, headerLength);
+			if (node is RoslynCSharp.Syntax.ThisExpressionSyntax || node is RoslynVB.Syntax.MeExpressionSyntax)
+				return new ThisAccess(node, headerLength);
+			return new AstNode(node, headerLength);
+		}
+	}
+
+	// A parse of a document's code (its header, text and footer): the syntax errors of the text, the tree, and a
+	// compilation of it.
+	public class CompilationUnit : AstNode, ICompilationUnit
+	{
+		readonly SyntaxTree tree;
+		readonly Lazy<Compilation> compilation;
+
+		internal CompilationUnit(DotNetSyntaxLanguage language, string header, string code, string footer)
+			: this(language.ParseText(header + code + footer), header)
+		{
+			compilation = new Lazy<Compilation>(() => language.CreateCompilation(new[] { tree }, new MetadataReference[0]));
+		}
+
+		CompilationUnit(SyntaxTree tree, string header)
+			: base(tree.GetRoot(), header.Length)
+		{
+			this.tree = tree;
+			Header = header;
 			SyntaxErrors = new ArrayList();
+			foreach (Diagnostic error in tree.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error))
+				SyntaxErrors.Add(new SyntaxError(new TextRange(error.Location.SourceSpan.Start - header.Length, error.Location.SourceSpan.End - header.Length), error.GetMessage(System.Globalization.CultureInfo.InvariantCulture)));
 		}
 
 		public IList SyntaxErrors { get; private set; }
+
+		internal string Header { get; private set; }
+
+		// The types declared in the code, each with its members, at their offsets.
+		internal List<KeyValuePair<DeclaredItem, DeclaredItem[]>> DeclaredTypes()
+		{
+			List<KeyValuePair<DeclaredItem, DeclaredItem[]>> types = new List<KeyValuePair<DeclaredItem, DeclaredItem[]>>();
+			AddTypes(compilation.Value.Assembly.GlobalNamespace, types);
+			return types;
+		}
+
+		void AddTypes(INamespaceOrTypeSymbol container, List<KeyValuePair<DeclaredItem, DeclaredItem[]>> types)
+		{
+			foreach (INamespaceOrTypeSymbol member in container.GetMembers().OfType<INamespaceOrTypeSymbol>())
+			{
+				Location location = member.Locations.FirstOrDefault(l => l.SourceTree == tree);
+				if (member is INamedTypeSymbol && location != null)
+				{
+					DeclaredItem[] members = member.GetMembers().Where(m => m.CanBeReferencedByName && !m.IsImplicitlyDeclared && !(m is ITypeSymbol))
+						.SelectMany(m => m.Locations.Where(l => l.SourceTree == tree).Take(1).Select(l => Declared(m.Name, l))).OrderBy(m => m.Text, StringComparer.Ordinal).ToArray();
+					types.Add(new KeyValuePair<DeclaredItem, DeclaredItem[]>(Declared(member.ToDisplayString(), location), members));
+				}
+				if (member is INamespaceSymbol || location != null)
+					AddTypes(member, types);
+			}
+		}
+
+		DeclaredItem Declared(string text, Location location)
+		{
+			return new DeclaredItem(text, location.SourceSpan.Start - Header.Length);
+		}
 	}
 
-	public class ClassDeclaration
+	// A type or member in the drop-down: its name, and where it is declared.
+	class DeclaredItem
 	{
-		ClassDeclaration()
+		internal DeclaredItem(string text, int offset)
+		{
+			Text = text;
+			Offset = offset;
+		}
+
+		internal string Text { get; private set; }
+		internal int Offset { get; private set; }
+
+		public override string ToString()
+		{
+			return Text;
+		}
+	}
+
+	public class ClassDeclaration : AstNode
+	{
+		internal ClassDeclaration(SyntaxNode node, int headerLength)
+			: base(node, headerLength)
 		{
 		}
 
-		public int StartOffset { get; private set; }
-		public int EndOffset { get; private set; }
+		public int StartOffset
+		{
+			get { return TextRange.StartOffset; }
+		}
+
+		public int EndOffset
+		{
+			get { return TextRange.EndOffset; }
+		}
 	}
 
-	public class MemberAccess
+	public class MemberAccess : AstNode
 	{
-		MemberAccess()
+		internal MemberAccess(SyntaxNode node, int headerLength)
+			: base(node, headerLength)
 		{
 		}
 	}
 
-	public class QualifiedIdentifier
+	public class QualifiedIdentifier : AstNode
 	{
-		QualifiedIdentifier()
+		internal QualifiedIdentifier(SyntaxNode node, int headerLength)
+			: base(node, headerLength)
 		{
 		}
 	}
 
-	public class ThisAccess
+	public class ThisAccess : AstNode
 	{
-		ThisAccess()
+		internal ThisAccess(SyntaxNode node, int headerLength)
+			: base(node, headerLength)
 		{
 		}
 	}
@@ -239,22 +381,109 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 		}
 	}
 
-	// The type and member drop-downs above an editor: Controls[0] lists types, Controls[1] their members.
+	// The type and member drop-downs above an editor: Controls[0] lists the types of the editor's document's last parse,
+	// Controls[1] the members of the selected type. Choosing one moves the caret to where it is declared.
 	public class TypeMemberDropDownList : Control
 	{
 		readonly ComboBox types = new ComboBox(), members = new ComboBox();
+		List<KeyValuePair<DeclaredItem, DeclaredItem[]>> declared = new List<KeyValuePair<DeclaredItem, DeclaredItem[]>>();
+		SyntaxEditor syntaxEditor;
+		Document document;
+		bool filling;
 
 		public TypeMemberDropDownList()
 		{
 			types.DropDownStyle = members.DropDownStyle = ComboBoxStyle.DropDownList;
 			Controls.Add(types);
 			Controls.Add(members);
-			types.SelectedIndexChanged += (s, e) => SelectedTypeChanged?.Invoke(this, EventArgs.Empty);
+			types.SelectedIndexChanged += (s, e) =>
+			{
+				ShowMembers();
+				if (filling)
+					return;
+				MoveCaret(types.SelectedItem);
+				SelectedTypeChanged?.Invoke(this, EventArgs.Empty);
+			};
+			members.SelectedIndexChanged += (s, e) =>
+			{
+				if (!filling)
+					MoveCaret(members.SelectedItem);
+			};
 		}
 
 		public event EventHandler SelectedTypeChanged;
 
-		public SyntaxEditor SyntaxEditor { get; set; }
+		public SyntaxEditor SyntaxEditor
+		{
+			get { return syntaxEditor; }
+			set
+			{
+				if (syntaxEditor != null)
+					syntaxEditor.DocumentChanged -= SyntaxEditor_DocumentChanged;
+				syntaxEditor = value;
+				if (syntaxEditor != null)
+					syntaxEditor.DocumentChanged += SyntaxEditor_DocumentChanged;
+				SyntaxEditor_DocumentChanged(this, EventArgs.Empty);
+			}
+		}
+
+		void SyntaxEditor_DocumentChanged(object sender, EventArgs e)
+		{
+			if (document != null)
+				document.SemanticParseDataChanged -= Document_SemanticParseDataChanged;
+			document = syntaxEditor != null ? syntaxEditor.Document : null;
+			if (document != null)
+				document.SemanticParseDataChanged += Document_SemanticParseDataChanged;
+		}
+
+		// Raised where the parse completes (the parser's thread): the lists are read there and shown on the control's
+		// thread before the document's other handlers run, unless that thread is held up (a window that closes).
+		void Document_SemanticParseDataChanged(object sender, EventArgs e)
+		{
+			CompilationUnit unit = ((Document)sender).SemanticParseData as CompilationUnit;
+			List<KeyValuePair<DeclaredItem, DeclaredItem[]>> found = unit != null ? unit.DeclaredTypes() : new List<KeyValuePair<DeclaredItem, DeclaredItem[]>>();
+			if (InvokeRequired)
+				BeginInvoke((MethodInvoker)(() => Fill(found))).AsyncWaitHandle.WaitOne(1000);
+			else
+				Fill(found);
+		}
+
+		// The types, keeping the one selected, else the one at the caret.
+		void Fill(List<KeyValuePair<DeclaredItem, DeclaredItem[]>> found)
+		{
+			string selected = types.SelectedItem != null ? types.SelectedItem.ToString() : null;
+			int caret = syntaxEditor != null ? syntaxEditor.Caret.Offset : 0;
+			declared = found;
+			filling = true;
+			types.Items.Clear();
+			types.Items.AddRange(found.Select(t => (object)t.Key).ToArray());
+			int index = found.FindIndex(t => t.Key.Text == selected);
+			if (index < 0)
+				index = found.FindLastIndex(t => t.Key.Offset <= caret);
+			types.SelectedIndex = Math.Max(index, found.Count > 0 ? 0 : -1);
+			ShowMembers();
+			filling = false;
+		}
+
+		void ShowMembers()
+		{
+			bool wasFilling = filling;
+			filling = true;
+			members.Items.Clear();
+			int index = types.SelectedIndex;
+			if (index >= 0 && index < declared.Count)
+				members.Items.AddRange(declared[index].Value);
+			filling = wasFilling;
+		}
+
+		void MoveCaret(object item)
+		{
+			DeclaredItem declaredItem = item as DeclaredItem;
+			if (declaredItem == null || syntaxEditor == null)
+				return;
+			syntaxEditor.Caret.Offset = Math.Max(0, declaredItem.Offset);
+			syntaxEditor.Focus();
+		}
 
 		protected override void OnLayout(LayoutEventArgs e)
 		{

@@ -1,8 +1,10 @@
 // Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
+using ActiproSoftware.SyntaxEditor.Addons.DotNet;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
 
 namespace ActiproSoftware.SyntaxEditor
@@ -18,24 +20,41 @@ namespace ActiproSoftware.SyntaxEditor
 
 	public class SyntaxError
 	{
+		internal SyntaxError(TextRange textRange, string message)
+		{
+			TextRange = textRange;
+			Message = message;
+		}
+
 		public TextRange TextRange { get; }
 		public string Message { get; }
 	}
 
+	// A parse of a document by a .NET language: what it parses (the document's header, text and footer) is taken when
+	// the request is made.
 	public class SemanticParserServiceRequest
 	{
+		readonly Func<CompilationUnit> parse;
+
 		public SemanticParserServiceRequest(int priority, Document document, TextRange parseTextRange, SemanticParseFlags flags, ISemanticParserServiceProcessor semanticParserServiceProcessor, ISemanticParseDataTarget target)
 		{
 			Target = target;
+			DotNetSyntaxLanguage language = (DotNetSyntaxLanguage)semanticParserServiceProcessor;
+			string header = document.HeaderText ?? "", code = document.Text, footer = document.FooterText ?? "";
+			parse = () => new CompilationUnit(language, header, code, footer);
 		}
 
 		internal ISemanticParseDataTarget Target { get; private set; }
 		internal object SemanticParseData { get; set; }
+
+		internal CompilationUnit Parse()
+		{
+			return parse();
+		}
 	}
 
 	// Parses on a worker thread once started (requests for the same target that wait are replaced by the newest),
-	// at once when not. The .NET parsing is inert: each request comes back with an empty compilation unit,
-	// which the target takes, raising its SemanticParseDataChanged on the worker thread.
+	// at once when not. The target takes the compilation unit, raising its SemanticParseDataChanged on that thread.
 	public static class SemanticParserService
 	{
 		const int CoalesceMilliseconds = 100;
@@ -64,8 +83,8 @@ namespace ActiproSoftware.SyntaxEditor
 				pending.Clear();
 				Monitor.PulseAll(gate);
 			}
-			if (stopping != null && stopping != Thread.CurrentThread)
-				stopping.Join(1000);
+			if (stopping != null && stopping != Thread.CurrentThread && !stopping.Join(1000))
+				stopping.Abort();
 		}
 
 		public static void Parse(SemanticParserServiceRequest request)
@@ -110,9 +129,9 @@ namespace ActiproSoftware.SyntaxEditor
 
 		static void Process(SemanticParserServiceRequest request)
 		{
-			request.SemanticParseData = new CompilationUnit();
 			try
 			{
+				request.SemanticParseData = request.Parse();
 				request.Target.NotifySemanticParseComplete(request);
 			}
 			catch (System.Exception e)

@@ -204,6 +204,7 @@ namespace ActiproSoftware.SyntaxEditor
 		public event ContextMenuRequestEventHandler ContextMenuRequested;
 		public event EditorViewMouseEventHandler ViewMouseHover;
 		public event EventHandler UserInterfaceUpdate;
+		internal event EventHandler DocumentChanged;
 
 		// The images of member list items; blank placeholders.
 		public static ImageList ReflectionImageList
@@ -257,6 +258,7 @@ namespace ActiproSoftware.SyntaxEditor
 				document.TextChanged += Document_TextChanged;
 				AnchorOffset = CaretOffset = firstLine = 0;
 				Invalidate();
+				DocumentChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 

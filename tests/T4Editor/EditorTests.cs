@@ -101,18 +101,26 @@ namespace dratenix.Tests.T4Editor
 			}
 		}
 
-		// The parse after an edit: unbalanced brackets are an error; an assembly outside the FREE edition's list is a warning.
+		// The parse after an edit: unbalanced brackets are an error; an assembly outside the FREE edition's list is a warning;
+		// a C# or VB syntax error in a block is an error at its template line and column.
 		[Fact]
 		public void ParsesTheTemplateWithItsErrorsToTheErrorList()
 		{
-			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo.Bar\" #>\n<#@ assembly name=\"System.Core\" #>\n<# if (true) {\n"))
+			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo.Bar\" #>\n<#@ assembly name=\"System.Core\" #>\nHello <#= 1 #> <# int x = ; #>\n<# if (true) {\n",
+				"Vb.tt", "<#@ template language=\"VB\" #>\nHello <#= 1 #>\n<# Dim x As Integer = 1 2 #>\n"))
 			{
+				string[] ErrorsAt() => sitting.Host.ErrorList.Select(i => { i.get_Text(out string text); i.Line(out int line); i.Column(out int column); return $"{line + 1},{column + 1}: {text}"; }).ToArray();
 				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
 				T4Sitting.EditAfterAWhile(editor, "x");
 
-				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2), string.Join("\n", sitting.Errors));
-				Assert.Contains("The number of opening brackets ('<#') does not match the number of closing brackets ('#>')", sitting.Errors);
-				Assert.Contains("IntelliSense is not available for assembly 'Foo.Bar' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example", sitting.Errors);
+				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 3), string.Join("\n", sitting.Errors));
+				Assert.Contains("1,1: The number of opening brackets ('<#') does not match the number of closing brackets ('#>')", ErrorsAt());
+				Assert.Contains("1,1: IntelliSense is not available for assembly 'Foo.Bar' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example", ErrorsAt());
+				Assert.Contains("3,27: Invalid expression term ';'", ErrorsAt());
+
+				T4Sitting.EditAfterAWhile(sitting.Open("Vb.tt").editorControl.editor1, " ");
+				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 4), string.Join("\n", sitting.Errors));
+				Assert.Contains("3,25: End of statement expected.", ErrorsAt());
 			}
 		}
 
@@ -247,20 +255,24 @@ namespace dratenix.Tests.T4Editor
 			}
 		}
 
-		// The parse refreshes the drop-down, which drops the marker member of the code behind (ß).
+		// The parse fills the drop-down with the code's types and the selected type's members; the editor drops the marker
+		// member of the code behind (ß). Choosing a member moves the caret to it.
 		[Fact]
 		public void TypeMemberDropDownDropsTheMarkerMember()
 		{
-			using (var sitting = new T4Sitting("Demo.tt", "<# var x = 1; #>\n"))
+			string text = "<# var x = 1; #>\n<#+ int Count() { return 1; } #>\n";
+			using (var sitting = new T4Sitting("Demo.tt", text))
 			{
 				EditorControl control = sitting.Open("Demo.tt").editorControl;
-				ComboBox members = control.Controls.OfType<DotNetReflectionForm.TypeMemberDropDownList2>().Single().Controls.OfType<ComboBox>().Last();
-				members.Items.AddRange(new object[] { "ß", "TransformText" });
-
+				ComboBox[] lists = control.Controls.OfType<DotNetReflectionForm.TypeMemberDropDownList2>().Single().Controls.OfType<ComboBox>().ToArray();
 				T4Sitting.EditAfterAWhile(control.editor1, " ");
 
-				Assert.True(T4Sitting.WaitFor(() => members.Items.Count == 1));
-				Assert.Equal("TransformText", members.Items[0]);
+				Assert.True(T4Sitting.WaitFor(() => lists[1].Items.Count == 3 && !lists[1].Items.Cast<object>().Any(i => i.ToString() == "ß")));
+				Assert.Equal("GeneratedTextTransformation", lists[0].SelectedItem.ToString());
+				Assert.Equal(new[] { "Count", "Host", "TransformText" }, lists[1].Items.Cast<object>().Select(i => i.ToString()));
+
+				lists[1].SelectedIndex = 0;
+				Assert.Equal(text.IndexOf("Count") + 1, control.editor1.Caret.Offset);
 			}
 		}
 	}
