@@ -1,11 +1,13 @@
 // Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
 // The .NET add-on hands its C# and VB work on to Roslyn: a parse is Roslyn's syntax tree of the document's code
-// (header, text and footer), with its syntax errors and nodes, and a compilation of it whose declarations the
-// type/member drop-down lists. Contexts find nothing yet, and the assemblies' code is not read.
+// (header, text and footer), with its syntax errors and nodes; the resolver's assemblies are metadata references of
+// a compilation whose semantic model gives contexts, member lists and the type/member drop-down.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Context;
@@ -34,6 +36,65 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
 
 		internal abstract SyntaxTree ParseText(string code);
 		internal abstract Compilation CreateCompilation(IEnumerable<SyntaxTree> trees, IEnumerable<MetadataReference> references);
+
+		internal abstract SyntaxNode ParseExpression(string expression);
+
+		// A name in the code that may name a type: an identifier, generic or not (C#'s "var" aside).
+		internal abstract bool IsTypeName(SyntaxNode node);
+
+		// After '.' (or on Ctrl+Space) in C# or VB code of the editor's document: the member list of the expression left
+		// of the dot, as the document has it now (or of the names in scope), from the last parse's semantic model.
+		internal static void ShowMemberList(SyntaxEditor editor, bool namesInScope)
+		{
+			Document document = editor.Document;
+			string text = document.Text;
+			int caret = editor.Caret.Offset, start = caret;
+			CompilationUnit unit = document.SemanticParseData as CompilationUnit;
+			if (unit == null || !(document.Tokens.GetTokenAtOffset(Math.Max(0, caret - 1)).Language is DotNetSyntaxLanguage))
+				return;
+			IEnumerable<ISymbol> symbols;
+			if (namesInScope)
+			{
+				while (start > 0 && Document.IsWordChar(text[start - 1]))
+					start--;
+				symbols = unit.Model.LookupSymbols(unit.PositionOf(text, start));
+			}
+			else
+			{
+				// Names, dots and bracketed arguments before the dot
+				int depth = 0;
+				for (start = caret - 1; start > 0; start--)
+				{
+					char c = text[start - 1];
+					if (c == ')' || c == ']')
+						depth++;
+					else if ((c == '(' || c == '[') && depth > 0)
+						depth--;
+					else if (depth == 0 && !Document.IsWordChar(c) && c != '.')
+						break;
+				}
+				SyntaxNode expression = unit.Language.ParseExpression(text.Substring(start, caret - 1 - start));
+				int position = unit.PositionOf(text, start);
+				ISymbol symbol = unit.Model.GetSpeculativeSymbolInfo(position, expression, SpeculativeBindingOption.BindAsExpression).Symbol;
+				ITypeSymbol type = unit.Model.GetSpeculativeTypeInfo(position, expression, SpeculativeBindingOption.BindAsExpression).Type;
+				if (symbol is INamespaceSymbol)
+					symbols = unit.Model.LookupNamespacesAndTypes(position, (INamespaceSymbol)symbol);
+				else if (symbol is ITypeSymbol)
+					symbols = unit.Model.LookupStaticMembers(position, (ITypeSymbol)symbol);
+				else if (type != null && type.TypeKind != TypeKind.Error)
+					symbols = unit.Model.LookupSymbols(position, type, includeReducedExtensionMethods: true).Where(s => !s.IsStatic);
+				else
+					return;
+				start = caret;
+			}
+			IntelliPromptMemberList list = editor.IntelliPrompt.MemberList;
+			list.Clear();
+			list.ImageList = SyntaxEditor.ReflectionImageList;
+			list.Sorted = true;
+			foreach (string name in symbols.Where(s => s.CanBeReferencedByName).Select(s => s.Name).Distinct())
+				list.Add(new IntelliPromptMemberListItem(name, 0));
+			list.Show(start);
+		}
 	}
 }
 
@@ -55,8 +116,19 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
 		{
 			return RoslynCSharp.CSharpCompilation.Create("GeneratedTextTransformation", trees, references, new RoslynCSharp.CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
 		}
+
+		internal override SyntaxNode ParseExpression(string expression)
+		{
+			return RoslynCSharp.SyntaxFactory.ParseExpression(expression);
+		}
+
+		internal override bool IsTypeName(SyntaxNode node)
+		{
+			return node is RoslynCSharp.Syntax.SimpleNameSyntax && !(node is RoslynCSharp.Syntax.IdentifierNameSyntax && ((RoslynCSharp.Syntax.IdentifierNameSyntax)node).IsVar);
+		}
 	}
 
+	// What the code at an offset of a parsed document is: a name of a class is an assignment context targeting a class.
 	public class CSharpContext
 	{
 		CSharpContext()
@@ -68,7 +140,13 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
 
 		public static CSharpContext GetContextAtOffset(Document document, int offset, CompilationUnit compilationUnit, DotNetProjectResolver projectResolver)
 		{
-			return new CSharpContext();
+			CSharpContext context = new CSharpContext();
+			if (compilationUnit != null && compilationUnit.ClassNameOffsets.Contains(offset))
+			{
+				context.Type = DotNetContextType.Assignment;
+				context.TargetItem = new DotNetContextItem(DotNetContextItemType.Class);
+			}
+			return context;
 		}
 	}
 }
@@ -93,6 +171,16 @@ namespace ActiproSoftware.SyntaxEditor.Addons.VB
 		{
 			return RoslynVB.VisualBasicCompilation.Create("GeneratedTextTransformation", trees, references, new RoslynVB.VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
 		}
+
+		internal override SyntaxNode ParseExpression(string expression)
+		{
+			return RoslynVB.SyntaxFactory.ParseExpression(expression);
+		}
+
+		internal override bool IsTypeName(SyntaxNode node)
+		{
+			return node is RoslynVB.Syntax.SimpleNameSyntax;
+		}
 	}
 }
 
@@ -111,8 +199,9 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Context
 
 	public class DotNetContextItem
 	{
-		DotNetContextItem()
+		internal DotNetContextItem(DotNetContextItemType type)
 		{
+			Type = type;
 		}
 
 		public DotNetContextItemType Type { get; private set; }
@@ -163,32 +252,63 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 		}
 	}
 
-	// A parse of a document's code (its header, text and footer): the syntax errors of the text, the tree, and a
-	// compilation of it.
+	// A parse of a document's code (its header, text and footer) with the resolver's references and code: the syntax
+	// errors of the text, the tree, and a compilation for the semantic model.
 	public class CompilationUnit : AstNode, ICompilationUnit
 	{
 		readonly SyntaxTree tree;
 		readonly Lazy<Compilation> compilation;
+		readonly Lazy<SemanticModel> model;
+		readonly Lazy<HashSet<int>> classNameOffsets;
 
-		internal CompilationUnit(DotNetSyntaxLanguage language, string header, string code, string footer)
-			: this(language.ParseText(header + code + footer), header)
+		internal CompilationUnit(DotNetSyntaxLanguage language, string header, string code, string footer, string template, string[] sources, string[] references)
+			: this(language, language.ParseText(header + code + footer), header, code, template, sources, references)
 		{
-			compilation = new Lazy<Compilation>(() => language.CreateCompilation(new[] { tree }, new MetadataReference[0]));
 		}
 
-		CompilationUnit(SyntaxTree tree, string header)
+		CompilationUnit(DotNetSyntaxLanguage language, SyntaxTree tree, string header, string code, string template, string[] sources, string[] references)
 			: base(tree.GetRoot(), header.Length)
 		{
 			this.tree = tree;
+			Language = language;
 			Header = header;
+			Code = code;
+			Template = template;
 			SyntaxErrors = new ArrayList();
 			foreach (Diagnostic error in tree.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error))
 				SyntaxErrors.Add(new SyntaxError(new TextRange(error.Location.SourceSpan.Start - header.Length, error.Location.SourceSpan.End - header.Length), error.GetMessage(System.Globalization.CultureInfo.InvariantCulture)));
+			compilation = new Lazy<Compilation>(() => language.CreateCompilation(new[] { tree }.Concat(sources.Select(language.ParseText)), references.Select(AssemblyCodeRepository.Reference)));
+			model = new Lazy<SemanticModel>(() => compilation.Value.GetSemanticModel(tree));
+			classNameOffsets = new Lazy<HashSet<int>>(FindClassNames);
 		}
 
 		public IList SyntaxErrors { get; private set; }
 
+		internal DotNetSyntaxLanguage Language { get; private set; }
 		internal string Header { get; private set; }
+		internal string Code { get; private set; }
+
+		// The template that the code was made from, if the parsed document is the code of one (its Tag).
+		internal string Template { get; private set; }
+
+		// The offsets of the names of classes in the code.
+		internal HashSet<int> ClassNameOffsets
+		{
+			get { return classNameOffsets.Value; }
+		}
+
+		HashSet<int> FindClassNames()
+		{
+			HashSet<int> offsets = new HashSet<int>();
+			foreach (SyntaxNode name in tree.GetRoot().DescendantNodes().Where(n => n.SpanStart >= Header.Length && Language.IsTypeName(n)))
+			{
+				SymbolInfo info = Model.GetSymbolInfo(name);
+				INamedTypeSymbol type = (info.Symbol ?? info.CandidateSymbols.FirstOrDefault()) as INamedTypeSymbol;
+				if (type != null && type.TypeKind == TypeKind.Class)
+					offsets.Add(name.SpanStart - Header.Length);
+			}
+			return offsets;
+		}
 
 		// The types declared in the code, each with its members, at their offsets.
 		internal List<KeyValuePair<DeclaredItem, DeclaredItem[]>> DeclaredTypes()
@@ -217,6 +337,23 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 		DeclaredItem Declared(string text, Location location)
 		{
 			return new DeclaredItem(text, location.SourceSpan.Start - Header.Length);
+		}
+
+		// The semantic model of the parsed code.
+		internal SemanticModel Model
+		{
+			get { return model.Value; }
+		}
+
+		// The position in the parsed code for an offset of the text as it is now: the same offset where the text is
+		// still that of the parse (of the template that the code was made from, or of the code), else where they part.
+		internal int PositionOf(string text, int offset)
+		{
+			string before = Template ?? Code;
+			int same = 0;
+			while (same < offset && same < before.Length && before[same] == text[same])
+				same++;
+			return Header.Length + same;
 		}
 	}
 
@@ -293,17 +430,51 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 		string AssemblyFullName { get; }
 	}
 
-	// The assemblies' code: the inert add-on reads none, so nothing is found.
+	// An assembly found on this machine: its full name and file.
+	class AssemblyContent : IProjectContent
+	{
+		internal AssemblyContent(string path)
+		{
+			Path = path;
+			AssemblyFullName = AssemblyName.GetAssemblyName(path).FullName;
+		}
+
+		public string AssemblyFullName { get; private set; }
+		internal string Path { get; private set; }
+	}
+
+	// The assemblies' code: assemblies found by name, or partial name (any case, with or without ".dll"), among those
+	// of the runtime's folder and its facades; Roslyn reads them as metadata references.
 	public static class AssemblyCodeRepository
 	{
+		static readonly Dictionary<string, MetadataReference> references = new Dictionary<string, MetadataReference>();
+		static readonly Lazy<string[]> files = new Lazy<string[]>(() =>
+		{
+			string folder = Path.GetDirectoryName(typeof(object).Assembly.Location);
+			return Directory.GetFiles(folder, "*.dll").Concat(Directory.GetFiles(Path.Combine(folder, "Facades"), "*.dll")).ToArray();
+		});
+
 		public static IProjectContent GetProjectContent(string assemblyName)
 		{
-			return null;
+			string name = new AssemblyName(assemblyName).Name;
+			string path = files.Value.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase));
+			return path != null ? new AssemblyContent(path) : null;
 		}
 
 		public static IProjectContent GetProjectContentWithPartialName(string partialName)
 		{
-			return null;
+			return GetProjectContent(partialName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) ? partialName.Substring(0, partialName.Length - 4) : partialName);
+		}
+
+		// One metadata reference a file, shared by the compilations.
+		internal static MetadataReference Reference(string path)
+		{
+			lock (references)
+			{
+				if (!references.TryGetValue(path, out MetadataReference reference))
+					references[path] = reference = MetadataReference.CreateFromFile(path);
+				return reference;
+			}
 		}
 	}
 
@@ -314,6 +485,15 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 
 		internal SourceProjectContent()
 		{
+		}
+
+		internal string[] Sources
+		{
+			get
+			{
+				lock (sources)
+					return sources.Values.ToArray();
+			}
 		}
 
 		public string[] GetSourceKeys()
@@ -335,10 +515,10 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 		}
 	}
 
-	// Keeps the references and snippet folders of a document's code.
+	// Keeps the references (by the assemblies' full names, and their files) and snippet folders of a document's code.
 	public class DotNetProjectResolver : IDisposable
 	{
-		readonly List<string> externalReferences = new List<string>();
+		readonly Dictionary<string, string> externalReferences = new Dictionary<string, string>();
 
 		public DotNetProjectResolver()
 		{
@@ -352,25 +532,47 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
 
 		public IEnumerable<string> ExternalReferences
 		{
-			get { return externalReferences.ToArray(); }
+			get
+			{
+				lock (externalReferences)
+					return externalReferences.Keys.ToArray();
+			}
+		}
+
+		internal string[] ReferencePaths
+		{
+			get
+			{
+				lock (externalReferences)
+					return externalReferences.Values.ToArray();
+			}
 		}
 
 		public void AddExternalReference(string path)
 		{
-			externalReferences.Add(path);
+			Add(new AssemblyContent(Path.GetFullPath(path)));
 		}
 
 		public void AddExternalReferenceForMSCorLib()
 		{
-			externalReferences.Add(typeof(object).Assembly.FullName);
+			Add(AssemblyCodeRepository.GetProjectContent("mscorlib"));
 		}
 
 		public void AddExternalReferenceForSystemAssembly(string name)
 		{
-			externalReferences.Add(name);
+			IProjectContent content = AssemblyCodeRepository.GetProjectContentWithPartialName(name);
+			if (content == null)
+				throw new FileNotFoundException("No assembly " + name);
+			Add(content);
 		}
 
-		// The inert add-on writes no cache, so there is nothing to prune.
+		void Add(IProjectContent content)
+		{
+			lock (externalReferences)
+				externalReferences[content.AssemblyFullName] = ((AssemblyContent)content).Path;
+		}
+
+		// The add-on writes no cache, so there is nothing to prune.
 		public void PruneCache()
 		{
 		}

@@ -105,18 +105,25 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public void Show()
 		{
+			Show(editor.Caret.Offset);
+		}
+
+		// Shows the list for what is typed from startOffset on (empty at the caret).
+		internal void Show(int startOffset)
+		{
 			if (Sorted)
 				items.Sort((a, b) => string.CompareOrdinal(a.Text, b.Text));
 			listBox.Items.Clear();
 			listBox.Items.AddRange(items.ToArray());
 			if (items.Count == 0)
 				return;
-			startOffset = editor.Caret.Offset;
+			this.startOffset = startOffset;
 			Point caret = editor.OffsetToPoint(startOffset);
 			listBox.SetBounds(caret.X, caret.Y + editor.LineHeight, 260, Math.Min(items.Count, 8) * listBox.ItemHeight + 4);
 			listBox.SelectedIndex = 0;
 			listBox.Visible = true;
 			listBox.BringToFront();
+			Narrow();
 		}
 
 		internal void Hide()
@@ -153,7 +160,13 @@ namespace ActiproSoftware.SyntaxEditor
 				Hide();
 				return;
 			}
-			string typed = editor.Document.GetSubstring(startOffset, caret - startOffset);
+			Narrow();
+		}
+
+		// Selects the first item that starts with what was typed.
+		void Narrow()
+		{
+			string typed = editor.Document.GetSubstring(startOffset, editor.Caret.Offset - startOffset);
 			int index = items.FindIndex(i => i.Text.StartsWith(typed, StringComparison.OrdinalIgnoreCase));
 			if (index >= 0)
 				listBox.SelectedIndex = index;

@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Threading;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
+using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 
 namespace ActiproSoftware.SyntaxEditor
 {
@@ -30,8 +31,8 @@ namespace ActiproSoftware.SyntaxEditor
 		public string Message { get; }
 	}
 
-	// A parse of a document by a .NET language: what it parses (the document's header, text and footer) is taken when
-	// the request is made.
+	// A parse of a document by a .NET language: what it parses is taken when the request is made (the document's
+	// header, text and footer, the template it is the code of, its resolver's code and references).
 	public class SemanticParserServiceRequest
 	{
 		readonly Func<CompilationUnit> parse;
@@ -41,7 +42,11 @@ namespace ActiproSoftware.SyntaxEditor
 			Target = target;
 			DotNetSyntaxLanguage language = (DotNetSyntaxLanguage)semanticParserServiceProcessor;
 			string header = document.HeaderText ?? "", code = document.Text, footer = document.FooterText ?? "";
-			parse = () => new CompilationUnit(language, header, code, footer);
+			Document template = document.Tag as Document;
+			DotNetProjectResolver resolver = document.LanguageData as DotNetProjectResolver;
+			string[] sources = resolver != null ? resolver.SourceProjectContent.Sources : new string[0];
+			string[] references = resolver != null ? resolver.ReferencePaths : new string[0];
+			parse = () => new CompilationUnit(language, header, code, footer, template != null ? template.Text : null, sources, references);
 		}
 
 		internal ISemanticParseDataTarget Target { get; private set; }

@@ -332,6 +332,8 @@ namespace ActiproSoftware.SyntaxEditor
 			KeyTyped?.Invoke(this, e);
 			if (!e.Cancel && IntelliPrompt.MemberList.Visible)
 				IntelliPrompt.MemberList.Typed(c);
+			if (c == '.' && !IntelliPrompt.MemberList.Visible)
+				Addons.DotNet.DotNetSyntaxLanguage.ShowMemberList(this, false);
 		}
 
 		void Document_TextChanged(int offset, int removed, int inserted)
@@ -400,6 +402,7 @@ namespace ActiproSoftware.SyntaxEditor
 				case Keys.Control | Keys.V: view.PasteFromClipboard(); break;
 				case Keys.Control | Keys.Z: document.UndoRedo.Undo(); break;
 				case Keys.Control | Keys.Y: document.UndoRedo.Redo(); break;
+				case Keys.Control | Keys.Space: Addons.DotNet.DotNetSyntaxLanguage.ShowMemberList(this, true); break;
 				case Keys.Back:
 					if (view.Selection.Length == 0 && CaretOffset > 0)
 						SetSelection(CaretOffset - 1, CaretOffset);

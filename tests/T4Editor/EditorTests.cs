@@ -275,5 +275,29 @@ namespace dratenix.Tests.T4Editor
 				Assert.Equal(text.IndexOf("Count") + 1, control.editor1.Caret.Offset);
 			}
 		}
+
+		// In a block, '.' after an expression offers its type's members from the assemblies that the edition loads; the
+		// chosen one goes in. A type of an assembly that the FREE edition leaves out offers nothing.
+		[Fact]
+		public void OffersTheMembersOfAnExpressionAfterADot()
+		{
+			string text = "<#@ assembly name=\"System.Xml\" #>\n<# var sb = new System.Text.StringBuilder(); sb #>\n<# var xml = new System.Xml.XmlDocument(); xml #>\n";
+			using (var sitting = new T4Sitting("Demo.tt", text))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				Assert.True(T4Sitting.WaitFor(() => editor.Document.SemanticParseData != null));
+
+				editor.Caret.Offset = text.IndexOf("sb #>") + 2;
+				T4Sitting.Type(editor, ".");
+				Assert.Contains("Append", T4Sitting.MemberList(editor));
+				T4Sitting.Type(editor, "AppendL");
+				T4Sitting.Key(editor, Keys.Enter);
+				Assert.Contains("sb.AppendLine #>", editor.Document.Text);
+
+				editor.Caret.Offset = editor.Document.Text.IndexOf("xml #>") + 3;
+				T4Sitting.Type(editor, ".");
+				Assert.Empty(T4Sitting.MemberList(editor));
+			}
+		}
 	}
 }

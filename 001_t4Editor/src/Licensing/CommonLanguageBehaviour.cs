@@ -2128,6 +2128,9 @@ End Property
                         parsedDocument.SpanIndicatorLayers[useLayer].Visible = true;
                         parsedDocument.SpanIndicatorLayers[clearLayer].Visible = false;
                         parsedDocument.SpanIndicatorLayers[clearLayer].Clear();
+
+                        parsedDocument.SpanIndicatorLayers["ClassHighlighting"].Clear();
+                        ColorClassStatementRecursive(parsedDocument, c as IAstNode, "", "ClassHighlighting");
                     }
                 }
                 catch
