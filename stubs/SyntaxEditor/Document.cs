@@ -83,13 +83,14 @@ namespace ActiproSoftware.SyntaxEditor
 			Outlining = new Outlining();
 			UndoRedo = new UndoRedo(this);
 			FindReplace = new FindReplace(this);
-			SpanIndicatorLayers = new SpanIndicatorLayerCollection();
+			SpanIndicatorLayers = new SpanIndicatorLayerCollection(this);
 		}
 
 		public event EventHandler FilenameChanged;
 		public event EventHandler SemanticParseDataChanged;
 		// Raised after each change of the text: offset, removed length, inserted length.
 		internal event Action<int, int, int> TextChanged;
+		internal event Action SpanIndicatorsChanged;
 
 		public string Filename
 		{
@@ -375,6 +376,11 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			if (SemanticParsingEnabled && language != null)
 				language.PerformSemanticParse(this, new TextRange(start, end), SemanticParseFlags.None);
+		}
+
+		internal void OnSpanIndicatorsChanged()
+		{
+			SpanIndicatorsChanged?.Invoke();
 		}
 
 		void ISemanticParseDataTarget.NotifySemanticParseComplete(SemanticParserServiceRequest request)

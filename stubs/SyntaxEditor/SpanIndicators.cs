@@ -43,13 +43,26 @@ namespace ActiproSoftware.SyntaxEditor
 			Visible = true;
 		}
 
+		bool visible;
+
 		internal string Key { get; private set; }
-		public bool Visible { get; set; }
+		internal Document Document { get; set; }
+
+		public bool Visible
+		{
+			get { return visible; }
+			set
+			{
+				visible = value;
+				Document?.OnSpanIndicatorsChanged();
+			}
+		}
 
 		public void Clear()
 		{
 			lock (indicators)
 				indicators.Clear();
+			Document?.OnSpanIndicatorsChanged();
 		}
 
 		public void Add(SpanIndicator indicator, TextRange textRange, bool mustBeUnique)
@@ -57,6 +70,7 @@ namespace ActiproSoftware.SyntaxEditor
 			indicator.TextRange = textRange;
 			lock (indicators)
 				indicators.Add(indicator);
+			Document?.OnSpanIndicatorsChanged();
 		}
 
 		public void Add(SpanIndicator indicator, int offset, int length)
@@ -76,11 +90,21 @@ namespace ActiproSoftware.SyntaxEditor
 		}
 	}
 
+	// A document's layers: each tells the document when its marks change, so that the editors showing it repaint.
 	public class SpanIndicatorLayerCollection : KeyedObjectCollection<SpanIndicatorLayer>
 	{
-		internal SpanIndicatorLayerCollection()
+		readonly Document document;
+
+		internal SpanIndicatorLayerCollection(Document document)
 			: base(l => l.Key)
 		{
+			this.document = document;
+		}
+
+		public override void Add(SpanIndicatorLayer layer)
+		{
+			layer.Document = document;
+			base.Add(layer);
 		}
 	}
 }

@@ -182,6 +182,7 @@ namespace ActiproSoftware.SyntaxEditor
 		float charWidth;
 		int lineHeight, firstLine, hoverOffset = -1;
 		bool selecting;
+		volatile bool repaintPosted;
 		IToken bracketToken, matchingBracketToken;
 
 		public SyntaxEditor()
@@ -253,9 +254,13 @@ namespace ActiproSoftware.SyntaxEditor
 			set
 			{
 				if (document != null)
+				{
 					document.TextChanged -= Document_TextChanged;
+					document.SpanIndicatorsChanged -= Document_SpanIndicatorsChanged;
+				}
 				document = value ?? new Document();
 				document.TextChanged += Document_TextChanged;
+				document.SpanIndicatorsChanged += Document_SpanIndicatorsChanged;
 				AnchorOffset = CaretOffset = firstLine = 0;
 				Invalidate();
 				DocumentChanged?.Invoke(this, EventArgs.Empty);
@@ -341,6 +346,19 @@ namespace ActiproSoftware.SyntaxEditor
 			AnchorOffset = Shift(AnchorOffset, offset, removed, inserted);
 			CaretOffset = Shift(CaretOffset, offset, removed, inserted);
 			Invalidate();
+		}
+
+		// Marks change when a parse completes, on the parser's thread too: the editor repaints once on its own thread.
+		void Document_SpanIndicatorsChanged()
+		{
+			if (repaintPosted || !IsHandleCreated || IsDisposed)
+				return;
+			repaintPosted = true;
+			BeginInvoke((Action)(() =>
+			{
+				repaintPosted = false;
+				Invalidate();
+			}));
 		}
 
 		static int Shift(int position, int offset, int removed, int inserted)
