@@ -140,15 +140,16 @@ namespace dratenix.Tests.T4Editor
 		[Fact]
 		public void NavigatesFromAnErrorListItem()
 		{
-			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo\" #>\n<# if (true) {\n"))
+			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo\" #>\n<# int x = ; #>\n"))
 			{
 				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
-				T4Sitting.EditAfterAWhile(editor, "x");
-				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2));
 				editor.Caret.Offset = editor.Document.Length;
+				T4Sitting.EditAfterAWhile(editor, "x");
+				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 2), string.Join("\n", sitting.Errors));
+				editor.Caret.Offset = 0;
 
-				sitting.Host.Navigate(Array.FindIndex(sitting.Errors, e => e.StartsWith("The number")) + 1);
-				Assert.Equal(0, editor.Caret.Offset);
+				sitting.Host.Navigate(Array.FindIndex(sitting.Errors, e => e.StartsWith("Invalid expression term")) + 1);
+				Assert.Equal(editor.Document.Text.IndexOf(';'), editor.Caret.Offset);
 				sitting.Host.Navigate(Array.FindIndex(sitting.Errors, e => e.StartsWith("IntelliSense")) + 1);
 				Assert.Contains("Navigate: http://shop.example/buy", sitting.Host.Log);
 			}
