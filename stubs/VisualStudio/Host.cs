@@ -144,17 +144,26 @@ namespace VisualStudio
 			int result = 0;
 			foreach (Action verb in (file == null ? new Action[0] : new Action[] { () => Open(file) }).Concat(verbs))
 			{
-				try
+				if (!Try(() => { verb(); return true; }))
 				{
-					verb();
-				}
-				catch (Exception e)
-				{
-					Print("Error: " + e.Message);
 					result = 1;
 				}
 			}
 			return result;
+		}
+
+		// Runs a verb, or what a key or the window does: a failure is printed, and the answer is false.
+		internal bool Try(Func<bool> command)
+		{
+			try
+			{
+				return command();
+			}
+			catch (Exception e)
+			{
+				Print("Error: " + e.Message);
+				return false;
+			}
 		}
 
 		// Opens the solution (the one project, if any), loads the parts that are built and sites their packages.

@@ -400,9 +400,9 @@ namespace VisualStudio
 		{
 			switch (e.KeyData)
 			{
-				case Keys.Control | Keys.S: Run(() => { host.Save(); return true; }); break;
-				case Keys.Control | Keys.F: Run(() => host.Exec(standardCommands, cmdidFind)); break;
-				case Keys.Control | Keys.H: Run(() => host.Exec(standardCommands, cmdidReplace)); break;
+				case Keys.Control | Keys.S: host.Try(() => { host.Save(); return true; }); break;
+				case Keys.Control | Keys.F: host.Try(() => host.Exec(standardCommands, cmdidFind)); break;
+				case Keys.Control | Keys.H: host.Try(() => host.Exec(standardCommands, cmdidReplace)); break;
 				default: return;
 			}
 			e.Handled = e.SuppressKeyPress = true;
@@ -424,21 +424,7 @@ namespace VisualStudio
 			if (dirty != 0)
 			{
 				DialogResult answer = MessageBox.Show(Form, "Save changes to the following items?\n\n" + Moniker, "Microsoft Visual Studio", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-				e.Cancel = answer == DialogResult.Cancel || answer == DialogResult.Yes && !Run(() => host.Save(this));
-			}
-		}
-
-		// A key's command or a save on closing runs as a verb does: a failure is printed.
-		bool Run(Func<bool> command)
-		{
-			try
-			{
-				return command();
-			}
-			catch (Exception e)
-			{
-				host.Print("Error: " + e.Message);
-				return false;
+				e.Cancel = answer == DialogResult.Cancel || answer == DialogResult.Yes && !host.Try(() => host.Save(this));
 			}
 		}
 
