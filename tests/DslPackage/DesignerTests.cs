@@ -32,12 +32,15 @@ namespace dratenix.Tests.DslPackage
 				sitting.Host.Save();
 				savedDiagram = File.ReadAllText(sitting.Path("Staff.dratenix.diagram"));
 			}
-			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false), "Staff.dratenix.diagram", savedDiagram.Replace("absoluteBounds=\"0.5, 0.5,", "absoluteBounds=\"6, 5,")))
+			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false), "Staff.dratenix.diagram", savedDiagram.Replace("absoluteBounds=\"0.5, 0.5,", "absoluteBounds=\"9, 9,")))
 			{
 				sitting.Open("Staff.dratenix");
 
 				Assert.Equal(new[] { "Company", "Department", "Paid monthly" }, Subjects(sitting.Diagram));
-				Assert.Contains(sitting.Diagram.NestedChildShapes.OfType<NodeShape>(), s => s.Location.X == 6 && s.Location.Y == 5);
+				Assert.Contains(sitting.Diagram.NestedChildShapes.OfType<NodeShape>(), s => s.Location.X == 9 && s.Location.Y == 9);
+				// The shape past the window is in reach of the scroll bars as soon as the diagram shows.
+				DiagramView designer = ((DiagramDocView)sitting.Host.DocView).CurrentDesigner;
+				Assert.True(designer.HorizontalScroll.Visible && designer.VerticalScroll.Visible);
 				// The diagram file is held in the running document table as the model's subordinate document.
 				var documents = (IVsRunningDocumentTable)Package.GetGlobalService(typeof(SVsRunningDocumentTable));
 				Assert.Equal(0, documents.FindAndLockDocument((uint)_VSRDTFLAGS.RDT_NoLock, sitting.Path("Staff.dratenix.diagram"), out _, out uint itemId, out IntPtr docData, out _));
@@ -89,13 +92,16 @@ namespace dratenix.Tests.DslPackage
 			}
 		}
 
+		// Department is associated with itself: its connector loops over the shape's corner.
+		private static readonly string DepartmentWithASelfAssociation = DesignerSitting.ModelFile(false).Replace("Name=\"Department\" />", "Name=\"Department\">\n      <AssociationTargets>\n"
+			+ "        <Association Id=\"a0000000-0000-0000-0000-000000000006\" name=\"Sequence\" sourceRoleName=\"Next\" targetRoleName=\"Previous\">\n"
+			+ "          <PersistentObjectMoniker Name=\"/Staff/Department\" />\n        </Association>\n      </AssociationTargets>\n    </PersistentObject>");
+
 		[Fact]
 		public void AModelWithASelfAssociationSavesTheLinkOnceAndOpensAgain()
 		{
-			string saved, model = DesignerSitting.ModelFile(false).Replace("Name=\"Department\" />", "Name=\"Department\">\n      <AssociationTargets>\n"
-				+ "        <Association Id=\"a0000000-0000-0000-0000-000000000006\" name=\"Sequence\" sourceRoleName=\"Next\" targetRoleName=\"Previous\">\n"
-				+ "          <PersistentObjectMoniker Name=\"/Staff/Department\" />\n        </Association>\n      </AssociationTargets>\n    </PersistentObject>");
-			using (var sitting = new DesignerSitting("Staff.dratenix", model))
+			string saved;
+			using (var sitting = new DesignerSitting("Staff.dratenix", DepartmentWithASelfAssociation))
 			{
 				sitting.Open("Staff.dratenix");
 				string question = null;
@@ -163,7 +169,7 @@ namespace dratenix.Tests.DslPackage
 		[Fact]
 		public void ExportImageWritesTheDiagramWithTheEvaluationWatermark()
 		{
-			using (var sitting = new DesignerSitting("Staff.dratenix", DesignerSitting.ModelFile(false)))
+			using (var sitting = new DesignerSitting("Staff.dratenix", DepartmentWithASelfAssociation))
 			{
 				sitting.Open("Staff.dratenix");
 				string offered = null, file = sitting.Path("Exported.bmp");
@@ -193,6 +199,8 @@ namespace dratenix.Tests.DslPackage
 					Assert.Equal(plain.Size, exported.Size);
 					Assert.False(HasWatermarkColor(plain));
 					Assert.True(HasWatermarkColor(exported));
+					// The bitmap holds the connector's loop over its shape and its labels: nothing drawn reaches its top edge.
+					Assert.All(Enumerable.Range(0, exported.Width), x => Assert.Equal(Color.White.ToArgb(), exported.GetPixel(x, 0).ToArgb()));
 				}
 			}
 		}

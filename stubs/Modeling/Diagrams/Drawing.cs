@@ -37,6 +37,13 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			shapes = shapes.SelectMany(s => new[] { s }.Concat(AllShapes(s))).Where(s => !(s is Compartment) && !s.IsDeleted).Distinct().ToList();
 			float ppi = PixelsPerInch;
 			RectangleD area = shapes.Count == 0 ? new RectangleD(0, 0, 1, 1) : shapes.Select(s => s.AbsoluteBounds).Aggregate(RectangleD.Union);
+			// What is drawn may reach past the shapes' bounds (a connector's loop, texts): a first drawing, on no more than a pixel, measures it.
+			using (var probe = new Bitmap(1, 1))
+			using (Graphics graphics = Graphics.FromImage(probe))
+			{
+				RectangleF drawn = Draw(graphics, shapes, area.X, area.Y, ppi);
+				area = RectangleD.Union(area, new RectangleD(area.X + drawn.X / ppi, area.Y + drawn.Y / ppi, drawn.Width / ppi, drawn.Height / ppi));
+			}
 			area = new RectangleD(area.X - 0.2, area.Y - 0.2, area.Width + 0.4, area.Height + 0.4);
 			var bitmap = new Bitmap(Math.Max(1, (int)Math.Ceiling(area.Width * ppi)), Math.Max(1, (int)Math.Ceiling(area.Height * ppi)));
 			using (Graphics graphics = Graphics.FromImage(bitmap))
@@ -47,18 +54,27 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return bitmap;
 		}
 
-		internal void Draw(Graphics graphics, IEnumerable<ShapeElement> shapes, double originX, double originY, float ppi)
+		// Returns the bounds of what it drew, in pixels, the origin among them.
+		internal RectangleF Draw(Graphics graphics, IEnumerable<ShapeElement> shapes, double originX, double originY, float ppi)
 		{
 			Func<double, double, PointF> map = (x, y) => new PointF((float)((x - originX) * ppi), (float)((y - originY) * ppi));
 			List<ShapeElement> list = shapes.Where(s => s != this).ToList();
+			RectangleF drawn = RectangleF.Empty;
 			foreach (BinaryLinkShape link in list.OfType<BinaryLinkShape>())
 			{
-				DrawLink(graphics, link, map, ppi);
+				DrawLink(graphics, link, map, ppi, ref drawn);
 			}
 			foreach (NodeShape node in list.OfType<NodeShape>())
 			{
-				DrawNode(graphics, node, map, ppi);
+				DrawNode(graphics, node, map, ppi, ref drawn);
 			}
+			return drawn;
+		}
+
+		private static void DrawText(Graphics graphics, string text, Font font, Brush brush, float x, float y, ref RectangleF drawn)
+		{
+			graphics.DrawString(text, font, brush, x, y);
+			drawn = RectangleF.Union(drawn, new RectangleF(new PointF(x, y), graphics.MeasureString(text, font)));
 		}
 
 		private static Font FontFor(ShapeElement shape, StyleSetResourceId fontId, float ppi)
@@ -73,11 +89,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return new Pen(settings.Color, Math.Max(1f, settings.Width * ppi)) { DashStyle = settings.DashStyle };
 		}
 
-		private static void DrawNode(Graphics graphics, NodeShape node, Func<double, double, PointF> map, float ppi)
+		private static void DrawNode(Graphics graphics, NodeShape node, Func<double, double, PointF> map, float ppi, ref RectangleF drawn)
 		{
 			RectangleD bounds = node.AbsoluteBounds;
 			PointF topLeft = map(bounds.X, bounds.Y);
 			var rectangle = new RectangleF(topLeft, new SizeF((float)(bounds.Width * ppi), (float)(bounds.Height * ppi)));
+			drawn = RectangleF.Union(drawn, rectangle);
 			using (var brush = new SolidBrush(node.StyleSet.GetBrush(DiagramBrushes.ShapeBackground).Color))
 			using (Pen pen = PenFor(node, DiagramPens.ShapeOutline, ppi))
 			{
@@ -97,7 +114,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					float x = decorator.Position == ShapeDecoratorPosition.InnerTopLeft ? rectangle.X + 2
 						: decorator.Position == ShapeDecoratorPosition.InnerTopRight ? rectangle.Right - size.Width - 2 : rectangle.X + (rectangle.Width - size.Width) / 2;
 					float y = decorator.Position == ShapeDecoratorPosition.Center ? rectangle.Y + (rectangle.Height - size.Height) / 2 : rectangle.Y + 2;
-					graphics.DrawString(text, font, Brushes.Black, x, y);
+					DrawText(graphics, text, font, Brushes.Black, x, y, ref drawn);
 				}
 			}
 			var compartmentShape = node as CompartmentShape;
@@ -112,11 +129,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				foreach (ElementListCompartment compartment in compartmentShape.Compartments)
 				{
 					graphics.DrawLine(pen, rectangle.X, top, rectangle.Right, top);
-					graphics.DrawString(compartment.Title ?? compartment.Name, font, Brushes.DimGray, rectangle.X + 2, top);
+					DrawText(graphics, compartment.Title ?? compartment.Name, font, Brushes.DimGray, rectangle.X + 2, top, ref drawn);
 					top += line;
 					foreach (string item in compartment.ItemTexts)
 					{
-						graphics.DrawString(item, font, Brushes.Black, rectangle.X + 8, top);
+						DrawText(graphics, item, font, Brushes.Black, rectangle.X + 8, top, ref drawn);
 						top += line;
 					}
 				}
@@ -135,7 +152,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return new PointD(center.X + dx * Math.Min(1, scale), center.Y + dy * Math.Min(1, scale));
 		}
 
-		private static void DrawLink(Graphics graphics, BinaryLinkShape link, Func<double, double, PointF> map, float ppi)
+		private static void DrawLink(Graphics graphics, BinaryLinkShape link, Func<double, double, PointF> map, float ppi, ref RectangleF drawn)
 		{
 			NodeShape from = link.FromShape, to = link.ToShape;
 			if (from == null || to == null)
@@ -154,10 +171,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					a = new PointF(corner.X - reach, corner.Y);
 					b = new PointF(corner.X, corner.Y + reach);
 					graphics.DrawLines(pen, new[] { a, new PointF(a.X, a.Y - reach), new PointF(b.X + reach, a.Y - reach), new PointF(b.X + reach, b.Y), b });
+					drawn = RectangleF.Union(drawn, RectangleF.FromLTRB(a.X, a.Y - reach, b.X + reach, b.Y));
 				}
 				else
 				{
 					graphics.DrawLine(pen, a, b);
+					drawn = RectangleF.Union(drawn, RectangleF.FromLTRB(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y)));
 				}
 			}
 			foreach (ConnectorDecorator decorator in link.Decorators.OfType<ConnectorDecorator>())
@@ -174,7 +193,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					SizeF size = graphics.MeasureString(text, font);
 					float x = near.X + (far.X - near.X) * 0.1f, y = near.Y + (far.Y - near.Y) * 0.1f;
-					graphics.DrawString(text, font, Brushes.Black, x, above ? y - size.Height : y);
+					DrawText(graphics, text, font, Brushes.Black, x, above ? y - size.Height : y, ref drawn);
 				}
 			}
 		}

@@ -204,6 +204,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					diagram.ActiveDiagramView = this;
 				}
+				// A view that does not show yet takes no invalidation: the scrolled area fits the new diagram here.
+				FitClientView();
 				DiagramClientView.Invalidate();
 			}
 		}
