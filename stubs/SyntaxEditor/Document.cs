@@ -342,6 +342,8 @@ namespace ActiproSoftware.SyntaxEditor
 			text = text.Substring(0, offset) + newText + text.Substring(offset + length);
 			version++;
 			ShiftLineBackColors(offset, removed, newText);
+			foreach (SpanIndicatorLayer layer in SpanIndicatorLayers)
+				layer.Shift(offset, length, newText.Length);
 			Modified = true;
 			TextChanged?.Invoke(offset, length, newText.Length);
 			RequestSemanticParse(offset, offset + newText.Length);

@@ -45,6 +45,14 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
 
 		internal abstract SyntaxNode ParseExpression(string expression);
 
+		// Roslyn's tree of a document's code, and the syntax errors that the add-on's parser finds in it.
+		internal virtual SyntaxTree ParseCode(string code, out List<Diagnostic> errors)
+		{
+			SyntaxTree tree = ParseText(code);
+			errors = tree.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error).ToList();
+			return tree;
+		}
+
 		// A name in the code that may name a type: an identifier, generic or not (C#'s "var" aside).
 		internal abstract bool IsTypeName(SyntaxNode node);
 
@@ -173,6 +181,23 @@ namespace ActiproSoftware.SyntaxEditor.Addons.VB
 			return RoslynVB.VisualBasicSyntaxTree.ParseText(code);
 		}
 
+		// Actipro's parser takes an End in a Sub's body for the end of the Sub: where Sub does not follow, it reports
+		// "Sub expected." after End and reads on as the class's members. Roslyn reads a bare End as a statement and
+		// "End Function" as a block's end; with that End blanked, it ends the Sub where the members start ("End of method
+		// assumed."), which is the same error.
+		internal override SyntaxTree ParseCode(string code, out List<Diagnostic> errors)
+		{
+			SyntaxTree tree = base.ParseCode(code, out errors);
+			SyntaxToken end = tree.GetRoot().DescendantTokens().FirstOrDefault(t => t.IsKind(RoslynVB.SyntaxKind.EndKeyword)
+				&& t.Parent?.Parent is RoslynVB.Syntax.MethodBlockSyntax block && block.IsKind(RoslynVB.SyntaxKind.SubBlock) && block.Statements.Contains(t.Parent));
+			if (end.Parent == null)
+				return tree;
+			tree = base.ParseCode(code.Substring(0, end.SpanStart) + "   " + code.Substring(end.Span.End), out errors);
+			errors.Remove(errors.FirstOrDefault(e => e.Id == "BC30289" && e.Location.SourceSpan.Start > end.SpanStart));
+			errors.Add(Diagnostic.Create("BC30035", "Syntax", "Sub expected.", DiagnosticSeverity.Error, DiagnosticSeverity.Error, true, 0, location: Location.Create(tree, new Microsoft.CodeAnalysis.Text.TextSpan(end.Span.End, 0))));
+			return tree;
+		}
+
 		internal override Compilation CreateCompilation(IEnumerable<SyntaxTree> trees, IEnumerable<MetadataReference> references)
 		{
 			return RoslynVB.VisualBasicCompilation.Create("GeneratedTextTransformation", trees, references, new RoslynVB.VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
@@ -268,11 +293,11 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 		readonly Lazy<HashSet<int>> classNameOffsets;
 
 		internal CompilationUnit(DotNetSyntaxLanguage language, string header, string code, string footer, string template, string[] sources, string[] references)
-			: this(language, language.ParseText(header + code + footer), header, code, template, sources, references)
+			: this(language, language.ParseCode(header + code + footer, out List<Diagnostic> errors), errors, header, code, template, sources, references)
 		{
 		}
 
-		CompilationUnit(DotNetSyntaxLanguage language, SyntaxTree tree, string header, string code, string template, string[] sources, string[] references)
+		CompilationUnit(DotNetSyntaxLanguage language, SyntaxTree tree, List<Diagnostic> errors, string header, string code, string template, string[] sources, string[] references)
 			: base(tree.GetRoot(), header.Length)
 		{
 			this.tree = tree;
@@ -281,7 +306,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 			Code = code;
 			Template = template;
 			SyntaxErrors = new ArrayList();
-			foreach (Diagnostic error in tree.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error))
+			foreach (Diagnostic error in errors)
 				SyntaxErrors.Add(new SyntaxError(new TextRange(error.Location.SourceSpan.Start - header.Length, error.Location.SourceSpan.End - header.Length), error.GetMessage(System.Globalization.CultureInfo.InvariantCulture)));
 			compilation = new Lazy<Compilation>(() => language.CreateCompilation(new[] { tree }.Concat(sources.Select(language.ParseText)), references.Select(AssemblyCodeRepository.Reference)));
 			model = new Lazy<SemanticModel>(() => compilation.Value.GetSemanticModel(tree));

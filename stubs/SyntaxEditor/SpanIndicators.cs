@@ -1,4 +1,5 @@
 // Stand-in for ActiproSoftware SyntaxEditor 4 (commercial, in no registry): plain, only what 001 calls.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
@@ -76,6 +77,15 @@ namespace ActiproSoftware.SyntaxEditor
 		public void Add(SpanIndicator indicator, int offset, int length)
 		{
 			Add(indicator, new TextRange(offset, offset + length), false);
+		}
+
+		// The text changed at offset: a mark stays on the text that it marks (text typed at its end is not in it).
+		internal void Shift(int offset, int removed, int inserted)
+		{
+			lock (indicators)
+				foreach (SpanIndicator indicator in indicators)
+					indicator.TextRange = new TextRange(SyntaxEditor.Shift(indicator.TextRange.StartOffset, offset, removed, inserted),
+						indicator.TextRange.EndOffset > offset + removed ? indicator.TextRange.EndOffset + inserted - removed : Math.Min(indicator.TextRange.EndOffset, offset + inserted));
 		}
 
 		public IEnumerator<SpanIndicator> GetEnumerator()

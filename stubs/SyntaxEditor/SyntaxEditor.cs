@@ -177,6 +177,7 @@ namespace ActiproSoftware.SyntaxEditor
 		static ImageList reflectionImageList;
 		readonly EditorView view;
 		readonly ToolTip toolTip = new ToolTip();
+		readonly Timer pauseTimer = new Timer { Interval = 1000 };
 		Document document;
 		Font textFont;
 		float charWidth;
@@ -197,6 +198,7 @@ namespace ActiproSoftware.SyntaxEditor
 			RendererResolved = new SyntaxEditorRenderer();
 			DefaultContextMenuEnabled = true;
 			Document = new Document();
+			pauseTimer.Tick += PauseTimer_Tick;
 		}
 
 		public event KeyTypingEventHandler KeyTyping;
@@ -346,6 +348,16 @@ namespace ActiproSoftware.SyntaxEditor
 			AnchorOffset = Shift(AnchorOffset, offset, removed, inserted);
 			CaretOffset = Shift(CaretOffset, offset, removed, inserted);
 			Invalidate();
+			pauseTimer.Stop();
+			pauseTimer.Start();
+		}
+
+		// The user interface is updated when the selection changes, and once more when typing has paused for a second,
+		// so that what was put off while the user typed (a parse) catches up with the text.
+		void PauseTimer_Tick(object sender, EventArgs e)
+		{
+			pauseTimer.Stop();
+			UserInterfaceUpdate?.Invoke(this, EventArgs.Empty);
 		}
 
 		// Marks change when a parse completes, on the parser's thread too: the editor repaints once on its own thread.
@@ -361,7 +373,7 @@ namespace ActiproSoftware.SyntaxEditor
 			}));
 		}
 
-		static int Shift(int position, int offset, int removed, int inserted)
+		internal static int Shift(int position, int offset, int removed, int inserted)
 		{
 			if (position >= offset + removed)
 				return position + inserted - removed;
@@ -698,7 +710,10 @@ namespace ActiproSoftware.SyntaxEditor
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				toolTip.Dispose();
+				pauseTimer.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using ActiproSoftware.SyntaxEditor;
 using Xunit;
@@ -26,6 +27,25 @@ namespace dratenix.Tests.T4Editor
 					string html = document.GetSubstringAsHtml(HtmlExportType.FullHtmlPage, template.IndexOf(piece), piece.Length, LineTerminator.Newline);
 					Assert.Contains("<span style=\"color:" + colour + "\">" + WebUtility.HtmlEncode(piece) + "</span>", html);
 				}
+			}
+		}
+
+		// A class's name is coloured by a mark of the parse: the mark stays on the name while the user types before it, and
+		// the parse that the typing put off puts it there again.
+		[Fact]
+		public void KeepsTheClassColourOnItsNameWhileTheUserTypes()
+		{
+			using (var sitting = new T4Sitting("Demo.tt", "<# var g = new Greeter(); #>\n<#+ class Greeter { } #>\n"))
+			{
+				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
+				string Coloured() => string.Join("|", (editor.Document.SpanIndicatorLayers["ClassHighlighting"] ?? Enumerable.Empty<SpanIndicator>()).Select(i => editor.Document.GetSubstring(i.TextRange.StartOffset, i.TextRange.Length)));
+				Assert.True(T4Sitting.WaitFor(() => Coloured() == "Greeter"), Coloured());
+
+				editor.Caret.Offset = 2;
+				T4Sitting.EditAfterAWhile(editor, " ");
+				T4Sitting.Type(editor, "/* typed */");
+				Assert.Equal("Greeter", Coloured());
+				Assert.True(T4Sitting.WaitFor(() => ((Document)editor.Document.Tag).Text.Contains("typed") && Coloured() == "Greeter"), Coloured());
 			}
 		}
 	}

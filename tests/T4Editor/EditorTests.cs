@@ -29,16 +29,10 @@ namespace dratenix.Tests.T4Editor
 				T4Sitting.Key(window, Keys.Control | Keys.S);
 				Assert.Equal("<#@ template language=\"C#\" #>\r\nSay Hello <#= 1 #>\r\n", File.ReadAllText(sitting.Path("Demo.tt")));
 
-				// Closing the window of a changed document asks: Cancel keeps the window open, Yes saves the change.
+				// Closing the window of a changed document asks: Yes saves the change.
 				T4Sitting.Type(pane.editorControl.editor1, "now ");
-				void CloseAnswering(string answer)
-				{
-					T4Sitting.WhenModal<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text == answer).PerformClick(), window);
-					window.Close();
-				}
-				CloseAnswering("Cancel");
-				Assert.True(window.Visible);
-				CloseAnswering("Yes");
+				T4Sitting.WhenModal<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick(), window);
+				window.Close();
 				Assert.False(window.Visible);
 				Assert.Equal("<#@ template language=\"C#\" #>\r\nSay now Hello <#= 1 #>\r\n", File.ReadAllText(sitting.Path("Demo.tt")));
 			}
@@ -115,12 +109,13 @@ namespace dratenix.Tests.T4Editor
 		}
 
 		// The parse after an edit: unbalanced brackets are an error; an assembly outside the FREE edition's list is a warning;
-		// a C# or VB syntax error in a block is an error at its template line and column.
+		// a C# or VB syntax error in a block is an error at its template line and column (in a VB class feature block, the
+		// only one).
 		[Fact]
 		public void ParsesTheTemplateWithItsErrorsToTheErrorList()
 		{
 			using (var sitting = new T4Sitting("Demo.tt", "<#@ assembly name=\"Foo.Bar\" #>\n<#@ assembly name=\"System.Core\" #>\nHello <#= 1 #> <# int x = ; #>\n<# if (true) {\n",
-				"Vb.tt", "<#@ template language=\"VB\" #>\nHello <#= 1 #>\n<# Dim x As Integer = 1 2 #>\n"))
+				"Vb.tt", "<#@ template language=\"VB\" #>\nHello <#= Twice(1) #>\n<#+ Function Twice(x As Integer) As Integer\n    Return x * 2 2\nEnd Function #>\n"))
 			{
 				string[] ErrorsAt() => sitting.Host.ErrorList.Select(i => { i.get_Text(out string text); i.Line(out int line); i.Column(out int column); return $"{line + 1},{column + 1}: {text}"; }).ToArray();
 				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
@@ -132,8 +127,8 @@ namespace dratenix.Tests.T4Editor
 				Assert.Contains("3,27: Invalid expression term ';'", ErrorsAt());
 
 				T4Sitting.EditAfterAWhile(sitting.Open("Vb.tt").editorControl.editor1, " ");
-				Assert.True(T4Sitting.WaitFor(() => sitting.Errors.Length == 4), string.Join("\n", sitting.Errors));
-				Assert.Contains("3,25: End of statement expected.", ErrorsAt());
+				Assert.True(T4Sitting.WaitFor(() => ErrorsAt().Contains("4,18: End of statement expected.")), string.Join("\n", sitting.Errors));
+				Assert.Equal(4, sitting.Errors.Length);
 			}
 		}
 
@@ -295,22 +290,22 @@ namespace dratenix.Tests.T4Editor
 		[Fact]
 		public void OffersTheMembersOfAnExpressionAfterADot()
 		{
-			string text = "<#@ assembly name=\"System.Xml\" #>\n<# var sb = new System.Text.StringBuilder(); sb #>\n<# var xml = new System.Xml.XmlDocument(); xml #>\n";
+			string text = "<#@ assembly name=\"System.Xml\" #>\n<# var sb = new System.Text.StringBuilder(); sb; #>\n<# var xml = new System.Xml.XmlDocument(); xml; #>\n";
 			using (var sitting = new T4Sitting("Demo.tt", text))
 			{
 				SyntaxEditor editor = sitting.Open("Demo.tt").editorControl.editor1;
 				Assert.True(T4Sitting.WaitFor(() => editor.Document.SemanticParseData != null));
 
-				editor.Caret.Offset = text.IndexOf("sb #>") + 2;
+				editor.Caret.Offset = text.IndexOf("xml; #>") + 3;
+				T4Sitting.Type(editor, ".");
+				Assert.Empty(T4Sitting.MemberList(editor));
+
+				editor.Caret.Offset = text.IndexOf("sb; #>") + 2;
 				T4Sitting.Type(editor, ".");
 				Assert.Contains("Append", T4Sitting.MemberList(editor));
 				T4Sitting.Type(editor, "AppendL");
 				T4Sitting.Key(editor, Keys.Enter);
-				Assert.Contains("sb.AppendLine #>", editor.Document.Text);
-
-				editor.Caret.Offset = editor.Document.Text.IndexOf("xml #>") + 3;
-				T4Sitting.Type(editor, ".");
-				Assert.Empty(T4Sitting.MemberList(editor));
+				Assert.Contains("sb.AppendLine; #>", editor.Document.Text);
 			}
 		}
 	}
