@@ -125,11 +125,13 @@ namespace qualeNo
 		void InsertCodeFromGallery(object sender, EventArgs e)
 		{
 			if( editor1.SelectedView.Selection.Length > 0 ) {
+				string galleryText = ShowGalleryForFile(editor1, null).Trim();
+				if( galleryText.Length == 0 ) return;
 				editor1.Document.ReplaceText(
 					DocumentModificationType.TextInsert,
 					Math.Min(editor1.SelectedView.Selection.FirstOffset, editor1.SelectedView.Selection.EndOffset),
 					editor1.SelectedView.Selection.Length,
-					ShowGalleryForFile(editor1, null).Trim()
+					galleryText
 );
 			} 
 			else {

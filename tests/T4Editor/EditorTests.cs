@@ -215,6 +215,12 @@ namespace dratenix.Tests.T4Editor
 				Assert.Equal(new[] { 6, 6 }, listed);
 				Assert.Equal("<# Load(\"%FileName%\"); #>\n", control.editor1.Document.Text);
 
+				// Cancelled, the gallery leaves the selected text as it is.
+				control.editor1.SelectedView.Selection.SelectAll();
+				T4Sitting.WhenModal<AddCodeDialog>(dialog => dialog.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick());
+				T4Sitting.MenuAction(control, "InsertCodeFromGallery");
+				Assert.Equal("<# Load(\"%FileName%\"); #>\n", control.editor1.Document.Text);
+
 				Choose(0);
 				string xml = EditorControl.ShowGalleryForFile(control.editor1, sitting.Path("Data.xml"));
 				Assert.Equal(2, listed.Last());
