@@ -313,6 +313,18 @@ namespace dratenix.Tests.T4Editor
 				T4Sitting.Key(editor, Keys.Enter);
 				Assert.Contains("sb.AppendLine; #>", editor.Document.Text);
 			}
+
+			// A template that belongs to no project keeps the assemblies that every template loads.
+			using (var sitting = new T4Sitting())
+			{
+				File.WriteAllText(sitting.Path("Loose.tt"), "<# var uri = new System.Uri(\"http://a\"); uri; #>\n");
+				SyntaxEditor editor = sitting.Open("Loose.tt").editorControl.editor1;
+				Assert.True(T4Sitting.WaitFor(() => editor.Document.SemanticParseData != null));
+
+				editor.Caret.Offset = editor.Document.Text.IndexOf("uri; #>") + 3;
+				T4Sitting.Type(editor, ".");
+				Assert.Contains("AbsolutePath", T4Sitting.MemberList(editor));
+			}
 		}
 	}
 }

@@ -654,7 +654,8 @@ namespace QualeNo
 
                             IVsHierarchy hierarchy = null;
                             IVsSolution solution = Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(IVsSolution)) as IVsSolution;
-                            solution.GetProjectOfUniqueName(pitem.ContainingProject.UniqueName, out hierarchy);
+                            if (pitem != null)
+                                solution.GetProjectOfUniqueName(pitem.ContainingProject.UniqueName, out hierarchy);
                             IVsBuildMacroInfo buildMacroInfo = hierarchy as IVsBuildMacroInfo;
 
                             if (buildMacroInfo != null)
@@ -1757,9 +1758,9 @@ End Property
                     {
                         foreach (IncludedClassBlockInfo a in PostambleCodeCSharpOnly)
                         {
-                            StringBuilder fullPostambleCode = new StringBuilder("partial class GeneratedTextTransformation : " + baseClass + " {");
+                            StringBuilder fullPostambleCode = new StringBuilder("partial public class GeneratedTextTransformation : inherits " + baseClass + "\n");
                             fullPostambleCode.Append(a.ClassBodyCSharpOnly);
-                            fullPostambleCode.Append("}");
+                            fullPostambleCode.Append("\n end class");
 
                             (document.LanguageData as DotNetProjectResolver).SourceProjectContent.LoadForCode((tag.Language as ISemanticParserServiceProcessor), a.SourceFilename, fullPostambleCode.ToString());
                         }
