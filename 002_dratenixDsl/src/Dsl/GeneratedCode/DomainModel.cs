@@ -369,7 +369,6 @@ namespace dratenix.Dsl
 	[DomainObjectId("c10b90be-d762-4db4-9f71-88364fd57743")]
 	[ValidationState(ValidationState.Enabled)]
     [DomainModelOwner(typeof(global::dratenix.Dsl.dratenixDomainModel))]
-    [ValidationState(ValidationState.Enabled)]
     public abstract class PersistentObjectBase : NamedElement
     {
         #region Constructor

@@ -11,7 +11,6 @@ namespace dratenix.Dsl
 	/// <summary>
 	/// DomainClass PersistentObjectModel.
 	/// </summary>
-	[ValidationState(ValidationState.Enabled)]
 	public partial class PersistentObjectModel : NamedElement
 	{
 		#region ValidateModelRelationEndNamesUnique helper
