@@ -547,7 +547,7 @@ namespace dratenix.Dsl
 		/// </summary>
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("8df71faf-51df-4004-8200-27b8bfc379ee")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("dratenix.Dsl.Generalization/Subclass.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropertyName="Superclass", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne, PropertyName="Superclass", PropagatesCopy=PropagatesCopyOption.DoNotPropagateCopy)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("dratenix.Dsl.Generalization/Subclass.DisplayName", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1033:InterfaceMethodsShouldBeCallableByChildTypes")]
 		public virtual global::dratenix.Dsl.PersistentObject Subclass
