@@ -309,7 +309,7 @@ namespace QualeNo
             }
         }
 
-        private static bool AssureTemplateLanuagePragmaIsSet(string documentText, string filename)
+        private static bool AssureTemplateLanguagePragmaIsSet(string documentText, string filename)
         {
             if (Regex.Match(documentText, @"<#@\s*template\s*.*\s*language\s*=\s*""C#.*#>", RegexOptions.IgnoreCase).Success ||
                 Regex.Match(documentText, @"<#@\s*template\s*.*\s*language\s*=\s*""CSharp.*#>", RegexOptions.IgnoreCase).Success ||
@@ -370,7 +370,7 @@ namespace QualeNo
                     useHostLang = HostLanguages[".cs|.vb"];
 
                     // No language is set, so we use C#
-                    if (!AssureTemplateLanuagePragmaIsSet(doc.Text, doc.Filename))
+                    if (!AssureTemplateLanguagePragmaIsSet(doc.Text, doc.Filename))
                     {
                         useHostLanguagePragma = "cs";
                         useHostLang = HostLanguages[".cs|.cs"];
@@ -607,7 +607,7 @@ namespace QualeNo
                             (doc.LanguageData as DotNetProjectResolver).CodeSnippetFolders = CSharpCodeSnipFolderCol;
 
                         if (useHostLang.ChildLanguages.Contains(myT4VBLanguage.Key))
-                            (doc.LanguageData as DotNetProjectResolver).CodeSnippetFolders = VBCodSnipFolderCol;
+                            (doc.LanguageData as DotNetProjectResolver).CodeSnippetFolders = VBCodeSnipFolderCol;
                     }
                 }
                 else
@@ -1327,12 +1327,12 @@ End Property
                     if (ft.CompareTo(System.IO.File.GetLastWriteTimeUtc(cache[assemblypartialname]._LoadPath)) != 0)
                     {
                         ReturnIsDirty = true;
-                        LoadAssemblyIntoCacheItemFromParialName(assemblypartialname, x, ReturnIsDirty);
+                        LoadAssemblyIntoCacheItemFromPartialName(assemblypartialname, x, ReturnIsDirty);
                     }
                 }
                 else
                 {
-                    LoadAssemblyIntoCacheItemFromParialName(assemblypartialname, x, false);
+                    LoadAssemblyIntoCacheItemFromPartialName(assemblypartialname, x, false);
                 }
 
                 a = cache[assemblypartialname]._Assembly;
@@ -1351,7 +1351,7 @@ End Property
                 return a;
             }
 
-            private static Assembly LoadAssemblyIntoCacheItemFromParialName(string assemblyPartialName, DotNetProjectResolver x, bool refreshNeeded)
+            private static Assembly LoadAssemblyIntoCacheItemFromPartialName(string assemblyPartialName, DotNetProjectResolver x, bool refreshNeeded)
             {
                 Assembly a = Assembly.LoadWithPartialName(assemblyPartialName);
 
@@ -1966,7 +1966,7 @@ End Property
                         ICompilationUnit c = (ICompilationUnit)parsedDocument.SemanticParseData;
 
                         // Syntax Error
-                        int postambleMatchLenght = 0;
+                        int postambleMatchLength = 0;
 
                         foreach (SyntaxError error in c.SyntaxErrors)
                         {
@@ -1982,7 +1982,7 @@ End Property
                                             {
                                                 if (parsedDocument.GetTokenText(parsedDocument.Tokens.GetTokenAtOffset(error.TextRange.StartOffset - 3)) != "<#+")
                                                 {
-                                                    qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                                    qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLength + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                                 }
                                                 else
                                                 {
@@ -1991,17 +1991,17 @@ End Property
                                             }
                                             catch
                                             {
-                                                qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                                qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLength + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                             }
                                         }
                                         else
                                         {
-                                            qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                            qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLength + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                         }
                                     }
                                     else
                                     {
-                                        qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
+                                        qualeNo.EditorControl.WriteVisualStudioErrorList(qualeNo.EditorControl.MessageCategory.Error, error.Message, "T4SemanticParse", parsedDocument.Filename, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLength + 1, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character + 1);
                                     }
                                 }
                                 catch (Exception)
@@ -2018,14 +2018,14 @@ End Property
 
                                     if (parsedDocument.PositionToOffset(_hostDocument.OffsetToPosition(error.TextRange.StartOffset)) < parsedDocument.Length)
                                     {
-                                        if ((parsedDocument.OffsetToPosition(parsedDocument.PositionToOffset(_hostDocument.OffsetToPosition(error.TextRange.StartOffset))).Line - postambleMatchLenght != 0) ||
+                                        if ((parsedDocument.OffsetToPosition(parsedDocument.PositionToOffset(_hostDocument.OffsetToPosition(error.TextRange.StartOffset))).Line - postambleMatchLength != 0) ||
                                             (parsedDocument.OffsetToPosition(parsedDocument.PositionToOffset(_hostDocument.OffsetToPosition(error.TextRange.StartOffset))).Character == 0))
                                         {
                                             int offset = Math.Min(error.TextRange.EndOffset - error.TextRange.StartOffset, -error.TextRange.StartOffset + parsedDocument.Length);
 
                                             if (offset > 0)
                                             {
-                                                parsedDocument.SpanIndicatorLayers["compilererrors"].Add(errorIndicator, parsedDocument.PositionToOffset(new DocumentPosition(_hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLenght, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character)), offset);
+                                                parsedDocument.SpanIndicatorLayers["compilererrors"].Add(errorIndicator, parsedDocument.PositionToOffset(new DocumentPosition(_hostDocument.OffsetToPosition(error.TextRange.StartOffset).Line - postambleMatchLength, _hostDocument.OffsetToPosition(error.TextRange.StartOffset).Character)), offset);
                                             }
                                         }
                                     }
@@ -2140,12 +2140,12 @@ End Property
             }
         }
 
-        private static bool ParserEngiensCreated = false;
+        private static bool ParserEnginesCreated = false;
 
         // Creates the Semantic parse handler and specifies the singular host language that will be used for daisy chaining..
         public static void CreateParserEngine(SyntaxEditor[] editors)
         {
-            if (ParserEngiensCreated == false)
+            if (ParserEnginesCreated == false)
             {
                 SemanticParserService.Start();
 
@@ -2157,11 +2157,11 @@ End Property
                     {
                         if (outputLanguage.Split('|')[1] == ".cs")
                         {
-                            CreateLangaugeTransition(HostLanguages[outputLanguage], new T4CSharpLanguage());
+                            CreateLanguageTransition(HostLanguages[outputLanguage], new T4CSharpLanguage());
                         }
                         if (outputLanguage.Split('|')[1] == ".vb")
                         {
-                            CreateLangaugeTransition(HostLanguages[outputLanguage], new T4VBLanguage());
+                            CreateLanguageTransition(HostLanguages[outputLanguage], new T4VBLanguage());
                         }
                     }
                 }
@@ -2173,11 +2173,11 @@ End Property
                     SetLanguagesAndImports(s.Document, null, null, null, out throwaway);
                 }
 
-                ParserEngiensCreated = true;
+                ParserEnginesCreated = true;
             }
         }
 
-        private static void CreateLangaugeTransition(SyntaxLanguage TemplateOutPutLanguage, SyntaxLanguage T4Language)
+        private static void CreateLanguageTransition(SyntaxLanguage TemplateOutPutLanguage, SyntaxLanguage T4Language)
         {
             ArrayList key = new ArrayList();
 
@@ -2319,7 +2319,7 @@ End Property
                     CSharpCodeSnipFolderCol.Add(snFolder);
 
                     snFolder = new CodeSnippetFolder("VBSnippets", editorSnippetPath + "\\VB\\Snippets");
-                    VBCodSnipFolderCol.Add(snFolder);
+                    VBCodeSnipFolderCol.Add(snFolder);
                 }
                 catch
                 {
@@ -2332,7 +2332,7 @@ End Property
         // Code Snippet Folders
 
         private static CodeSnippetFolderCollection CSharpCodeSnipFolderCol = new CodeSnippetFolderCollection();
-        private static CodeSnippetFolderCollection VBCodSnipFolderCol = new CodeSnippetFolderCollection();
+        private static CodeSnippetFolderCollection VBCodeSnipFolderCol = new CodeSnippetFolderCollection();
 
         // Parser Highlighting Style
         public static HighlightingStyle GetHighlightingStyle(IToken token, HighlightingStyle x)
