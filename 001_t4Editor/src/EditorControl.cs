@@ -221,8 +221,8 @@ namespace qualeNo
 						syntaxEditor.IntelliPrompt.MemberList.AllowedCharacters.Add('"');
 					}
 
-					IToken prevToken = null;
-					IToken msToken = null;
+					IToken directiveEndToken = null;
+					IToken directiveStartToken = null;
 
 
 					// find previous <#@
@@ -234,7 +234,7 @@ namespace qualeNo
 							IToken token = textStream.ReadTokenReverse();
 							if (token.ID == 1010)
 							{
-								msToken = token; // this is the token containing "<#@"
+								directiveStartToken = token; // this is the token containing "<#@"
 								break;
 							}
 						}
@@ -254,7 +254,7 @@ namespace qualeNo
 								(tokenText == "<#") || (tokenText == "<#@") || (tokenText == "<#+") ||
 								(prevTextPartPrev != "\\" && prevTextPart == "<" && tokenText == "#"))  //user selects the word and wants to substitute
 							{
-								prevToken = token;
+								directiveEndToken = token;
 								break;
 							}
 							prevTextPart = (string)tokenText;
@@ -262,16 +262,16 @@ namespace qualeNo
 						}
 					}
 
-					if (msToken != null)
+					if (directiveStartToken != null)
 					{
                         string pragmaText = "";
-						if (prevToken != null)
+						if (directiveEndToken != null)
 						{
-							pragmaText = syntaxEditor.Document.GetSubstring(msToken.EndOffset, prevToken.StartOffset - msToken.EndOffset);
+							pragmaText = syntaxEditor.Document.GetSubstring(directiveStartToken.EndOffset, directiveEndToken.StartOffset - directiveStartToken.EndOffset);
 						}
 						else
 						{
-							pragmaText = syntaxEditor.Document.GetSubstring(msToken.EndOffset, syntaxEditor.Document.GetText(LineTerminator.Newline).Length - msToken.EndOffset, LineTerminator.CarriageReturnNewline);
+							pragmaText = syntaxEditor.Document.GetSubstring(directiveStartToken.EndOffset, syntaxEditor.Document.GetText(LineTerminator.Newline).Length - directiveStartToken.EndOffset, LineTerminator.CarriageReturnNewline);
 						}
 						pragmaText += " ";
 

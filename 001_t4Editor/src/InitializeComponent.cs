@@ -45,7 +45,7 @@ namespace qualeNo
 
 			this.editor1.ViewMouseHover += new EditorViewMouseEventHandler(editor1_ViewMouseHover);
 			this.editor1.Document.Tag = new ActiproSoftware.SyntaxEditor.Document();
-			((ActiproSoftware.SyntaxEditor.Document)this.editor1.Document.Tag).SemanticParseDataChanged += new EventHandler (QualeNo.CommonLanguageBehaviour.x_SemanticParseDataChanged);
+			((ActiproSoftware.SyntaxEditor.Document)this.editor1.Document.Tag).SemanticParseDataChanged += new EventHandler (QualeNo.CommonLanguageBehaviour.CodeDocument_SemanticParseDataChanged);
 
 			this.editor1.ContextMenuRequested += new ContextMenuRequestEventHandler(editor1_ContextMenuRequested);
 		}

@@ -330,27 +330,27 @@ namespace QualeNo
 
             if (doc != null)
             {
-                string docFileName = "";
+                string docExtension = "";
 
                 try
                 {
                     if (doc.Filename != null)
-                        docFileName = doc.Filename.Substring(doc.Filename.LastIndexOf('.')).ToLower();
+                        docExtension = doc.Filename.Substring(doc.Filename.LastIndexOf('.')).ToLower();
                 }
                 catch (Exception)
                 {
                 }
 
-                if (docFileName == "")
+                if (docExtension == "")
                 {
                     T4PragmaError = true;
                     return null; // we can't do a semantic parse on a file w/o an extension. even if made intentionally to pass in a document w/o an associated file.
                 }
 
-                if (docFileName != ".tt" && docFileName != ".ttinclude" && docFileName != ".t4")
+                if (docExtension != ".tt" && docExtension != ".ttinclude" && docExtension != ".t4")
                 {
                     // Get the appropriate language
-                    useHostLang = HostLanguages[docFileName.ToLower()];
+                    useHostLang = HostLanguages[docExtension.ToLower()];
                 }
                 else
                 {
@@ -1784,7 +1784,7 @@ End Property
                 {
                     DocumentLine ln = document.Lines[i];
                     string txt = ln.Text;
-                    bool isVBorCSLn = false;
+                    bool hasTextOutsideCode = false;
 
                     for (int j = ln.StartOffset; j <= ln.EndOffset; j = document.Tokens.GetTokenAtOffset(j).EndOffset + 1)
                     {
@@ -1792,11 +1792,11 @@ End Property
 
                         if (!(t.Language is T4CSharpLanguage) && !(t.Language is T4VBLanguage))
                         {
-                            isVBorCSLn = true;
+                            hasTextOutsideCode = true;
                         }
                     }
 
-                    if (isVBorCSLn == false)
+                    if (hasTextOutsideCode == false)
                     {
                         if (ln.BackColor != T4Colors.T4CodeBackground)
                         {
@@ -1875,7 +1875,7 @@ End Property
             }
         }
 
-        public static void x_SemanticParseDataChanged(object sender, EventArgs e)
+        public static void CodeDocument_SemanticParseDataChanged(object sender, EventArgs e)
         {
             lock (sender)
             {

@@ -99,11 +99,11 @@ namespace qualeNo
 		private IEnumerable<EnvDTE.ProjectItem> GetAllSolutionItems(string match = null)
 		{
 			List<EnvDTE.ProjectItem> Items = new List<EnvDTE.ProjectItem>();
-			foreach (EnvDTE.Project item in ApplicationObject.Solution.Projects)
+			foreach (EnvDTE.Project project in ApplicationObject.Solution.Projects)
 			{
-				if ((item != null) && (item.ProjectItems != null))
+				if ((project != null) && (project.ProjectItems != null))
 				{
-					Items.AddRange(GetAllProjectItemsRecursive(item.ProjectItems, match));
+					Items.AddRange(GetAllProjectItemsRecursive(project.ProjectItems, match));
 				}
 			}
 			return Items;

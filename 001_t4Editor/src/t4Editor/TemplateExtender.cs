@@ -29,13 +29,13 @@ public class TemplateExtender : ITemplateExtender
 {
     int Cookie = 0;
     IExtenderSite Site = null;
-    IVsHierarchy Item = null;
+    IVsHierarchy Hierarchy = null;
     uint ItemId;
     public void Init(IVsHierarchy hierarchy, int ExtenderCookie, IExtenderSite ExtenderSite, uint itemId)
     {
         Site = ExtenderSite;
         Cookie = ExtenderCookie;
-        Item = hierarchy;
+        Hierarchy = hierarchy;
         ItemId = itemId;
     }
 
@@ -52,7 +52,7 @@ public class TemplateExtender : ITemplateExtender
             try
             {
                 var sValue = "";
-                ((IVsBuildPropertyStorage)Item).GetItemAttribute(ItemId, "TransformOnBuild", out sValue);
+                ((IVsBuildPropertyStorage)Hierarchy).GetItemAttribute(ItemId, "TransformOnBuild", out sValue);
                 bool.TryParse(sValue, out result);
             }
             catch (Exception)
@@ -64,7 +64,7 @@ public class TemplateExtender : ITemplateExtender
         {
             try
             {
-                ((IVsBuildPropertyStorage)Item).SetItemAttribute(ItemId, "TransformOnBuild", value.ToString());
+                ((IVsBuildPropertyStorage)Hierarchy).SetItemAttribute(ItemId, "TransformOnBuild", value.ToString());
             }
             catch (Exception)
             {

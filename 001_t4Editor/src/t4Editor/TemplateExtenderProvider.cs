@@ -79,16 +79,16 @@ public class t4ExtenderProvider : EnvDTE.IExtenderProvider
         {
             try
             {
-                uint iid;
+                uint itemId;
                 IVsHierarchy ppHierarchy = null;
                 //Get the IVsHierarchy and item id of the object being extended
                 //through its IVsBrowseObject interface
-                if ((ExtendeeObject as IVsBrowseObject).GetProjectItem(out ppHierarchy, out iid) == VSConstants.S_OK)
+                if ((ExtendeeObject as IVsBrowseObject).GetProjectItem(out ppHierarchy, out itemId) == VSConstants.S_OK)
                 {
                     //Create and initialize your extender object
-                    var t = new TemplateExtender();
-                    t.Init(ppHierarchy, Cookie, ExtenderSite, iid);
-                    return t;
+                    var extender = new TemplateExtender();
+                    extender.Init(ppHierarchy, Cookie, ExtenderSite, itemId);
+                    return extender;
                 }
             }
             catch (Exception)
