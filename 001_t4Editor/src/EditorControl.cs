@@ -145,7 +145,7 @@ namespace qualeNo
 			//Translate drag and drop into real text (if the dragged data is text)
 			if (e.DataObject.GetDataPresent(System.Windows.Forms.DataFormats.Text) && (e.Source.ToString() == "DragDrop"))  //Do this only when we have drag&drop text!
 			{
-				string str = (string)e.DataObject.GetData(System.Windows.Forms.DataFormats.Text).ToString().Trim();
+				string str = e.DataObject.GetData(System.Windows.Forms.DataFormats.Text).ToString().Trim();
 				if (Regex.IsMatch(str, @"(\w:)[\|\w]*"))
 				{
 					e.Text = ShowGalleryForFile(this.editor1, str);
@@ -232,7 +232,7 @@ namespace qualeNo
 						while (!textStream.IsAtDocumentStart)
 						{
 							IToken token = textStream.ReadTokenReverse();
-							if (token.ID == 1010)
+							if (token.ID == QualeNo.CommonLanguageBehaviour.DirectivePragmaStartTokenId)
 							{
 								directiveStartToken = token; // this is the token containing "<#@"
 								break;
@@ -257,7 +257,7 @@ namespace qualeNo
 								directiveEndToken = token;
 								break;
 							}
-							prevTextPart = (string)tokenText;
+							prevTextPart = tokenText;
 							prevTextPartPrev = prevTextPart;
 						}
 					}

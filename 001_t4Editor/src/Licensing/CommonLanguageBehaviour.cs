@@ -30,7 +30,7 @@ namespace QualeNo
         // Token and lexical state ids of the T4 delimiters
         private const int DirectiveStartTokenId = 1000;
         private const int DirectiveEndTokenId = 1001;
-        private const int DirectivePragmaStartTokenId = 1010;
+        internal const int DirectivePragmaStartTokenId = 1010;
         private const int DirectivePragmaEndTokenId = 1011;
         private const int DirectiveLexicalStateId = 99;
 
@@ -1783,7 +1783,6 @@ End Property
                 for (int i = 0, iLen = document.Lines.Count; i < iLen; i++)
                 {
                     DocumentLine ln = document.Lines[i];
-                    string txt = ln.Text;
                     bool hasTextOutsideCode = false;
 
                     for (int j = ln.StartOffset; j <= ln.EndOffset; j = document.Tokens.GetTokenAtOffset(j).EndOffset + 1)
@@ -2096,10 +2095,8 @@ End Property
                                     // Put Wavy Underline Instead of requiring that the use go to the error list.
                                     try
                                     {
-                                        Color indicator = Color.Green;
-
                                         CompilerErrorSpanIndicator warningOrErrorIndicator = new CompilerErrorSpanIndicator();
-                                        warningOrErrorIndicator.UnderlineColor = indicator;
+                                        warningOrErrorIndicator.UnderlineColor = Color.Green;
                                         parsedDocument.Language.ErrorDisplayEnabled = false;
 
                                         warningOrErrorIndicator.Tag = "IntelliSense is not available for assembly '" + m.Groups[1].Value + "' in the FREE EDITION. Please consider buying PRO EDITION from pro-edition.example";
@@ -2191,7 +2188,7 @@ End Property
             TemplateOutPutLanguage.IsUpdating = true;
 
             // Create the DirectiveDelimiter HighlightingStyle
-            HighlightingStyle editorHighlightingStyleDirectiveDelimiter = new HighlightingStyle("T4DirectiveDelimiterStyle", null, Color.Black, Color.FromArgb(255, 215, 0));
+            HighlightingStyle editorHighlightingStyleDirectiveDelimiter = new HighlightingStyle("T4DirectiveDelimiterStyle", null, Color.Black, T4Colors.T4Markers);
 
             ILexicalState editorDynamicLexicalStateDirectiveDelimiters = new DynamicLexicalState(DirectiveLexicalStateId, "T4DirectiveState");
             TemplateOutPutLanguage.HighlightingStyles.Add(editorHighlightingStyleDirectiveDelimiter);
@@ -2241,7 +2238,7 @@ End Property
                 {
                     DynamicSyntaxLanguage syntaxLanguagePragma = DynamicSyntaxLanguage.LoadFromXml(Program.DynamicLexersPath + "ActiproSoftware.T4Pragma.xml", 0);
 
-                    HighlightingStyle editorHighlightingStylePragmaDirectiveDelimiter = new HighlightingStyle("T4DirectivePragmaDelimiterStyle", null, Color.Black, Color.FromArgb(255, 215, 0));
+                    HighlightingStyle editorHighlightingStylePragmaDirectiveDelimiter = new HighlightingStyle("T4DirectivePragmaDelimiterStyle", null, Color.Black, T4Colors.T4Markers);
 
                     ILexicalState editorDynamicLexicalStatePragmaDirectiveDelimiters = new DynamicLexicalState(DirectiveLexicalStateId, "T4DirectivePragmaState");
 
@@ -2288,7 +2285,7 @@ End Property
             {
                 if (z.IsDisposed == false)
                 {
-                    ((DotNetProjectResolver)z).Dispose();
+                    z.Dispose();
                 }
             }
 
