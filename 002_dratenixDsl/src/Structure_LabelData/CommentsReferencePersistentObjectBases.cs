@@ -176,8 +176,8 @@ namespace dratenix.Dsl {
 					}
 					DomainClassInfo derivedClass = null;
 					if (derivedClasses.TryGetValue(localName, out derivedClass) && derivedClass != null) {
-						CommentsReferencePersistentObjectBasesSerializer tcrsbs = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentsReferencePersistentObjectBasesSerializer;
-						retVal = tcrsbs.CreateInstance(serializationContext, reader, partition);
+						CommentsReferencePersistentObjectBasesSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentsReferencePersistentObjectBasesSerializer;
+						retVal = derivedSerializer.CreateInstance(serializationContext, reader, partition);
 					}		
 				}
 			}
@@ -244,8 +244,8 @@ namespace dratenix.Dsl {
 					}
 					DomainClassInfo derivedClass = null;
 					if (derivedClassMonikers.TryGetValue(localName, out derivedClass) && derivedClass != null) {
-						CommentsReferencePersistentObjectBasesSerializer tcrsbs = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentsReferencePersistentObjectBasesSerializer;
-						retVal = tcrsbs.CreateMonikerInstance(serializationContext, reader, sourceRolePlayer, relDomainClassId, partition);
+						CommentsReferencePersistentObjectBasesSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentsReferencePersistentObjectBasesSerializer;
+						retVal = derivedSerializer.CreateMonikerInstance(serializationContext, reader, sourceRolePlayer, relDomainClassId, partition);
 					}		
 				}
 			}

@@ -398,14 +398,14 @@ namespace dratenix.Dsl
 
         protected override Moniker CreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
         {
-            String it = dratenixSerializationHelper.Instance.ReadAttribute(serializationContext, sourceRolePlayer, reader, MonikerAttributeName);
-            if (String.IsNullOrEmpty(it))
+            String monikerString = dratenixSerializationHelper.Instance.ReadAttribute(serializationContext, sourceRolePlayer, reader, MonikerAttributeName);
+            if (String.IsNullOrEmpty(monikerString))
             {
                 dratenixSerializationBehaviorSerializationMessages.MissingMoniker(serializationContext, reader, MonikerAttributeName);
                 return null;
             }
             DomainRelationshipXmlSerializer serializer = serializationContext.Directory.GetSerializer(relDomainClassId) as DomainRelationshipXmlSerializer;
-            Moniker newMoniker = serializer.MonikerizeReference(serializationContext, sourceRolePlayer, PersistentObjectBase.DomainClassId, it, partition.Store);
+            Moniker newMoniker = serializer.MonikerizeReference(serializationContext, sourceRolePlayer, PersistentObjectBase.DomainClassId, monikerString, partition.Store);
             newMoniker.Location = serializationContext.Location;
             IXmlLineInfo lineInfo = reader as IXmlLineInfo;
             if (lineInfo != null)

@@ -195,16 +195,16 @@ namespace dratenix.Dsl
 		[global::System.Diagnostics.DebuggerStepThrough]
 		public static global::System.Collections.ObjectModel.ReadOnlyCollection<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject> GetLinks(global::dratenix.Dsl.PersistentObjectModel source, global::dratenix.Dsl.PersistentRootObject target)
 		{
-			global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject> en = new global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject>();
+			global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject> outLinks = new global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject>();
 			global::System.Collections.Generic.IList<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject> links = Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetElementLinks<global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject>(source, global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject.PersistentObjectModelDomainRoleId);
 			foreach (global::dratenix.Dsl.PersistentObjectModelHasPersistentRootObject item in links)
 			{
 				if (target.Equals(item.PersistentRootObject))
 				{
-					en.Add(item);
+					outLinks.Add(item);
 				}
 			}
-			return en.AsReadOnly();
+			return outLinks.AsReadOnly();
 		}
 
 		/// <summary>
@@ -416,16 +416,16 @@ namespace dratenix.Dsl
 		[global::System.Diagnostics.DebuggerStepThrough]
 		public static global::System.Collections.ObjectModel.ReadOnlyCollection<global::dratenix.Dsl.PersistentObjectBaseHasProperties> GetLinks(global::dratenix.Dsl.PersistentObjectBase source, global::dratenix.Dsl.Property target)
 		{
-			global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectBaseHasProperties> en = new global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectBaseHasProperties>();
+			global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectBaseHasProperties> outLinks = new global::System.Collections.Generic.List<global::dratenix.Dsl.PersistentObjectBaseHasProperties>();
 			global::System.Collections.Generic.IList<global::dratenix.Dsl.PersistentObjectBaseHasProperties> links = Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetElementLinks<global::dratenix.Dsl.PersistentObjectBaseHasProperties>(source, global::dratenix.Dsl.PersistentObjectBaseHasProperties.PersistentObjectBaseDomainRoleId);
 			foreach (global::dratenix.Dsl.PersistentObjectBaseHasProperties item in links)
 			{
 				if (target.Equals(item.Property))
 				{
-					en.Add(item);
+					outLinks.Add(item);
 				}
 			}
-			return en.AsReadOnly();
+			return outLinks.AsReadOnly();
 		}
 
 		/// <summary>

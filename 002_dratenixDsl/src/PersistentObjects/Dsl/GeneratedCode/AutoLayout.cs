@@ -110,10 +110,10 @@ namespace dratenix.Dsl
 			ReadOnlyCollection<ModelElement> linkedElements = elementLink.LinkedElements;
 			if (2 == linkedElements.Count)
 			{
-				ShapeElement EndShapeElement = linkedElements[0] as ShapeElement;		
-			    ShapeElement StartShapeElement = linkedElements[1] as ShapeElement;
+				ShapeElement sourceShape = linkedElements[0] as ShapeElement;		
+			    ShapeElement targetShape = linkedElements[1] as ShapeElement;
 
-				if (EndShapeElement == null)
+				if (sourceShape == null)
 				{
 					// The role player may not be a shape itself, look for one of its shapes then
 					foreach (PresentationElement pe in PresentationViewsSubject.GetPresentation(linkedElements[0]))
@@ -121,33 +121,33 @@ namespace dratenix.Dsl
 						ShapeElement shape = pe as ShapeElement;
 						if (shape != null)
 						{
-							EndShapeElement = shape;
+							sourceShape = shape;
 							break;
 						}
 					}
 				}
 
-				if (StartShapeElement == null)
+				if (targetShape == null)
 				{
 					foreach (PresentationElement pe in PresentationViewsSubject.GetPresentation(linkedElements[1]))
 					{
 						ShapeElement shape = pe as ShapeElement;
 						if (shape != null)
 						{
-							StartShapeElement = shape;
+							targetShape = shape;
 							break;
 						}
 					}
 				}
 
-				if (EndShapeElement == null || StartShapeElement == null)
+				if (sourceShape == null || targetShape == null)
 				{
 					return null;
 				}
 
 				// Find the closest common ancestor of both shapes
-				ShapeElement parentShape = EndShapeElement.ParentShape;
-				ShapeElement otherParentShape = StartShapeElement.ParentShape;
+				ShapeElement parentShape = sourceShape.ParentShape;
+				ShapeElement otherParentShape = targetShape.ParentShape;
 				while (parentShape != otherParentShape && parentShape != null)
 				{
 					ShapeElement ancestor = otherParentShape;

@@ -49,8 +49,8 @@ namespace dratenix.Dsl
 		}
 		internal static ICollection GetPersistentObjectForPersistentObjectShapePropertiesCompartmentFromLastLink(global::dratenix.Dsl.PersistentObjectBaseHasProperties root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -58,14 +58,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentObjectForPersistentObjectShapePropertiesCompartment(global::dratenix.Dsl.Property root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -73,14 +73,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentObjectForPersistentObjectShapeMethodsCompartmentFromLastLink(global::dratenix.Dsl.PersistentObjectBaseHasMethods root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -88,14 +88,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentObjectForPersistentObjectShapeMethodsCompartment(global::dratenix.Dsl.Method root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -103,14 +103,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentRootObjectForPersistentRootObjectShapePropertiesCompartmentFromLastLink(global::dratenix.Dsl.PersistentObjectBaseHasProperties root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -118,14 +118,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentRootObjectForPersistentRootObjectShapePropertiesCompartment(global::dratenix.Dsl.Property root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -133,14 +133,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentRootObjectForPersistentRootObjectShapeMethodsCompartmentFromLastLink(global::dratenix.Dsl.PersistentObjectBaseHasMethods root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -148,14 +148,14 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}
 		internal static ICollection GetPersistentRootObjectForPersistentRootObjectShapeMethodsCompartment(global::dratenix.Dsl.Method root)
 		{
-			global::dratenix.Dsl.PersistentObjectBase link = root.PersistentObjectBase;
-			if (link == null)
+			global::dratenix.Dsl.PersistentObjectBase result = root.PersistentObjectBase;
+			if (result == null)
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[0];
 			}
@@ -163,7 +163,7 @@ namespace dratenix.Dsl
 			{
 				return new global::Microsoft.VisualStudio.Modeling.ModelElement[]
 				{
-					link,
+					result,
 				};
 			}
 		}

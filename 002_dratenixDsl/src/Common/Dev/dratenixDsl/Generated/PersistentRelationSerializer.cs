@@ -457,17 +457,17 @@ namespace dratenix.Dsl
 				global::System.Guid guidHolder = new global::System.Guid(monikerString);
 				monikerString = guidHolder.ToString("D", global::System.Globalization.CultureInfo.CurrentCulture);
 				global::Microsoft.VisualStudio.Modeling.MonikerKey monikerKey = new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerString, relDomainClassId, PersistentRelation.DomainClassId, partition.Store);
-		        global::Microsoft.VisualStudio.Modeling.Moniker retired = new global::Microsoft.VisualStudio.Modeling.Moniker(monikerKey, partition.Store);
+		        global::Microsoft.VisualStudio.Modeling.Moniker moniker = new global::Microsoft.VisualStudio.Modeling.Moniker(monikerKey, partition.Store);
 		
-				retired.Location = serializationContext.Location;
+				moniker.Location = serializationContext.Location;
 				global::System.Xml.IXmlLineInfo lineInfo = reader as global::System.Xml.IXmlLineInfo;
 				if (lineInfo != null)
 				{
-					retired.Line = lineInfo.LineNumber;
-					retired.Column = lineInfo.LinePosition;
+					moniker.Line = lineInfo.LineNumber;
+					moniker.Column = lineInfo.LinePosition;
 				}
 		
-				return retired;
+				return moniker;
 			}
 			catch (global::System.FormatException)
 			{
