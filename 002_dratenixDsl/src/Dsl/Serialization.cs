@@ -126,7 +126,7 @@ namespace dratenix.Dsl
 							this.ConstructDerivedClassesLookupTable(serializationContext, partition.DomainDataDirectory);
 						}
 						DomainClassInfo derivedClass = null;
-						if (derivedClasses.TryGetValue(localname, out derivedClass) && derivedClass != (DomainClassInfo)null)
+						if (derivedClasses.TryGetValue(localname, out derivedClass) && derivedClass != null)
 						{
 							PersistentObjectShapeSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as PersistentObjectShapeSerializer;
 							element = derivedSerializer.CreateInstance(serializationContext, reader, partition);
@@ -241,7 +241,7 @@ namespace dratenix.Dsl
 							this.ConstructDerivedClassMonikersLookupTable(serializationContext, partition.DomainDataDirectory);
 						}
 						DomainClassInfo derivedClass = null;
-						if (derivedClassMonikers.TryGetValue(localname, out derivedClass) && derivedClass != (DomainClassInfo)null)
+						if (derivedClassMonikers.TryGetValue(localname, out derivedClass) && derivedClass != null)
 						{
 							PersistentObjectShapeSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as PersistentObjectShapeSerializer;
 							moniker = derivedSerializer.CreateMonikerInstance(serializationContext, reader, sourceRolePlayer, relDomainClassId, partition);

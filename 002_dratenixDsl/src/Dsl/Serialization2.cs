@@ -124,7 +124,7 @@ namespace dratenix.Dsl
 		    				this.ConstructDerivedClassesLookupTable(serializationContext, partition.DomainDataDirectory);
 	    			}
 	    			DomainClassInfo derivedClass = null;
-	    			if (derivedClasses.TryGetValue(localname, out derivedClass) && derivedClass != (DomainClassInfo)null)
+	    			if (derivedClasses.TryGetValue(localname, out derivedClass) && derivedClass != null)
 	    			{
 							CommentBoxShapeSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentBoxShapeSerializer;
 							element = derivedSerializer.CreateInstance(serializationContext, reader, partition);
@@ -239,7 +239,7 @@ namespace dratenix.Dsl
 		    				this.ConstructDerivedClassMonikersLookupTable(serializationContext, partition.DomainDataDirectory);
 	    			}
 	    			DomainClassInfo derivedClass = null;
-	    			if (derivedClassMonikers.TryGetValue(localname, out derivedClass) && derivedClass != (DomainClassInfo)null)
+	    			if (derivedClassMonikers.TryGetValue(localname, out derivedClass) && derivedClass != null)
 	    			{
 							CommentBoxShapeSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as CommentBoxShapeSerializer;
 							moniker = derivedSerializer.CreateMonikerInstance(serializationContext, reader, sourceRolePlayer, relDomainClassId, partition);

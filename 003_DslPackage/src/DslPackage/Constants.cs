@@ -35,9 +35,9 @@ namespace dratenix.DslPackage
 		public const string dratenixCommandSetId = "c747ff4d-d857-4d9f-bf65-1436bb161e2f";
 
 		/// <summary>"Group id (ID property) in CTC file." Guid for diagram context menu group id. Placeholder for diagram context menu group. </summary>
-		public static readonly System.ComponentModel.Design.CommandID dratenixDiagramMenu = new System.ComponentModel.Design.CommandID(new System.Guid("c747ff4d-d857-4d9f-bf65-1436bb161e2f"), 0x10000);
+		public static readonly System.ComponentModel.Design.CommandID dratenixDiagramMenu = new System.ComponentModel.Design.CommandID(new System.Guid(Constants.dratenixCommandSetId), 0x10000);
 		/// <summary>"Group id (ID property) in CTC file." Guid for model explorer context menu group id. Placeholder for model explorer context menu group. </summary>
-		public static readonly System.ComponentModel.Design.CommandID dratenixExplorerMenu = new System.ComponentModel.Design.CommandID(new System.Guid("c747ff4d-d857-4d9f-bf65-1436bb161e2f"), 0x10001);
+		public static readonly System.ComponentModel.Design.CommandID dratenixExplorerMenu = new System.ComponentModel.Design.CommandID(new System.Guid(Constants.dratenixCommandSetId), 0x10001);
 		/// <summary>Standard tool starter.</summary>
 		public static readonly CommandID ViewtaslExplorerCommand = new CommandID(new System.Guid(Constants.dratenixCommandSetId), 1);
 		/// <summary>Export image command ID.</summary>

@@ -11,7 +11,7 @@ namespace dratenix.DslPackage
 	/// <summary>
 	/// The editor factory used to create the custom editor
 	/// </summary>
-	[Guid("1417b8fd-c9dc-48cd-85b1-b7ffd81eebb9")]
+	[Guid(Constants.dratenixEditorFactoryId)]
 	internal class dratenixEditorFactory : dratenixEditorFactoryBase
 	{
 		/// <summary>

@@ -91,7 +91,7 @@ namespace dratenix.DslPackage
     /// <summary>
     /// Tool window showing the model explorer
     /// </summary>
-    [Guid("010a3373-77d1-48b2-b9d8-4215d2ceaaa9")]
+    [Guid(Constants.dratenixModelExplorerToolWindowId)]
     internal class dratenixExplorerToolWindow : dratenixExplorerToolWindowBase
     {
         public dratenixExplorerToolWindow(IServiceProvider serviceProvider)

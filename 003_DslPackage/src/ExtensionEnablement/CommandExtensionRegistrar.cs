@@ -23,7 +23,7 @@ namespace dratenix.DslPackage.ExtensionEnablement
             get { return "dratenixExtensionFilter"; }
         }
 
-        private readonly Guid commandSetGuid = new Guid("c747ff4d-d857-4d9f-bf65-1436bb161e2f");
+        private readonly Guid commandSetGuid = new Guid(Constants.dratenixCommandSetId);
     }
 
 	/// <summary>

@@ -130,7 +130,7 @@ namespace dratenix.Dsl
 					SerializationUtilities.SkipToFirstChild(reader);
 
 					// Deserialize extensions (not part of standard Dsl.Serializer)
-					dratenix.Dsl.dratenixSerializationHelper.Instance.ReadExtensions(serializationContext, element, (XmlReader)reader);
+					dratenix.Dsl.dratenixSerializationHelper.Instance.ReadExtensions(serializationContext, element, reader);
 
 					// Read the target role
 					this.ReadTargetRolePlayer(serializationContext, element, reader);
@@ -192,12 +192,12 @@ namespace dratenix.Dsl
 			#endregion
 
 			Moniker targetMoniker = null;
-			DomainClassXmlSerializer targetSerializer = serializationContext.Directory.GetSerializer((Guid)PersistentObject.DomainClassId);
+			DomainClassXmlSerializer targetSerializer = serializationContext.Directory.GetSerializer(PersistentObject.DomainClassId);
 
 			// Read the first child element.
 			while (!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
-				targetMoniker = targetSerializer.TryCreateMonikerInstance(serializationContext, reader, ((Association)element).Source as ModelElement, Association.DomainClassId, element.Partition);
+				targetMoniker = targetSerializer.TryCreateMonikerInstance(serializationContext, reader, ((Association)element).Source, Association.DomainClassId, element.Partition);
 				if (targetMoniker != null)
 				{// If we found a role-player, set the Reference for the current element.
 					DomainRoleInfo.SetRolePlayerMoniker(element as ElementLink, Association.TargetDomainRoleId, targetMoniker);

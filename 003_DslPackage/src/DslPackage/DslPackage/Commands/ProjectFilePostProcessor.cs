@@ -634,7 +634,7 @@ namespace dratenix.DslPackage
         {
             get
             {
-                return ".diagram";
+                return Constants.DefaultDiagramExtension;
             }
         }
 

@@ -487,7 +487,7 @@
 					}
 
 					PersistentRootObjectShape instance = element as PersistentRootObjectShape;
-					return ((ModelElement)instance).Id.ToString("D", CultureInfo.CurrentCulture);
+					return instance.Id.ToString("D", CultureInfo.CurrentCulture);
 				}
 				/// <summary>
 				/// Gets the string used to prefix a moniker for this element in serialized XML. Return string.Empty to serialize 
