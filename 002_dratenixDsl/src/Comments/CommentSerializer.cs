@@ -286,10 +286,10 @@ namespace dratenix.Dsl
           {
             continue;
           }
-          global::Microsoft.VisualStudio.Modeling.DomainClassXmlSerializer serializerForDervedType = serializationContext.Directory.GetSerializer(derivedDomainClassInfo.Id);
-          if (serializerForDervedType != null)
+          global::Microsoft.VisualStudio.Modeling.DomainClassXmlSerializer serializerForDerivedType = serializationContext.Directory.GetSerializer(derivedDomainClassInfo.Id);
+          if (serializerForDerivedType != null)
           {
-            string xmlTagNameForDerivedType = serializerForDervedType.XmlTagName;
+            string xmlTagNameForDerivedType = serializerForDerivedType.XmlTagName;
             if (!string.IsNullOrEmpty(xmlTagNameForDerivedType))
             {
               derivedClasses.Add(xmlTagNameForDerivedType, derivedDomainClassInfo);
@@ -428,10 +428,10 @@ namespace dratenix.Dsl
       {
         foreach (global::Microsoft.VisualStudio.Modeling.DomainClassInfo derivedDomainClassInfo in derivedDomainClasses)
         {
-          global::Microsoft.VisualStudio.Modeling.DomainClassXmlSerializer serializerForDervedType = serializationContext.Directory.GetSerializer(derivedDomainClassInfo.Id);
-          if (serializerForDervedType != null)
+          global::Microsoft.VisualStudio.Modeling.DomainClassXmlSerializer serializerForDerivedType = serializationContext.Directory.GetSerializer(derivedDomainClassInfo.Id);
+          if (serializerForDerivedType != null)
           {
-            string monikerTagNameForDerivedType = serializerForDervedType.MonikerTagName;
+            string monikerTagNameForDerivedType = serializerForDerivedType.MonikerTagName;
             if (!string.IsNullOrEmpty(monikerTagNameForDerivedType))
             {
               derivedClassMonikers.Add(monikerTagNameForDerivedType, derivedDomainClassInfo);

@@ -4,7 +4,7 @@ using DslDiagrams = global::Microsoft.VisualStudio.Modeling.Diagrams;
 namespace dratenix.Dsl
 {
 	/// <summary>
-	/// A Shape containing a name, representing a pobject in a class model.
+	/// A Shape containing a name, representing a persistent object in a class model.
 	/// </summary>
 	[global::System.CLSCompliant(true)]
 	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("a3796b5e-874b-4d87-a80d-f97354b44603")]

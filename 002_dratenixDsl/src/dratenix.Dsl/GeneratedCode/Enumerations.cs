@@ -65,7 +65,7 @@ namespace dratenix.Dsl
 		String = 11,
 		/// <summary>
 		/// Byte
-		/// <para>Description: 8bit unsigned Tynint</para>
+		/// <para>Description: 8bit unsigned tinyint</para>
 		/// </summary>
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("dratenix.Dsl.SupportedType/Byte.Description", typeof(global::dratenix.Dsl.dratenixDomainModel), "dratenix.Dsl.GeneratedCode.DomainModelResx")]
 		Byte = 2,

@@ -606,8 +606,8 @@ namespace dratenix.Dsl
           {
             // Serialize the role player (which here is actually the target of the link)
             ModelElement rolePlayer = link.Subclass;
-            DomainClassXmlSerializer rolePlaySerializer = serializationContext.Directory.GetSerializer(rolePlayer.GetDomainClass().Id);
-            rolePlaySerializer.WriteMoniker(serializationContext, rolePlayer, writer, element, relSerializer);
+            DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(rolePlayer.GetDomainClass().Id);
+            rolePlayerSerializer.WriteMoniker(serializationContext, rolePlayer, writer, element, relSerializer);
           }
 
         }
