@@ -205,12 +205,12 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			DomainModel = model;
 			ImplementationClass = implementationClass;
-			var id = (DomainObjectIdAttribute)implementationClass.GetCustomAttributes(typeof(DomainObjectIdAttribute), false).FirstOrDefault();
-			if (id == null)
+			var idAttribute = (DomainObjectIdAttribute)implementationClass.GetCustomAttributes(typeof(DomainObjectIdAttribute), false).FirstOrDefault();
+			if (idAttribute == null)
 			{
 				throw new InvalidOperationException("The domain class " + implementationClass + " has no DomainObjectId.");
 			}
-			Id = id.Id;
+			Id = idAttribute.Id;
 		}
 
 		public Guid Id { get; }
@@ -341,8 +341,8 @@ namespace Microsoft.VisualStudio.Modeling
 			Id = member.DomainPropertyId;
 			PropertyInfo clrProperty = member.ImplementingType.GetProperty(member.PropertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			IsElementName = clrProperty != null && clrProperty.IsDefined(typeof(ElementNameAttribute), false);
-			var kind = (DomainPropertyAttribute)clrProperty?.GetCustomAttributes(typeof(DomainPropertyAttribute), false).FirstOrDefault();
-			IsCustomStorage = kind != null && kind.Kind == DomainPropertyKind.CustomStorage;
+			var propertyAttribute = (DomainPropertyAttribute)clrProperty?.GetCustomAttributes(typeof(DomainPropertyAttribute), false).FirstOrDefault();
+			IsCustomStorage = propertyAttribute != null && propertyAttribute.Kind == DomainPropertyKind.CustomStorage;
 			FieldInfo instance = member.PropertyHandlerType.GetField("Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
 			handler = (DomainPropertyValueHandler)(instance != null ? instance.GetValue(null) : Activator.CreateInstance(member.PropertyHandlerType, true));
 		}
@@ -453,12 +453,11 @@ namespace Microsoft.VisualStudio.Modeling
 				return;
 			}
 			Store store = element.Store;
-			Guid id = DomainPropertyId;
 			if (store.TransactionActive)
 			{
 				store.TransactionManager.CurrentTransaction.UndoLog.Add(() => SetValue(element, oldValue));
 			}
-			store.RuleManager.Raise(element, new ElementPropertyChangedEventArgs(element, store.DomainDataDirectory.FindDomainProperty(id), oldValue));
+			store.RuleManager.Raise(element, new ElementPropertyChangedEventArgs(element, store.DomainDataDirectory.FindDomainProperty(DomainPropertyId), oldValue));
 		}
 	}
 

@@ -83,13 +83,13 @@ namespace Microsoft.VisualStudio.Shell
 	// has tasks and asks the list to refresh whenever its tasks change; the list reads them through EnumTaskItems.
 	public class ErrorListProvider : IVsTaskProvider, IDisposable
 	{
-		readonly System.IServiceProvider provider;
+		readonly System.IServiceProvider serviceProvider;
 		IVsTaskList errorList;
 		uint cookie;
 
-		public ErrorListProvider(System.IServiceProvider provider)
+		public ErrorListProvider(System.IServiceProvider serviceProvider)
 		{
-			this.provider = provider;
+			this.serviceProvider = serviceProvider;
 			Tasks = new TaskCollection(this);
 		}
 
@@ -103,7 +103,7 @@ namespace Microsoft.VisualStudio.Shell
 		{
 			if (errorList == null)
 			{
-				errorList = provider?.GetService(typeof(SVsErrorList)) as IVsTaskList;
+				errorList = serviceProvider?.GetService(typeof(SVsErrorList)) as IVsTaskList;
 				if (errorList == null || ErrorHandler.Failed(errorList.RegisterTaskProvider(this, out cookie)))
 				{
 					errorList = null;

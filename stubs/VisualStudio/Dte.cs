@@ -223,7 +223,6 @@ namespace VisualStudio
 		public ProjectItems ProjectItems => ComProxy.Create<ProjectItems>(new CollectionModel<ProjectItem>(node.Children.Select(dte.Item).ToList(), i => i.Name));
 		public Properties Properties => node.BrowseObject == null ? null : dte.ItemProperties(node.BrowseObject);
 		public object Object => null;
-		public string get_FileNames(short index) => node.FullPath;
 	}
 
 	sealed class ItemOperationsModel

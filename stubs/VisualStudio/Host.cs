@@ -63,7 +63,7 @@ namespace VisualStudio
 
 		public bool ExitRequested { get; private set; }
 		public string Log => log.ToString();
-		public IEnumerable<object> Packages => packages.Select(p => (object)p.Instance);
+		public IEnumerable<object> Packages => packages.Select(p => p.Instance);
 		public IReadOnlyList<IVsTaskItem> ErrorList => errorList.Items;
 		public DTE DTE { get; private set; }
 		public object DocData => ActiveFrame?.DocData;

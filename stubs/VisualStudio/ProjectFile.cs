@@ -174,12 +174,6 @@ namespace VisualStudio
 			return pbstrName == null ? VSConstants.E_INVALIDARG : VSConstants.S_OK;
 		}
 
-		public int ParseCanonicalName(string pszName, out uint pitemid)
-		{
-			pitemid = project.Find(pszName)?.Id ?? VSConstants.VSITEMID_NIL;
-			return pitemid == VSConstants.VSITEMID_NIL ? VSConstants.E_INVALIDARG : VSConstants.S_OK;
-		}
-
 		// Walks the tree: first child and next sibling, as the shell and the designers do.
 		public int GetProperty(uint itemid, int propid, out object pvar)
 		{

@@ -146,10 +146,7 @@ namespace VisualStudio
 			return VSConstants.S_OK;
 		}
 
-		public int OutputStringThreadSafe(string pszOutputString) => OutputString(pszOutputString);
 		public int Activate() => VSConstants.S_OK;
-		public int Clear() { Text.Clear(); return VSConstants.S_OK; }
-		public int GetName(ref string pbstrPaneName) { pbstrPaneName = Name; return VSConstants.S_OK; }
 	}
 
 	// IVsTaskList of the Error List: reads the registered providers' items on each refresh and prints the new ones.
@@ -185,8 +182,8 @@ namespace VisualStudio
 			var fetched = new uint[1];
 			foreach (IVsTaskProvider provider in providers.Values)
 			{
-				ErrorHandler.ThrowOnFailure(provider.EnumTaskItems(out IVsEnumTaskItems items1));
-				while (items1.Next(1, one, fetched) == VSConstants.S_OK && fetched[0] == 1)
+				ErrorHandler.ThrowOnFailure(provider.EnumTaskItems(out IVsEnumTaskItems enumerator));
+				while (enumerator.Next(1, one, fetched) == VSConstants.S_OK && fetched[0] == 1)
 				{
 					items.Add(one[0]);
 				}
@@ -392,8 +389,6 @@ namespace VisualStudio
 			return VSConstants.S_OK;
 		}
 
-		public int ShowNoActivate() => Show();
-
 		// Visual Studio's keys for what the host routes: Ctrl+S saves the active document (File > Save), Ctrl+F and Ctrl+H
 		// run the Find and Replace commands.
 		void OnKeyDown(object sender, KeyEventArgs e)
@@ -427,14 +422,6 @@ namespace VisualStudio
 				e.Cancel = answer == DialogResult.Cancel || answer == DialogResult.Yes && !host.Try(() => host.Save(this));
 			}
 		}
-
-		public int Hide()
-		{
-			Form?.Hide();
-			return VSConstants.S_OK;
-		}
-
-		public int IsVisible() => Form?.Visible == true ? VSConstants.S_OK : 1;
 
 		public int CloseFrame(uint grfSaveOptions)
 		{
