@@ -56,7 +56,7 @@ namespace dratenix.Tests.Dsl
 					Assert.Single(dropped.Properties);
 					Assert.Single(m.Model.PersistentRootObject.Methods);
 					Assert.Single(m.Model.Comments);
-					Assert.Equal(3, ((Diagram)DiagramTests.ShapeOf(m.Model)).NestedChildShapes.Count);
+					Assert.Equal(3, DiagramTests.ShapeOf(m.Model).NestedChildShapes.Count);
 				}
 			}
 		}

@@ -43,7 +43,7 @@ namespace dratenix.Tests.DslPackage
 				Assert.True(designer.HorizontalScroll.Visible && designer.VerticalScroll.Visible);
 				// The diagram file is held in the running document table as the model's subordinate document.
 				var documents = (IVsRunningDocumentTable)Package.GetGlobalService(typeof(SVsRunningDocumentTable));
-				Assert.Equal(0, documents.FindAndLockDocument((uint)_VSRDTFLAGS.RDT_NoLock, sitting.Path("Staff.dratenix.diagram"), out _, out uint itemId, out IntPtr docData, out _));
+				Assert.Equal(Microsoft.VisualStudio.VSConstants.S_OK, documents.FindAndLockDocument((uint)_VSRDTFLAGS.RDT_NoLock, sitting.Path("Staff.dratenix.diagram"), out _, out uint itemId, out IntPtr docData, out _));
 				Assert.IsType<SubordinateDocData>(Marshal.GetObjectForIUnknown(docData));
 				Assert.NotEqual(Microsoft.VisualStudio.VSConstants.VSITEMID_NIL, itemId);
 			}
@@ -184,7 +184,7 @@ namespace dratenix.Tests.DslPackage
 						person.Stop();
 						offered = name.Text;
 						name.Text = file;
-						((Button)dialog.AcceptButton).PerformClick();
+						dialog.AcceptButton.PerformClick();
 					}
 				};
 				person.Start();
