@@ -644,7 +644,7 @@ namespace QualeNo
 
                     try
                     {
-                        string returnValue = null;
+                        string macroValue = null;
                         ArrayList processList = assembliesToLoad;
                         assembliesToLoad = new ArrayList();
 
@@ -666,11 +666,11 @@ namespace QualeNo
                                 {
                                     try
                                     {
-                                        buildMacroInfo.GetBuildMacroValue(m.Captures[0].Value.Replace("$(", "").Replace(")", ""), out returnValue);
+                                        buildMacroInfo.GetBuildMacroValue(m.Captures[0].Value.Replace("$(", "").Replace(")", ""), out macroValue);
 
-                                        if (returnValue != null)
+                                        if (macroValue != null)
                                         {
-                                            a1 = a1.Replace(m.Captures[0].Value, returnValue);
+                                            a1 = a1.Replace(m.Captures[0].Value, macroValue);
                                         }
                                     }
                                     catch
@@ -1495,13 +1495,13 @@ End Property
                 includedT4Text.Append(o);
             }
 
-            string returnValue = includedT4Text.ToString();
+            string includedFilesText = includedT4Text.ToString();
             // Done collecting Files and their Text
 
             //Set Languages and import pragma's
 
             {
-                string allt4text = String.Format(" {0} ", returnValue);
+                string allt4text = String.Format(" {0} ", includedFilesText);
                 // Perform initial Set of Language and Import Rules
                 ArrayList initialAssemblies = getAssembliesToLoad(filetext, allt4text);
                 bool T4PragmaErrorMessage;
@@ -1549,18 +1549,18 @@ End Property
                         rtext += "using " + m.Groups[1].Value + ";";
                     }
 
-                    string returnValuetx;
+                    string templateCode;
                     StringBuilder PreambleCodeCSharpOnly;
                     List<IncludedClassBlockInfo> PostambleCodeCSharpOnly;
                     bool HasPostamble;
 
                     if (wasPragmaNotTerminatedError)
                     {
-                        returnValuetx = T4CSharpLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text + "#>", document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
+                        templateCode = T4CSharpLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text + "#>", document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
                     }
                     else
                     {
-                        returnValuetx = T4CSharpLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text, document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
+                        templateCode = T4CSharpLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text, document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
                     }
 
                     string baseClass = "Microsoft.VisualStudio.TextTemplating.TextTransformation";
@@ -1588,7 +1588,7 @@ End Property
                     tag.LexicalParsingEnabled = false;
                     tag.SemanticParsingEnabled = false;
                     tag.HeaderText = header.ToString();
-                    tag.Text = returnValuetx;
+                    tag.Text = templateCode;
                     tag.FooterText = "";
 
                     if (tag.Text.Contains("MvcTextTemplateHost"))
@@ -1676,18 +1676,18 @@ End Property
                     }
 
                     // Get the code only. this will include all outputed code and namespace import declarations
-                    string returnValue2 = "";
+                    string templateCode = "";
                     StringBuilder PreambleCodeCSharpOnly;
                     List<IncludedClassBlockInfo> PostambleCodeCSharpOnly;
                     bool HasPostamble;
 
                     if (wasPragmaNotTerminatedError)
                     {
-                        returnValue2 = T4VBLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text + "#>", document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
+                        templateCode = T4VBLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text + "#>", document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
                     }
                     else
                     {
-                        returnValue2 = T4VBLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text, document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
+                        templateCode = T4VBLanguage.getT4CodeOnly(Path.GetDirectoryName(document.Filename), document.Text, document.Filename, filesCollected, out PreambleCodeCSharpOnly, out PostambleCodeCSharpOnly, out HasPostamble);
                     }
 
                     string baseClass = "Microsoft.VisualStudio.TextTemplating.TextTransformation";
@@ -1705,7 +1705,7 @@ End Property
 
                     tag.HeaderText = rtext + VBNetHeaderText.Replace("%baseclass%", baseClass);
                     tag.HeaderText += PreambleCodeCSharpOnly;
-                    tag.Text = returnValue2;
+                    tag.Text = templateCode;
                     tag.FooterText = "";
 
                     if (tag.Text.Contains("MvcTextTemplateHost"))
